@@ -1,0 +1,13 @@
+#region Using directives
+
+
+#endregion
+
+namespace eXPerience
+{
+	internal enum IconSize
+	{
+		Small = 0,
+		Large = 1
+	}
+}

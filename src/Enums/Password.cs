@@ -1,0 +1,7 @@
+namespace eXPerience
+{
+	internal enum Password
+	{
+		HardReset = 0
+	}
+}

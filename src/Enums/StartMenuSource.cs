@@ -1,0 +1,9 @@
+namespace eXPerience
+{
+	internal enum StartMenuSource
+	{
+		DefaultPath = 0,
+		ProgramsPath,
+		CustomPath
+	}
+}

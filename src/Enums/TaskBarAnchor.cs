@@ -1,0 +1,15 @@
+#region Using directives
+
+
+#endregion
+
+namespace eXPerience
+{
+	internal enum TaskBarAnchor
+	{
+		Left,
+		Top,
+		Right,
+		Bottom
+	}
+}

@@ -1,0 +1,14 @@
+#region Using directives
+
+
+#endregion
+
+namespace eXPerience
+{
+	internal enum TaskBarVisibility
+	{
+		Visible,
+		Hidden,
+		AutoHide
+	}
+}

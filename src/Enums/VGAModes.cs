@@ -1,0 +1,13 @@
+#region Using directives
+
+
+#endregion
+
+namespace eXPerience
+{
+	internal enum VGAModes
+	{
+		Small = 0,
+		Standard = 1
+	}
+}

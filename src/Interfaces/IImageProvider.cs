@@ -1,0 +1,8 @@
+using System.Drawing;
+namespace Shell
+{
+	public interface IImageProvider
+	{
+		Image Picture { get; }
+	}
+}

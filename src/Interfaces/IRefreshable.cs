@@ -1,0 +1,8 @@
+namespace Shell
+{
+	internal interface IRefreshable
+	{
+		void Refresh();
+	}
+
+}

@@ -1,0 +1,9 @@
+namespace Shell
+{
+	public interface IShellHost
+	{
+		void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender);
+		void HandleUpdate(object sender);
+
+	}
+}

@@ -1,0 +1,8 @@
+namespace Shell
+{
+	internal interface IVisualState
+	{
+		void SetVisible(bool visibility);
+		void Activate();
+	}
+}

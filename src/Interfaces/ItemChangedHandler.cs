@@ -1,0 +1,4 @@
+namespace Shell
+{
+	public delegate void ItemChangedHandler(object sender, ee e);
+}

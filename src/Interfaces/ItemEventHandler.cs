@@ -1,0 +1,4 @@
+namespace Shell
+{
+	public delegate void ItemEventHandler(object sender, ed e);
+}

@@ -1,0 +1,40 @@
+using Microsoft.Win32;
+
+namespace Shell
+{
+	internal class Utilities2
+	{
+		
+	}
+
+
+	/// <summary>
+	/// Holds the main registry root keys.
+	/// </summary>
+	public sealed class RegistryRoots
+	{
+		/// <summary>
+		/// Reference to HKEY_LOCAL_MACHINE
+		/// </summary>
+		public static readonly RegistryHive LocalMachine =
+			new RegistryHive( NativeMethods.RegLocalMachineKey, @"\"+@"HKEY_LOCAL_MACHINE", true, true);
+
+		/// <summary>
+		/// Reference to HKEY_CURRENT_USER
+		/// </summary>
+		public static readonly RegistryHive CurrentUser = 
+			new RegistryHive( ( uint ) 0x80000001, @"\"+@"HKEY_CURRENT_USER",true, true);
+
+		/// <summary>
+		/// Reference to HKEY_CLASSES_ROOT
+		/// </summary>
+		public static readonly RegistryHive ClassesRoot = 
+			new RegistryHive( ( uint ) 0x80000000, @"\"+@"HKEY_CLASSES_ROOT",true, true);
+
+		/// <summary>
+		/// Reference to HKEY_USERS
+		/// </summary>
+		public static readonly RegistryHive Users = 
+			new RegistryHive( ( uint ) 0x80000003, @"\"+@"HKEY_USERS",true, true);
+	}
+}

@@ -1,0 +1,7 @@
+using eXPerience;
+namespace Shell
+{
+	internal class DateSchedule : ReloadSchedule
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using eXPerience;
+using System.Windows.Forms;
+namespace Shell
+{
+	public class OrientationSettings : IShellItem
+	{
+		private ScreenOrientations orientation = ScreenOrientations.NoneSelected;
+	}
+}

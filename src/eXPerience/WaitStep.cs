@@ -1,0 +1,8 @@
+using eXPerience;
+using System.Windows.Forms;
+namespace Shell
+{
+	internal class WaitStep : IShellItem
+	{
+	}
+}

@@ -1,0 +1,8 @@
+namespace Shell
+{
+  using System.Collections;
+
+  internal class ShortcutCollection : CollectionBase
+  {
+  }
+}

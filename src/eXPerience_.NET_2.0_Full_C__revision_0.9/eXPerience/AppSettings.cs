@@ -1,0 +1,123 @@
+namespace Shell
+{
+  using System;
+  using System.Drawing;
+  using System.Drawing.Imaging;
+  using System.IO;
+  using System.Windows.Forms;
+
+  internal partial class AppSettings
+  {
+    internal const string ProductName = "eXPerience";
+    internal static readonly string Version;
+    internal const string RegistryKey = @"\SOFTWARE\QuaviMex\eXPerience";
+    internal const int NoHandle = -10000;
+    internal static bool IsFirstRun;
+    internal static int ScreenWidth;
+    internal static int ScreenHeight;
+    internal static string ThemeName;
+    internal static string ThemeFile;
+    internal static string IconsPath;
+    internal static string WallpaperPath;
+    internal static ShellForm Store;
+    internal static string WindowsPath;
+    internal static string TodayPath;
+    internal static string TodayWaterImagePath;
+    internal static string StartWaterImagePath;
+    internal static bool UseSmallIcons;
+    internal static bool UseLargeFonts;
+    internal static int AccentColorArgb;
+    private static eXPerience.VGAModes vgaMode;
+    internal static ImageAttributes ColorKeyAttributes;
+    internal static SolidBrush AccentBrush;
+    internal static Pen AccentPen;
+    internal static Font SmallFont;
+    internal static Font SmallBoldFont;
+    internal static Font MediumFont;
+    internal static Font MediumBoldFont;
+    internal static SolidBrush BlackBrush;
+    internal static SolidBrush GrayBrush;
+    internal static SolidBrush LightGrayBrush;
+    internal static SolidBrush SilverBrush;
+    internal static SolidBrush WhiteBrush;
+    internal static SolidBrush DarkBlueBrush;
+    internal static SolidBrush HighlightBrush;
+    internal static SolidBrush ShadowBrush;
+    internal static Pen DarkBluePen;
+    internal static Pen BlackPen;
+    internal static Pen EmptyPen;
+    internal static string SpareText01;
+    internal static string SpareText02;
+    internal static string SpareText03;
+    internal static string SpareText04;
+    internal static string SpareText05;
+    internal static string SpareText06;
+    internal static string SpareText07;
+    internal static string SpareText08;
+    internal static string SpareText09;
+    internal static string SpareText10;
+    internal static string SpareText11;
+    internal static string SpareText12;
+    internal static string SpareText13;
+    internal static string SpareText14;
+    internal static string SpareText15;
+    internal static string SpareText16;
+
+    static AppSettings()
+    {
+      Version = "2.09";
+      IsFirstRun = false;
+      ScreenWidth = Screen.PrimaryScreen.Bounds.Width;
+      ScreenHeight = Screen.PrimaryScreen.Bounds.Height;
+      WindowsPath = Path.DirectorySeparatorChar + @"windows";
+      TodayWaterImagePath = WindowsPath + Path.DirectorySeparatorChar + @"tdywater.gif";
+      StartWaterImagePath = WindowsPath + Path.DirectorySeparatorChar + @"stwater.gif";
+      UseSmallIcons = false;
+      UseLargeFonts = false;
+      vgaMode = eXPerience.VGAModes.Standard;
+      AccentColorArgb = ColorToInt(Color.DarkSalmon);
+      AccentPen = new Pen(Color.DarkSalmon);
+      AccentBrush = new SolidBrush(Color.DarkSalmon);
+      SmallFont = new Font("Tahoma", 8f, FontStyle.Regular);
+      SmallBoldFont = new Font("Tahoma", 8f, FontStyle.Bold);
+      MediumFont = new Font("Tahoma", 9f, FontStyle.Regular);
+      MediumBoldFont = new Font("Tahoma", 9f, FontStyle.Bold);
+      BlackBrush = new SolidBrush(Color.Black);
+      GrayBrush = new SolidBrush(Color.Gray);
+      LightGrayBrush = new SolidBrush(Color.LightGray);
+      SilverBrush = new SolidBrush(Color.Silver);
+      WhiteBrush = new SolidBrush(Color.White);
+      DarkBlueBrush = new SolidBrush(Color.DarkBlue);
+      HighlightBrush = new SolidBrush(Color.FromArgb(0x79, 0x99, 0xde));
+      ShadowBrush = new SolidBrush(Color.Black);
+      DarkBluePen = new Pen(Color.DarkBlue);
+      BlackPen = new Pen(Color.Black);
+      EmptyPen = new Pen(Color.Empty);
+      SpareText01 = "";
+      SpareText02 = "";
+      SpareText03 = "";
+      SpareText04 = "";
+      SpareText05 = "";
+      SpareText06 = "";
+      SpareText07 = "";
+      SpareText08 = "";
+      SpareText09 = "";
+      SpareText10 = "";
+      SpareText11 = "";
+      SpareText12 = "";
+      SpareText13 = "";
+      SpareText14 = "";
+      SpareText15 = "";
+      SpareText16 = "";
+      ColorKeyAttributes = new ImageAttributes();
+      ColorKeyAttributes.SetColorKey(Color.DarkSalmon, Color.DarkSalmon);
+      LoadSettings();
+      LoadTheme();
+      ApplyScreenMode();
+    }
+
+    private AppSettings()
+    {
+    }
+  }
+}

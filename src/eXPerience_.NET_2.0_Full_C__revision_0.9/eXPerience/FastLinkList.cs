@@ -1,0 +1,14 @@
+namespace Shell
+{
+  using System.Collections;
+
+  internal class FastLinkList
+  {
+    private ArrayList fastLinks;
+
+    public FastLinkList(ArrayList fastLinks)
+    {
+      this.fastLinks = fastLinks;
+    }
+  }
+}

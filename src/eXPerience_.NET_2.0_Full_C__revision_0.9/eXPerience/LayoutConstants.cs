@@ -1,0 +1,7 @@
+namespace Shell
+{
+  internal class LayoutConstants
+  {
+    private const int ItemSpacing = 14;
+  }
+}

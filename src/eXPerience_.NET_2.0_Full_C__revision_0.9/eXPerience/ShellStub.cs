@@ -1,0 +1,6 @@
+namespace Shell
+{
+  internal class ShellStub
+  {
+  }
+}

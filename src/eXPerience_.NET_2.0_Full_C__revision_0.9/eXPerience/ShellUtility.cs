@@ -1,0 +1,9 @@
+namespace Shell
+{
+  internal class ShellUtility
+  {
+    private ShellUtility()
+    {
+    }
+  }
+}

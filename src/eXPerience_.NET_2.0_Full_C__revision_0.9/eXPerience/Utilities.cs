@@ -1,0 +1,11 @@
+namespace Shell
+{
+  using System.Windows.Forms;
+
+  public sealed class Utilities
+  {
+    public Utilities()
+    {
+    }
+  }
+}
