@@ -1,3 +1,5 @@
+using System;
+
 namespace Shell
 {
 	internal partial class ProcessEntry: ByteBuffer
@@ -5,6 +7,14 @@ namespace Shell
 		public ProcessEntry():base(192)
 		{
 			dup = (ushort)dul.Length;
+		}
+		private ushort dup
+		{
+			set { BitConverter.GetBytes(value).CopyTo(this.buffer, 0); }
+		}
+		internal byte[] dul
+		{
+			get { return this.buffer; }
 		}
 	}
 }

@@ -31,5 +31,54 @@ namespace Shell
 		{
 			return windowName;
 		}
+
+		internal IntPtr Handle
+		{
+			get { return handle; }
+		}
+
+		internal string ClassName
+		{
+			get { return className; }
+		}
+
+		/// <summary>
+		/// The visible top-level windows with a title, as the device lists them.
+		/// </summary>
+		internal static WindowInfo[] GetTopLevelWindows()
+		{
+			System.Collections.ArrayList list = new System.Collections.ArrayList();
+			System.Text.StringBuilder title = new System.Text.StringBuilder(NativeMethods.MaxPathLength);
+			System.Text.StringBuilder windowClass = new System.Text.StringBuilder(NativeMethods.MaxPathLength);
+			IntPtr hWnd = NativeMethods.GetWindow(NativeMethods.GetForegroundWindow(), 0); // GW_HWNDFIRST
+			while (hWnd != IntPtr.Zero)
+			{
+				title.Length = 0;
+				windowClass.Length = 0;
+				NativeMethods.GetWindowText(hWnd, title, title.Capacity);
+				NativeMethods.GetClassName(hWnd, windowClass, windowClass.Capacity);
+				if (NativeMethods.IsWindowVisible(hWnd) && title.Length > 0)
+				{
+					list.Add(new WindowInfo(hWnd, title.ToString(), windowClass.ToString(), 0));
+				}
+				hWnd = NativeMethods.GetWindow(hWnd, 2); // GW_HWNDNEXT
+			}
+			return (WindowInfo[])list.ToArray(typeof(WindowInfo));
+		}
+
+		internal void Activate()
+		{
+			NativeMethods.SetForegroundWindow(handle);
+		}
+
+		internal void Close()
+		{
+			NativeMethods.PostMessage(handle, 0x10, 0, 0); // WM_CLOSE
+		}
+
+		internal void Minimize()
+		{
+			NativeMethods.ShowWindow(handle, 6); // SW_MINIMIZE
+		}
 	}
 }

@@ -73,5 +73,98 @@ namespace Shell
 			
 		}
 
+		internal IntPtr MessageHandle
+		{
+			get { return this.messageWindow.Hwnd; }
+		}
+
+		internal StartupController Settings
+		{
+			get { return this.splash.Settings; }
+		}
+
+		internal SplashHost Forms
+		{
+			get { return this.splash; }
+		}
+
+		internal StartupController dvz
+		{
+			get { return this.splash.Settings; }
+		}
+
+		[STAThread]
+		static void Main()
+		{
+			Application.Run(new ShellForm());
+		}
+
+		private void InitializeComponent()
+		{
+			AppSettings.Store = this;
+			this.Text = AppSettings.ProductName;
+			this.FormBorderStyle = FormBorderStyle.None;
+			this.ControlBox = false;
+			this.StartPosition = FormStartPosition.Manual;
+			this.Location = new Point(0, 0);
+			this.KeyPreview = true;
+		}
+
+		private void FormLoad(object sender, EventArgs e)
+		{
+			this.windowHandle = this.Handle;
+			SplashForm splashForm = new SplashForm();
+			splashForm.Show();
+			Application.DoEvents();
+			this.splash = new SplashHost(this, splashForm);
+			this.HandleUpdate(this);
+			splashForm.Close();
+		}
+
+		private void FormActivated(object sender, EventArgs e)
+		{
+			this.lockKeysTimer.Enabled = true;
+		}
+
+		private void FormDeactivated(object sender, EventArgs e)
+		{
+			this.lockKeysTimer.Enabled = false;
+			this.keysLocked = false;
+		}
+
+		private void LockKeysTimerTick(object sender, EventArgs e)
+		{
+			this.lockKeysTimer.Enabled = false;
+			if (!this.keysLocked)
+			{
+				NativeMethods.SHFullScreen(this.windowHandle, 0x2A); // SHFS_HIDETASKBAR | SHFS_HIDESIPBUTTON | SHFS_HIDESTARTICON
+				this.keysLocked = true;
+			}
+		}
+
+		private new void FormClosing(object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			this.lockKeysTimer.Enabled = false;
+			NativeMethods.SHFullScreen(this.windowHandle, 0x15); // SHFS_SHOWTASKBAR | SHFS_SHOWSIPBUTTON | SHFS_SHOWSTARTICON
+		}
+
+		// a new screen size (orientation): laid out again
+		private void FormResize(object sender, EventArgs e)
+		{
+			if (this.splash != null)
+			{
+				this.HandleUpdate(this);
+			}
+		}
+
+		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+		{
+			this.splash.ExNETController_EventHandler_OnTaskBarThemeItemChanged(sender);
+		}
+
+		public void HandleUpdate(object sender)
+		{
+			this.splash.HandleUpdate(sender);
+		}
 	}
 }

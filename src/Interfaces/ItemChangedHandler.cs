@@ -1,4 +1,8 @@
 namespace Shell
 {
 	public delegate void ItemChangedHandler(object sender, ee e);
+
+	public class ee : System.EventArgs
+	{
+	}
 }

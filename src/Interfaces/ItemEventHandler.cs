@@ -1,4 +1,8 @@
 namespace Shell
 {
 	public delegate void ItemEventHandler(object sender, ed e);
+
+	public class ed : System.EventArgs
+	{
+	}
 }

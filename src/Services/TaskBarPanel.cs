@@ -41,6 +41,74 @@ namespace Shell
 		private Font font14;
 		private Font font15;
 		private Font font16;
+	
+		public Rectangle Bounds
+		{
+			get { return this.bounds; }
+		}
+
+		public IShellHost Host
+		{
+			get { return this.host; }
+			set { this.host = value; }
+		}
+
+		public void Invalidate()
+		{
+			if (this.host != null)
+			{
+				this.host.HandleUpdate(this);
+			}
+		}
+
+		public void ClientPanel_ColorScheme_Loaded()
+		{
+			this.Invalidate();
+		}
+
+		// a tap presses or releases the start button
+		public bool TryRaiseEvent(Control item, EventType eventType, object eventObject)
+		{
+			switch (eventType)
+			{
+			case EventType.ClientPanelAfterPaint:
+				this.Paint_Dialog_Plugin_OwnerDraw((Graphics)eventObject, this.bounds);
+				return true;
+			case EventType.ClientPanelMouseDown:
+				MouseEventArgs down = (MouseEventArgs)eventObject;
+				if (!this.bounds.Contains(down.X, down.Y))
+				{
+					return false;
+				}
+				this.pressed = !this.pressed;
+				this.Invalidate();
+				return true;
+			}
+			return false;
+		}
+
+		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+		{
+			this.Invalidate();
+		}
+
+		public void HandleUpdate(object sender)
+		{
+			this.Invalidate();
+		}
+
+		// the bar's body with the start button at its left, in the active theme
+		public void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea)
+		{
+			IColorSet colors = AppSettings.Store.dvz.dmf.dmu;
+			SolidBrush brush = new SolidBrush(colors[ThemeColors.TaskBarBody]);
+			g.FillRectangle(brush, RotatedArea);
+			brush.Color = colors[this.pressed ? ThemeColors.TaskBarUnderline : ThemeColors.StartButton];
+			g.FillRectangle(brush, RotatedArea.X, RotatedArea.Y, 44, RotatedArea.Height);
+			brush.Color = colors[ThemeColors.StartButtonText];
+			g.DrawString("start", AppSettings.SmallBoldFont, brush, RotatedArea.X + 6, RotatedArea.Y + 2);
+			brush.Dispose();
+		}
 	}
 
 	public partial class StartMenuItem : IShellPanel, IShellHost, IPaintable
@@ -71,6 +139,72 @@ namespace Shell
 		private Font font9;
 		private Font font10;
 		private Hashtable images;
+	
+		public Rectangle Bounds
+		{
+			get { return this.bounds; }
+		}
+
+		public IShellHost Host
+		{
+			get { return this.host; }
+			set { this.host = value; }
+		}
+
+		public void Invalidate()
+		{
+			if (this.host != null)
+			{
+				this.host.HandleUpdate(this);
+			}
+		}
+
+		public void ClientPanel_ColorScheme_Loaded()
+		{
+			this.Invalidate();
+		}
+
+		// a tap selects the entry or drops the selection
+		public bool TryRaiseEvent(Control item, EventType eventType, object eventObject)
+		{
+			switch (eventType)
+			{
+			case EventType.ClientPanelAfterPaint:
+				this.Paint_Dialog_Plugin_OwnerDraw((Graphics)eventObject, this.bounds);
+				return true;
+			case EventType.ClientPanelMouseDown:
+				MouseEventArgs down = (MouseEventArgs)eventObject;
+				if (!this.bounds.Contains(down.X, down.Y))
+				{
+					return false;
+				}
+				this.selected = !this.selected;
+				this.Invalidate();
+				return true;
+			}
+			return false;
+		}
+
+		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+		{
+			this.Invalidate();
+		}
+
+		public void HandleUpdate(object sender)
+		{
+			this.Invalidate();
+		}
+
+		// the entry's text (key) in the start menu colors of the active theme
+		public void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea)
+		{
+			IColorSet colors = AppSettings.Store.dvz.dmf.dmu;
+			SolidBrush brush = new SolidBrush(colors[this.selected ? ThemeColors.StartPopupSelectedBackground1 : ThemeColors.StartPopupLeft]);
+			g.FillRectangle(brush, RotatedArea);
+			brush.Color = colors[this.selected ? ThemeColors.StartPopupSelectedText1 : ThemeColors.StartPopupTextGroup2];
+			g.DrawString(this.key, AppSettings.SmallFont, brush, RotatedArea.X + 4, RotatedArea.Y + 3);
+			brush.Dispose();
+		}
 	}
 
 	

@@ -587,6 +587,14 @@ namespace Shell
 		public static extern int GetWindowText(
 			IntPtr hwnd, string lpString, int cch);
 
+		[DllImport("coredll.dll", EntryPoint="GetWindowTextW", CharSet=CharSet.Unicode)]
+		public static extern int GetWindowText(
+			IntPtr hwnd, System.Text.StringBuilder lpString, int cch);
+
+		[DllImport("coredll.dll", EntryPoint="GetClassNameW", CharSet=CharSet.Unicode)]
+		public static extern int GetClassName(IntPtr hwnd, System.Text.StringBuilder lpClassName,
+			int nMaxCount);
+
 		[DllImport("coredll.dll", EntryPoint="GetWindowTextLengthW")]
 		public static extern int GetWindowTextLength(
 			IntPtr hwnd);

@@ -37,4 +37,20 @@ namespace Shell
 		public static readonly RegistryHive Users = 
 			new RegistryHive( ( uint ) 0x80000003, @"\"+@"HKEY_USERS",true, true);
 	}
+
+	public class RegistryHive
+	{
+		private uint handle;
+		private string name;
+		private bool writable;
+		private bool isRoot;
+
+		internal RegistryHive(uint handle, string name, bool writable, bool isRoot)
+		{
+			this.handle = handle;
+			this.name = name;
+			this.writable = writable;
+			this.isRoot = isRoot;
+		}
+	}
 }

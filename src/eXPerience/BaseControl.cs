@@ -42,6 +42,10 @@ namespace Shell
 		private bool isScrolling = false;
 		private Image scrollImage;
 		private Rectangle scrollBounds;
+		private bool showFrame = false;
+		private bool showScrollBars = false;
+		internal const int FrameTop = 18;
+		internal const int FrameEdge = 3;
 		public BaseControl()
 		{
 			this.InitializeBase();
@@ -84,6 +88,140 @@ namespace Shell
 			{
 				AppSettings.Store.Forms.Taskbar.BringToFront();
 			}
+		}
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			if (this.cachedImage != null)
+			{
+				e.Graphics.DrawImage(this.cachedImage, 0, 0);
+			}
+		}
+		private void InitializeBase()
+		{
+			this.leftControl = new BaseControl2();
+			this.rootControl = new BaseControl2();
+			this.rightControl = new BaseControl2();
+			foreach (BaseControl2 part in new BaseControl2[] { this.rootControl, this.leftControl, this.rightControl })
+			{
+				part.Paint += new PaintEventHandler(this.OnPartPaint);
+				part.BackColor = BaseControl.backgroundColor;
+				base.Controls.Add(part);
+			}
+			this.BackColor = BaseControl.backgroundColor;
+			this.backBrush = new SolidBrush(BaseControl.backgroundColor);
+			BaseControl.instanceCounter++;
+			BaseControl.nextId++;
+		}
+		private void InitializeImages()
+		{
+			int size = Math.Max(AppSettings.ScreenWidth, AppSettings.ScreenHeight);
+			this.topImage = new Bitmap(size, BaseControl.FrameTop);
+			this.middleImage = new Bitmap(BaseControl.FrameEdge, size);
+			this.bottomImage = new Bitmap(size, BaseControl.FrameEdge);
+			foreach (Image image in new Image[] { this.topImage, this.middleImage, this.bottomImage })
+			{
+				Graphics graphics = Graphics.FromImage(image);
+				graphics.Clear(Color.FromArgb(0, 84, 227));
+				graphics.Dispose();
+			}
+		}
+		private void InitializeScrollBars()
+		{
+			this.verticalScroll = new VScrollBar();
+			this.verticalScroll.Visible = false;
+			this.verticalScroll.ValueChanged += new EventHandler(this.OnScroll);
+			base.Controls.Add(this.verticalScroll);
+		}
+		private void ReleaseImages()
+		{
+			if (this.overlayImage != null)
+			{
+				this.overlayImage.Dispose();
+			}
+			if (this.shadowImage != null)
+			{
+				this.shadowImage.Dispose();
+			}
+		}
+		// Lays out the frame, rootControl and the scroll bar for contentBounds, and draws the frame into the kept image.
+		protected void UpdateLayout()
+		{
+			int edge = this.showFrame ? BaseControl.FrameEdge : 0;
+			int top = this.showFrame ? BaseControl.FrameTop : 0;
+			Rectangle area = new Rectangle(edge, top, base.Width - edge - edge, base.Height - top - edge);
+			if (area.Width <= 0 || area.Height <= 0)
+			{
+				return;
+			}
+			this.verticalScroll.Value = 0;
+			bool scrolls = this.showScrollBars && this.contentBounds.Height > area.Height;
+			this.verticalScroll.Visible = scrolls;
+			if (scrolls)
+			{
+				area.Width -= this.verticalScroll.Width;
+				this.verticalScroll.Bounds = new Rectangle(area.Right, area.Top, this.verticalScroll.Width, area.Height);
+				this.verticalScroll.Maximum = this.contentBounds.Height - 1;
+				this.verticalScroll.LargeChange = area.Height;
+			}
+			this.leftControl.Bounds = new Rectangle(0, top, edge, base.Height - top);
+			this.rightControl.Bounds = new Rectangle(base.Width - edge, top, edge, base.Height - top);
+			this.rootControl.Bounds = area;
+			Image image = new Bitmap(base.Width, base.Height);
+			Graphics graphics = Graphics.FromImage(image);
+			graphics.FillRectangle(this.backBrush, 0, 0, base.Width, base.Height);
+			if (this.showFrame)
+			{
+				graphics.DrawImage(this.topImage, 0, 0);
+				graphics.DrawImage(this.bottomImage, 0, base.Height - edge);
+				graphics.DrawString(base.Text, AppSettings.MediumBoldFont, AppSettings.WhiteBrush, 4f, 2f);
+			}
+			graphics.Dispose();
+			if (this.cachedImage != null)
+			{
+				this.cachedImage.Dispose();
+			}
+			this.cachedImage = image;
+			base.Invalidate();
+		}
+		protected internal bool ShowFrame
+		{
+			set
+			{
+				this.showFrame = value;
+				this.UpdateLayout();
+			}
+		}
+		protected internal bool ShowScrollBars
+		{
+			set
+			{
+				this.showScrollBars = value;
+				this.UpdateLayout();
+			}
+		}
+		public Image Picture
+		{
+			get { return this.cachedImage; }
+		}
+		private void OnPartPaint(object sender, PaintEventArgs e)
+		{
+			Control part = (Control)sender;
+			if (part != this.rootControl && this.showFrame)
+			{
+				e.Graphics.DrawImage(this.middleImage, 0, 0);
+				return;
+			}
+			e.Graphics.Clear(part.BackColor);
+		}
+		private void OnScroll(object sender, EventArgs e)
+		{
+			int offset = this.scrollY - this.verticalScroll.Value;
+			this.scrollY = this.verticalScroll.Value;
+			foreach (Control control in this.rootControl.Controls)
+			{
+				control.Top += offset;
+			}
+			this.rootControl.Invalidate();
 		}
 	}
 }

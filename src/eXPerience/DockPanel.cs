@@ -1,3 +1,4 @@
+using System.Drawing;
 using eXPerience;
 using System.Windows.Forms;
 namespace Shell
@@ -18,6 +19,59 @@ namespace Shell
 			this.leftItem = new ShellItem();
 			this.rightItem = new ShellItem();
 			this.hostWindow = new HostWindow(SettingsForm.Instance.rootControl, this);
+		}
+		public string DisplayName
+		{
+			get { return "Desktop icons"; }
+		}
+		public string GetColorSchemeControlKey()
+		{
+			return "Dock";
+		}
+		public void Reset()
+		{
+			this.Initialize();
+		}
+		public void ExpDialogMod_EventHandler_OnSetFontSchemeStyle(Control sender, EventType eventType, object eventObject)
+		{
+			SettingsForm form = SettingsForm.Instance;
+			switch (eventType)
+			{
+			case EventType.AfterDialogInit:
+				form.ShowNumber(form.sizeLabel, "Margin left", form.numericUpDown1, 0, 100, this.dockX);
+				form.ShowNumber(form.pathLabel, "Margin top", form.numericUpDown2, 0, 100, this.dockY);
+				return;
+			case EventType.ValueChanged:
+				this.dockX = (int)form.numericUpDown1.Value;
+				this.dockY = (int)form.numericUpDown2.Value;
+				this.hostWindow.Invalidate();
+				return;
+			case EventType.OnDialogClose:
+				SettingsForm.SaveValues(eventObject, "DockX", this.dockX, "DockY", this.dockY);
+				return;
+			}
+		}
+		// The margins of the desktop icons from the screen's top left corner.
+		public void Initialize()
+		{
+			this.dockX = SettingsForm.LoadNumber("DockX", 0);
+			this.dockY = SettingsForm.LoadNumber("DockY", 0);
+		}
+		public void Release()
+		{
+			this.hostWindow.dua = null;
+		}
+		// The preview: the desktop at half size with two rows of icons placed at the margins.
+		public void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea)
+		{
+			SolidBrush brush = new SolidBrush(Color.SteelBlue);
+			g.FillRectangle(brush, RotatedArea);
+			brush.Color = Color.White;
+			for (int i = 0; i < 6; i++)
+			{
+				g.FillRectangle(brush, RotatedArea.X + 2 + this.dockX / 2 + (i % 3) * 24, RotatedArea.Y + 2 + this.dockY / 2 + (i / 3) * 24, 16, 16);
+			}
+			brush.Dispose();
 		}
 	}
 }

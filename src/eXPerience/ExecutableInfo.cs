@@ -138,5 +138,110 @@ namespace Shell
 		{
 			return this.fullPath;
 		}
+		internal string DisplayName
+		{
+			get
+			{
+				if (this.displayName.Length > 0)
+				{
+					return this.displayName;
+				}
+				return AppSettings.GetDisplayName(this.fullPath);
+			}
+			set
+			{
+				this.displayName = value;
+			}
+		}
+		internal IconSize IconSize
+		{
+			get
+			{
+				return this.iconSize;
+			}
+			set
+			{
+				this.iconSize = value;
+			}
+		}
+		internal Image SmallIcon
+		{
+			get
+			{
+				return this.smallIcon;
+			}
+		}
+		internal Image LargeIcon
+		{
+			get
+			{
+				return this.largeIcon;
+			}
+		}
+		internal void Execute()
+		{
+			string image = this.fullPath;
+			string arguments = this.parameters;
+			switch (this.type)
+			{
+			case ExecutableTypes.File:
+				if (Path.GetExtension(this.fullPath).ToLower() == ".lnk")
+				{
+					image = ExecutableInfo.SplitCommandLine(ShellUtility.ReadShortcut(this.fullPath), out arguments);
+					arguments = (arguments + " " + this.parameters).Trim();
+				}
+				break;
+			case ExecutableTypes.Folder:
+				image = "\\Windows\\fexplore.exe";
+				arguments = "\"" + this.fullPath + "\"";
+				break;
+			case ExecutableTypes.ControlPanelApplet:
+				image = "\\Windows\\ctlpnl.exe";
+				break;
+			case ExecutableTypes.SpecialItem:
+				switch (this.fullPath)
+				{
+				case ShellMenu.RunningProgramsLabel:
+					SettingsForm.Instance.ShowPanel(new ListSwitcher());
+					break;
+				case ShellMenu.GoTodayLabel:
+					AppSettings.Store.Activate();
+					break;
+				case ShellMenu.SoftResetLabel:
+					ShellUtility.SoftReset();
+					break;
+				case ShellMenu.PowerOffLabel:
+					ShellUtility.PowerOff();
+					break;
+				case ShellMenu.SafeExitLabel:
+					ShellUtility.SafeExit();
+					break;
+				case ShellMenu.ExitLabel:
+					AppSettings.Store.Close();
+					break;
+				}
+				return;
+			}
+			NativeMethods.CreateProcess(image, arguments, IntPtr.Zero, IntPtr.Zero, 0, 0, IntPtr.Zero, IntPtr.Zero, null, new NativeMethods.ProcessInformation());
+		}
+		// the program (quoted when it has spaces), then the arguments
+		internal static string SplitCommandLine(string line, out string arguments)
+		{
+			line = line.Trim();
+			int end = line.StartsWith("\"") ? line.IndexOf('"', 1) + 1 : line.IndexOf(' ');
+			end = end > 0 ? end : line.Length;
+			arguments = line.Substring(end).Trim();
+			return line.Substring(0, end).Trim('"');
+		}
+		private void Release()
+		{
+			if (this.iconHandle != IntPtr.Zero && (this.type == ExecutableTypes.File || this.type == ExecutableTypes.Folder))
+			{
+				NativeMethods.DestroyIcon(this.iconHandle);
+			}
+			this.iconHandle = IntPtr.Zero;
+			this.smallIcon = null;
+			this.largeIcon = null;
+		}
 	}
 }

@@ -37,5 +37,90 @@ namespace Shell
 				this.ReleaseIcons();
 			}
 		}
+		private void ReleaseIcons()
+		{
+			if (this.largeIcon != null)
+			{
+				this.largeIcon.Dispose();
+			}
+			if (this.smallIcon != null)
+			{
+				this.smallIcon.Dispose();
+			}
+		}
+		public Rectangle Bounds
+		{
+			get
+			{
+				return this.bounds;
+			}
+		}
+		public IShellHost Host
+		{
+			get
+			{
+				return this.host;
+			}
+			set
+			{
+				this.host = value;
+			}
+		}
+		public void Invalidate()
+		{
+			if (this.hostWindow != null)
+			{
+				this.hostWindow.dua = null;
+			}
+			if (this.host != null)
+			{
+				this.host.HandleUpdate(this);
+			}
+		}
+		public void ClientPanel_ColorScheme_Loaded()
+		{
+			this.Invalidate();
+		}
+		public bool TryRaiseEvent(Control item, EventType eventType, object eventObject)
+		{
+			if (eventType == EventType.ClientPanelAfterPaint)
+			{
+				if (this.hostWindow == null)
+				{
+					this.hostWindow = new HostWindow((BaseControl2)item, this);
+				}
+				this.hostWindow.Draw((Graphics)eventObject, this.bounds);
+				return true;
+			}
+			if (eventType != EventType.ClientPanelMouseDown && eventType != EventType.MouseUp)
+			{
+				return false;
+			}
+			MouseEventArgs e = (MouseEventArgs)eventObject;
+			bool inside = this.bounds.Contains(e.X, e.Y);
+			if (eventType == EventType.MouseUp && this.isPressed && inside)
+			{
+				this.info.Execute();
+			}
+			this.isPressed = eventType == EventType.ClientPanelMouseDown && inside;
+			this.Invalidate();
+			return inside;
+		}
+		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+		{
+			this.Invalidate();
+		}
+		public void HandleUpdate(object sender)
+		{
+			this.Invalidate();
+		}
+		public void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea)
+		{
+			if (this.isPressed)
+			{
+				g.FillRectangle(AppSettings.HighlightBrush, RotatedArea);
+			}
+			GlobalSettings.Draw(g, this.info, RotatedArea);
+		}
 	}
 }

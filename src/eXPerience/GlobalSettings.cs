@@ -1,5 +1,7 @@
 using eXPerience;
+using Microsoft.Win32;
 using Microsoft.WindowsCE.Forms;
+using System;
 using System.Collections;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -58,6 +60,73 @@ namespace Shell
 			GlobalSettings.defaultBrush = new SolidBrush(Color.Black);
 			GlobalSettings.instance = new GlobalSettings();
 			GlobalSettings.InitializeStatics();
+		}
+		// key Desktop of the settings; its subkeys, in the order of their names, are the icons
+		private static void InitializeStatics()
+		{
+			GlobalSettings settings = GlobalSettings.instance;
+			RegistryKey key = AppSettings.OpenSettingsKey().CreateSubKey("Desktop");
+			settings.globalSize = (GlobalSettings.GlobalSizes)(int)key.GetValue("GlobalSize", 0);
+			settings.globalNames = (GlobalSettings.GlobalNames)(int)key.GetValue("GlobalNames", 0);
+			settings.globalVisibility = (GlobalSettings.GlobalVisibilities)(int)key.GetValue("GlobalVisibility", 1);
+			settings.textColor = Color.FromArgb((int)key.GetValue("TextColor", Color.Black.ToArgb()));
+			string[] names = key.GetSubKeyNames();
+			Array.Sort(names);
+			foreach (string name in names)
+			{
+				RegistryKey itemKey = key.OpenSubKey(name);
+				ExecutableInfo info = new ExecutableInfo((string)itemKey.GetValue("Path", ""), (string)itemKey.GetValue("Parameters", ""), (ExecutableTypes)(int)itemKey.GetValue("Type", 0));
+				info.DisplayName = (string)itemKey.GetValue("Name", "");
+				info.IconSize = (IconSize)(int)itemKey.GetValue("Size", (int)IconSize.Large);
+				settings.items.Add(info);
+				itemKey.Close();
+			}
+			key.Close();
+			GlobalSettings.sizeSetting = 32;
+			GlobalSettings.defaultBounds = new Rectangle(0, 0, settings.itemWidth, settings.itemHeight);
+			GlobalSettings.defaultBrush = new SolidBrush(settings.textColor);
+			settings.isLoaded = true;
+		}
+		// none while they are hidden
+		internal static ArrayList Items
+		{
+			get
+			{
+				if (GlobalSettings.instance.globalVisibility == GlobalSettings.GlobalVisibilities.Hide)
+				{
+					return new ArrayList();
+				}
+				return GlobalSettings.instance.items;
+			}
+		}
+		// the index-th icon's cell: down the first column, then the next
+		internal static Rectangle GetBounds(int index, Rectangle area)
+		{
+			GlobalSettings.GlobalItemState itemState = GlobalSettings.instance.state;
+			int rows = Math.Max(1, area.Height / GlobalSettings.defaultBounds.Height);
+			itemState.column = index / rows;
+			itemState.row = index % rows;
+			itemState.bounds = GlobalSettings.defaultBounds;
+			itemState.bounds.Offset(area.X + itemState.column * itemState.bounds.Width, area.Y + itemState.row * itemState.bounds.Height);
+			return itemState.bounds;
+		}
+		// the picture at its size, the name (unless hidden) under it
+		internal static void Draw(Graphics g, ExecutableInfo info, Rectangle cell)
+		{
+			GlobalSettings settings = GlobalSettings.instance;
+			bool large = settings.globalSize == GlobalSettings.GlobalSizes.Large || (settings.globalSize == GlobalSettings.GlobalSizes.Individual && info.IconSize == IconSize.Large);
+			int size = large ? GlobalSettings.sizeSetting : GlobalSettings.sizeSetting / 2;
+			Image icon = large ? info.LargeIcon : info.SmallIcon;
+			if (icon != null)
+			{
+				g.DrawImage(icon, new Rectangle(cell.X + (cell.Width - size) / 2, cell.Y + 4, size, size), 0, 0, icon.Width, icon.Height, GraphicsUnit.Pixel, AppSettings.ColorKeyAttributes);
+			}
+			if (settings.globalNames != GlobalSettings.GlobalNames.Hide)
+			{
+				StringFormat format = new StringFormat();
+				format.Alignment = StringAlignment.Center;
+				g.DrawString(info.DisplayName, settings.font, GlobalSettings.defaultBrush, new RectangleF(cell.X, cell.Y + size + 6, cell.Width, cell.Height - size - 6), format);
+			}
 		}
 	}
 }

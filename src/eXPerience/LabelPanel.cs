@@ -22,5 +22,60 @@ namespace Shell
 			this.InitializeLabel();
 			this.InitializeFont();
 		}
+		private void InitializeLabel()
+		{
+			this.bounds = new Rectangle(0, 0, AppSettings.ScreenWidth, 46);
+			this.clientBounds = new Rectangle(4, 2, this.bounds.Width - 8, 42);
+			this.textX = this.clientBounds.X;
+			this.textY = this.clientBounds.Y;
+			this.textWidth = this.clientBounds.Width;
+			this.textColor = Color.Black;
+		}
+		private void InitializeFont()
+		{
+			this.font = AppSettings.SmallFont;
+			this.lineHeight = 14;
+			this.lineCount = this.clientBounds.Height / this.lineHeight;
+		}
+		public Rectangle Bounds
+		{
+			get { return this.bounds; }
+		}
+		public IShellHost Host
+		{
+			get { return this.host; }
+			set { this.host = value; }
+		}
+		public void Invalidate()
+		{
+			if (this.host != null)
+			{
+				this.host.HandleUpdate(this);
+			}
+		}
+		public void ClientPanel_ColorScheme_Loaded()
+		{
+			this.textColor = AppSettings.Store.dvz.dmf.dmu[ThemeColors.DialogBodyText];
+			this.Invalidate();
+		}
+		public bool TryRaiseEvent(Control item, EventType eventType, object eventObject)
+		{
+			if (eventType != EventType.ClientPanelAfterPaint)
+			{
+				return false;
+			}
+			SolidBrush brush = new SolidBrush(this.textColor);
+			((Graphics)eventObject).DrawString(item.Text, this.font, brush, new RectangleF(this.textX, this.textY, this.textWidth, this.lineHeight * this.lineCount));
+			brush.Dispose();
+			return true;
+		}
+		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+		{
+			this.ClientPanel_ColorScheme_Loaded();
+		}
+		public void HandleUpdate(object sender)
+		{
+			this.Invalidate();
+		}
 	}
 }

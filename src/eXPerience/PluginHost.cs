@@ -89,5 +89,95 @@ namespace Shell
 			base.ShowFrame = false;
 			base.ShowScrollBars = false;
 		}
+
+		private int ItemHeight
+		{
+			get
+			{
+				return base.Height;
+			}
+		}
+
+		// where the item's hook sends 1124 and 1125
+		internal IntPtr MessageHandle
+		{
+			get
+			{
+				return this.messageWindow.Hwnd;
+			}
+		}
+
+		internal Color TextColor
+		{
+			get
+			{
+				return this.textColor;
+			}
+		}
+
+		internal PluginBorderStyles BorderStyle
+		{
+			get
+			{
+				return this.borderStyle;
+			}
+		}
+
+		internal void SetStyle(Color back, Color text, PluginBorderStyles border)
+		{
+			if (this.BackColor != back || this.textColor != text || this.borderStyle != border)
+			{
+				this.BackColor = back;
+				this.textColor = text;
+				this.borderStyle = border;
+				this.rootControl.Invalidate();
+			}
+		}
+
+		// the item's library gives its window on this host (InitializeCustomItem, ordinal 240) and its height
+		internal void Load(TodayListItem todayItem)
+		{
+			this.item = todayItem;
+			this.libraryHandle = NativeMethods.LoadLibrary(todayItem.LibraryPath);
+			IntPtr initializeItem = NativeMethods.GetProcAddress(this.libraryHandle, 240);
+			IntPtr itemInfo = NativeMethods.CreateTodayItem();
+			NativeMethods.SetTodayItemValues(itemInfo, todayItem.ToString(), todayItem.Type, todayItem.IsEnabled, todayItem.LibraryPath, this.libraryHandle, todayItem.HasOptions);
+			this.pluginWindow = NativeMethods.InitializeCustomItem(initializeItem, itemInfo, base.Handle);
+			NativeMethods.HookTodayItem(base.Handle, this.messageWindow.Hwnd);
+			this.rootControl.Paint += new System.Windows.Forms.PaintEventHandler(this.OnItemPaint);
+			base.Height = (int)NativeMethods.GetTodayItemHeight(itemInfo);
+			this.isLoaded = this.pluginWindow != IntPtr.Zero;
+			this.isInitialized = true;
+		}
+
+		internal void Unload()
+		{
+			if (this.isInitialized)
+			{
+				NativeMethods.FreeLibrary(this.libraryHandle);
+				this.libraryHandle = IntPtr.Zero;
+				this.isLoaded = false;
+				this.isInitialized = false;
+			}
+		}
+
+		// where the item's window leaves the host bare: its name, and its border (Normal: a frame, Thin: a line below)
+		private void OnItemPaint(object sender, System.Windows.Forms.PaintEventArgs e)
+		{
+			Graphics g = e.Graphics;
+			SolidBrush brush = new SolidBrush(this.textColor);
+			g.DrawString(this.item.ToString(), AppSettings.MediumFont, brush, 4, 2);
+			brush.Dispose();
+			Pen pen = new Pen(this.textColor);
+			if (this.borderStyle == PluginBorderStyles.Normal)
+			{
+				g.DrawRectangle(pen, 0, 0, base.Width - 1, base.Height - 1);
+			}
+			else if (this.borderStyle == PluginBorderStyles.Thin)
+			{
+				g.DrawLine(pen, 0, base.Height - 1, base.Width, base.Height - 1);
+			}
+			pen.Dispose();
+		}
 	}
 }

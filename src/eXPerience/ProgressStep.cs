@@ -8,5 +8,39 @@ namespace Shell
 		public ProgressStep()
 		{
 		}
+		public string DisplayName
+		{
+			get { return "Startup"; }
+		}
+		public string GetColorSchemeControlKey()
+		{
+			return "Startup";
+		}
+		public void Reset()
+		{
+			this.Initialize();
+		}
+		public void ExpDialogMod_EventHandler_OnSetFontSchemeStyle(Control sender, EventType eventType, object eventObject)
+		{
+			switch (eventType)
+			{
+			case EventType.AfterDialogInit:
+				SettingsForm.Instance.ShowCheck(SettingsForm.Instance.checkBox1, "Setup done", this.isDone);
+				return;
+			case EventType.CheckedChanged:
+				this.isDone = (bool)eventObject;
+				return;
+			case EventType.OnDialogClose:
+				SettingsForm.SaveValues(eventObject, "SetupDone", this.isDone);
+				return;
+			}
+		}
+		public void Initialize()
+		{
+			this.isDone = SettingsForm.LoadNumber("SetupDone", 0) != 0;
+		}
+		public void Release()
+		{
+		}
 	}
 }

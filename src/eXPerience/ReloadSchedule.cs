@@ -52,5 +52,15 @@ namespace Shell
 		{
 			return this.name;
 		}
+		internal ReloadIntervals Interval
+		{
+			get { return this.interval; }
+			set { this.interval = value; }
+		}
+		internal DateTime NextRun
+		{
+			get { return this.nextRun; }
+			set { this.nextRun = value; }
+		}
 	}
 }

@@ -29,5 +29,58 @@ namespace Shell
 				return this.text;
 			}
 		}
+		private void InitializeSelection()
+		{
+			this.bounds = new Rectangle(0, 0, AppSettings.ScreenWidth, 68);
+			this.clientBounds = new Rectangle(4, 2, this.bounds.Width - 8, 64);
+		}
+		public Rectangle Bounds
+		{
+			get { return this.bounds; }
+		}
+		public IShellHost Host
+		{
+			get { return this.host; }
+			set { this.host = value; }
+		}
+		public void Invalidate()
+		{
+			if (this.host != null)
+			{
+				this.host.HandleUpdate(this);
+			}
+		}
+		public void ClientPanel_ColorScheme_Loaded()
+		{
+			this.Invalidate();
+		}
+		public bool TryRaiseEvent(Control item, EventType eventType, object eventObject)
+		{
+			IShellItem[] modules = AppSettings.Store.Settings.Modules;
+			if (eventType == EventType.ClientPanelAfterPaint)
+			{
+				for (int i = 0; i < modules.Length && i < this.clientBounds.Height / 16; i++)
+				{
+					((Graphics)eventObject).DrawString(modules[i].DisplayName, AppSettings.SmallFont, i == this.selectedIndex ? AppSettings.HighlightBrush : AppSettings.BlackBrush, this.clientBounds.X, this.clientBounds.Y + i * 16);
+				}
+				return true;
+			}
+			MouseEventArgs e = eventObject as MouseEventArgs;
+			if (eventType != EventType.ClientPanelMouseDown || !this.clientBounds.Contains(e.X, e.Y))
+			{
+				return false;
+			}
+			this.selectedIndex = (e.Y - this.clientBounds.Y) / 16;
+			this.Invalidate();
+			return true;
+		}
+		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+		{
+			this.ClientPanel_ColorScheme_Loaded();
+		}
+		public void HandleUpdate(object sender)
+		{
+			this.Invalidate();
+		}
 	}
 }

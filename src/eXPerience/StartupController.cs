@@ -32,11 +32,92 @@ namespace Shell
 		private Toolbar toolbar;
 		private HomeScreen homeScreen;
 		private OrientationSettings orientationSettings;
+		private SplashForm splash;
 		public StartupController(SplashForm splashScreen)
 		{
 			this.InitializeSplash(splashScreen);
 			this.InitializeSteps();
 			SettingsForm.Instance.IsModified = false;
+		}
+		internal IShellItem[] Modules
+		{
+			get
+			{
+				return new IShellItem[] { this.taskBarSettings, this.dockPanel, this.animationController, this.waitStep, this.progressStep, this.themeCatalog, this.themeSettings, this.clockStep, this.toolbar, this.homeScreen, this.orientationSettings };
+			}
+		}
+		internal TaskBarSettings TaskBar
+		{
+			get { return this.taskBarSettings; }
+		}
+		internal Toolbar FastLinks
+		{
+			get { return this.toolbar; }
+		}
+		internal ThemeCatalog dmf
+		{
+			get { return this.themeCatalog; }
+		}
+		public Rectangle Bounds
+		{
+			get { return this.bounds; }
+		}
+		public IShellHost Host
+		{
+			get { return this.host; }
+			set { this.host = value; }
+		}
+		private void InitializeSplash(SplashForm splashScreen)
+		{
+			this.splash = splashScreen;
+			this.bounds = splashScreen.ClientRectangle;
+		}
+		// each settings module loaded, one step of the splash each
+		private void InitializeSteps()
+		{
+			this.taskBarSettings = new TaskBarSettings();
+			this.dockPanel = new DockPanel();
+			this.animationController = new AnimationController();
+			this.waitStep = new WaitStep();
+			this.progressStep = new ProgressStep();
+			this.themeCatalog = new ThemeCatalog();
+			this.themeSettings = new ThemeSettings();
+			this.clockStep = new ClockStep();
+			this.toolbar = new Toolbar();
+			this.homeScreen = new HomeScreen();
+			this.orientationSettings = new OrientationSettings();
+			IShellItem[] modules = this.Modules;
+			foreach (IShellItem item in modules)
+			{
+				this.currentStep++;
+				this.currentItem = item;
+				this.splash.ShowStep(item.DisplayName, this.currentStep * 100 / modules.Length);
+				item.Initialize();
+			}
+		}
+		public void Invalidate()
+		{
+			if (this.host != null)
+			{
+				this.host.HandleUpdate(this);
+			}
+		}
+		public void ClientPanel_ColorScheme_Loaded()
+		{
+			this.Invalidate();
+		}
+		public bool TryRaiseEvent(Control item, EventType eventType, object eventObject)
+		{
+			this.currentItem.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(item, eventType, eventObject);
+			return true;
+		}
+		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+		{
+			this.HandleUpdate(sender);
+		}
+		public void HandleUpdate(object sender)
+		{
+			SettingsForm.Instance.Invalidate();
 		}
 	}
 }

@@ -15,6 +15,15 @@ namespace Shell
 				this.owner = parent;
 				this.tabId = tabID;
 			}
+			public void SetVisible(bool visibility)
+			{
+				this.owner.Visible = visibility;
+			}
+			public void Activate()
+			{
+				this.owner.Visible = false;
+				TaskbarControl.Instance.Activate(this.tabId);
+			}
 		}
 
 		private ShortcutCollection shortcuts;
@@ -25,6 +34,17 @@ namespace Shell
 			this.owner = parent;
 			this.shortcuts = new ShortcutCollection();
 			this.LoadTabs();
+		}
+		// the exit row: Exit to Hard Reset
+		private void LoadTabs()
+		{
+			for (TabID id = TabID.Exit; id <= TabID.HardReset; id++)
+			{
+				TabInfo info = new TabInfo(id);
+				info.VisualState = new TabNavigator.TabPageItem(this.owner, id);
+				this.shortcuts.Add(info);
+			}
+			this.currentTab = this.shortcuts[TabID.Exit];
 		}
 	}
 }

@@ -212,5 +212,313 @@ namespace Shell
 			}
 			base.Invalidate();
 		}
+		// shows the start menu at the start button's corner of the work area, or hides it
+		private void ShowStartMenu()
+		{
+			TaskbarControl menu = TaskbarControl.Instance;
+			menu.Visible = !menu.Visible;
+			switch (AppSettings.Store.Settings.TaskBar.Anchor)
+			{
+			case TaskBarAnchor.Top:
+				menu.Location = new Point(base.Left, base.Bottom);
+				break;
+			case TaskBarAnchor.Bottom:
+				menu.Location = new Point(base.Left, System.Math.Max(0, base.Top - menu.Height));
+				break;
+			case TaskBarAnchor.Left:
+				menu.Location = new Point(base.Right, base.Top);
+				break;
+			case TaskBarAnchor.Right:
+				menu.Location = new Point(base.Left - menu.Width, base.Top);
+				break;
+			}
+			menu.BringToFront();
+			menu.Focus();
+		}
+		private void InitializeLayout()
+		{
+			TaskBarSettings settings = AppSettings.Store.Settings.TaskBar;
+			int scale = AppSettings.UseSmallIcons ? 2 : 1;
+			int size = settings.BarHeight * scale;
+			Bitmap bitmap = new Bitmap(1, 1);
+			Graphics graphics = Graphics.FromImage(bitmap);
+			int tray = settings.ShowClock ? (int)graphics.MeasureString(new System.DateTime(2000, 1, 1, 22, 58, 0).ToShortTimeString(), AppSettings.SmallFont).Width + 12 * scale : 0;
+			graphics.Dispose();
+			bitmap.Dispose();
+			int width = System.Math.Max(size, tray);
+			switch (settings.Anchor)
+			{
+			case TaskBarAnchor.Top:
+				base.Bounds = new Rectangle(0, 0, AppSettings.ScreenWidth, size);
+				break;
+			case TaskBarAnchor.Bottom:
+				base.Bounds = new Rectangle(0, AppSettings.ScreenHeight - size, AppSettings.ScreenWidth, size);
+				break;
+			case TaskBarAnchor.Left:
+				base.Bounds = new Rectangle(0, 0, width, AppSettings.ScreenHeight);
+				break;
+			case TaskBarAnchor.Right:
+				base.Bounds = new Rectangle(AppSettings.ScreenWidth - width, 0, width, AppSettings.ScreenHeight);
+				break;
+			}
+			this.barArea = new Rectangle(0, 0, base.Width, base.Height);
+			bool across = this.barArea.Width > this.barArea.Height;
+			int length = across ? this.barArea.Width : this.barArea.Height;
+			int links = System.Math.Min(AppSettings.Store.Settings.FastLinks.Links.Count, FastLinkList.VisibleCount);
+			int start = settings.ShowStartButton ? (across ? 50 * scale : size) : 0;
+			int desktop = start + 20 * scale;
+			int programs = desktop + (links == 0 ? 0 : (4 + links * 18) * scale);
+			int end = length - (across || tray == 0 ? tray : size);
+			this.startButton = new ImageButton();
+			this.startButton.Bounds = this.Segment(0, start);
+			this.desktopButtonArea = this.Segment(start, desktop);
+			this.linksArea = this.Segment(desktop, programs);
+			this.layout = new TaskbarLayout(this);
+			this.layout.Bounds = this.Segment(programs, end);
+			this.trayBounds = this.Segment(end, length);
+		}
+		private Rectangle Segment(int from, int to)
+		{
+			if (this.barArea.Width > this.barArea.Height)
+			{
+				return new Rectangle(from, 0, to - from, this.barArea.Height);
+			}
+			return new Rectangle(0, from, this.barArea.Width, to - from);
+		}
+		private void InitializeComponents()
+		{
+			TaskBarSettings settings = AppSettings.Store.Settings.TaskBar;
+			this.colors = AppSettings.Store.dvz.dmf.dmu;
+			this.messageHandler = new TaskbarForm.MessageHandler(this);
+			base.Visible = settings.Visibility != TaskBarVisibility.Hidden;
+			if (settings.ShowStartButton)
+			{
+				this.startImage = new Bitmap(this.startButton.Width, this.startButton.Height);
+				this.startPressedImage = new Bitmap(this.startButton.Width, this.startButton.Height);
+				Color color = this.colors[ThemeColors.StartButton];
+				this.DrawStartButton(this.startImage, color);
+				this.DrawStartButton(this.startPressedImage, Color.FromArgb(color.R * 3 / 4, color.G * 3 / 4, color.B * 3 / 4));
+			}
+			if (settings.ShowClock)
+			{
+				this.trayImage = new Bitmap(this.trayBounds.Width, this.trayBounds.Height);
+				Graphics graphics = Graphics.FromImage(this.trayImage);
+				this.brush.Color = this.colors[ThemeColors.SystemBarBody];
+				graphics.FillRectangle(this.brush, 0, 0, this.trayImage.Width, this.trayImage.Height);
+				for (int i = 0; i < 6; i++)
+				{
+					this.pen.Color = this.colors[ThemeColors.SystemBar1 + i];
+					graphics.DrawLine(this.pen, 0, i, this.trayImage.Width - 1, i);
+				}
+				this.pen.Color = this.colors[ThemeColors.SystemBarUnderline];
+				graphics.DrawLine(this.pen, 0, 0, 0, this.trayImage.Height - 1);
+				graphics.Dispose();
+			}
+		}
+		// the colour key around the button lets the bar show through
+		private void DrawStartButton(Bitmap image, Color color)
+		{
+			int height = image.Height;
+			int flag = height / 4;
+			Graphics graphics = Graphics.FromImage(image);
+			graphics.Clear(Color.DarkSalmon);
+			this.brush.Color = color;
+			graphics.FillRectangle(this.brush, 0, 0, image.Width - height / 2, height);
+			graphics.FillEllipse(this.brush, image.Width - height, 0, height - 1, height - 1);
+			Color[] flagColors = new Color[] { Color.OrangeRed, Color.LimeGreen, Color.DodgerBlue, Color.Gold };
+			for (int i = 0; i < 4; i++)
+			{
+				this.brush.Color = flagColors[i];
+				graphics.FillRectangle(this.brush, flag + i % 2 * flag, height / 2 - flag + i / 2 * flag, flag - 1, flag - 1);
+			}
+			if (flag * 3 + 2 + graphics.MeasureString("start", AppSettings.SmallBoldFont).Width <= image.Width)
+			{
+				this.brush.Color = this.colors[ThemeColors.StartButtonText];
+				graphics.DrawString("start", AppSettings.SmallBoldFont, this.brush, flag * 3 + 2, AppSettings.ceg(graphics, height, "start", AppSettings.SmallBoldFont));
+			}
+			graphics.Dispose();
+		}
+		private void ReleaseResources()
+		{
+			Image[] images = new Image[] { this.cachedImage, this.startImage, this.startPressedImage, this.leftImage, this.rightImage, this.trayImage };
+			foreach (Image image in images)
+			{
+				if (image != null)
+				{
+					image.Dispose();
+				}
+			}
+			this.brush.Dispose();
+			this.pen.Dispose();
+		}
+		protected override void OnInvalidated(InvalidateEventArgs e)
+		{
+			this.cachedImage = null;
+			base.OnInvalidated(e);
+		}
+		public Image Picture
+		{
+			get
+			{
+				if (this.cachedImage == null)
+				{
+					Bitmap bitmap = new Bitmap(base.Width, base.Height);
+					Graphics graphics = Graphics.FromImage(bitmap);
+					this.OnPaint(new PaintEventArgs(graphics, this.barArea));
+					graphics.Dispose();
+					bitmap.Dispose();
+				}
+				return this.cachedImage;
+			}
+		}
+		// the desktop button pressed: only it is drawn again, sunk
+		private void DrawBackground(Graphics graphics)
+		{
+			this.DrawItems(graphics, true);
+		}
+		private void DrawCustomImage(Graphics graphics)
+		{
+			graphics.DrawImage(this.leftImage, this.barArea, 0, 0, this.leftImage.Width, this.leftImage.Height, GraphicsUnit.Pixel);
+		}
+		private void DrawHorizontalBar(Graphics graphics, int top, int bottom)
+		{
+			int scale = AppSettings.UseSmallIcons ? 2 : 1;
+			this.brush.Color = this.colors[ThemeColors.TaskBarBody];
+			graphics.FillRectangle(this.brush, 0, top, base.Width, bottom - top);
+			for (int i = 0; i < 5 * scale; i++)
+			{
+				this.pen.Color = this.colors[ThemeColors.TaskBar1 + i / scale];
+				graphics.DrawLine(this.pen, 0, top + i, base.Width - 1, top + i);
+			}
+			this.pen.Color = this.colors[ThemeColors.TaskBarUnderline];
+			graphics.DrawLine(this.pen, 0, bottom - 1, base.Width - 1, bottom - 1);
+		}
+		private void DrawLeftEdge(Graphics graphics)
+		{
+			this.DrawVerticalBar(graphics, base.Width - 1, -1);
+		}
+		// the bar at the right edge
+		private void InitializeLayout(Graphics graphics)
+		{
+			this.DrawVerticalBar(graphics, 0, 1);
+		}
+		// the body, and the light lines from x towards the desktop (step -1 or 1)
+		private void DrawVerticalBar(Graphics graphics, int x, int step)
+		{
+			int scale = AppSettings.UseSmallIcons ? 2 : 1;
+			this.brush.Color = this.colors[ThemeColors.TaskBarBody];
+			graphics.FillRectangle(this.brush, this.barArea);
+			for (int i = 0; i < 5 * scale; i++)
+			{
+				this.pen.Color = this.colors[ThemeColors.TaskBar1 + i / scale];
+				graphics.DrawLine(this.pen, x + step * i, 0, x + step * i, base.Height - 1);
+			}
+		}
+		// the borders at the two sides of the fast links
+		private void DrawSideBorders(Graphics graphics, int top, int bottom)
+		{
+			int inset = AppSettings.UseSmallIcons ? 6 : 3;
+			this.pen.Color = this.colors[ThemeColors.TaskBarUnderline];
+			if (this.barArea.Width > this.barArea.Height)
+			{
+				graphics.DrawLine(this.pen, this.linksArea.Left, top + inset, this.linksArea.Left, bottom - inset);
+				graphics.DrawLine(this.pen, this.linksArea.Right - 1, top + inset, this.linksArea.Right - 1, bottom - inset);
+				return;
+			}
+			graphics.DrawLine(this.pen, inset, this.linksArea.Top, base.Width - inset, this.linksArea.Top);
+			graphics.DrawLine(this.pen, inset, this.linksArea.Bottom - 1, base.Width - inset, this.linksArea.Bottom - 1);
+		}
+		// the desktop button: a small screen, sunk while pressed
+		private void DrawItems(Graphics graphics, bool pressed)
+		{
+			int scale = AppSettings.UseSmallIcons ? 2 : 1;
+			Rectangle area = this.desktopButtonArea;
+			if (pressed || this.isDesktopPressed)
+			{
+				this.brush.Color = this.colors[ThemeColors.TaskBarUnderline];
+				graphics.FillRectangle(this.brush, Rectangle.Inflate(area, -scale, -3 * scale));
+			}
+			Rectangle screen = new Rectangle(area.X + (area.Width - 14 * scale) / 2, area.Y + (area.Height - 12 * scale) / 2, 14 * scale, 12 * scale);
+			graphics.FillRectangle(AppSettings.WhiteBrush, screen);
+			this.brush.Color = this.colors[ThemeColors.StartButton];
+			graphics.FillRectangle(this.brush, screen.X + scale, screen.Y + scale, screen.Width - 2 * scale, screen.Height - 4 * scale);
+		}
+		private void DrawOverlay(Graphics graphics, bool selected)
+		{
+			if (this.trayImage == null)
+			{
+				return;
+			}
+			graphics.DrawImage(this.trayImage, this.trayBounds.X, this.trayBounds.Y);
+			string time = RefreshClock.dtj.ToShortTimeString();
+			Font font = AppSettings.SmallFont;
+			this.brush.Color = this.colors[ThemeColors.SystemBarClock];
+			if (selected)
+			{
+				this.brush.Color = this.colors[ThemeColors.SystemBarClockSelectedBackground];
+				graphics.FillRectangle(this.brush, Rectangle.Inflate(this.trayBounds, -3, -3));
+				this.brush.Color = this.colors[ThemeColors.SystemBarClockSelectedText];
+			}
+			graphics.DrawString(time, font, this.brush, this.trayBounds.X + AppSettings.cef(graphics, this.trayBounds.Width, time, font), this.trayBounds.Y + AppSettings.ceg(graphics, this.trayBounds.Height, time, font));
+		}
+		private void BeginPress()
+		{
+			this.windows = WindowInfo.GetTopLevelWindows();
+			this.pressPending = true;
+			if (Control.MouseButtons == MouseButtons.None)
+			{
+				// a quick tap came up already, while OnMouseDown let the events through
+				this.OnMouseUp(null);
+			}
+		}
+		private void EndPress()
+		{
+			for (int i = 0; i < this.windows.Length; i++)
+			{
+				this.windows[i].Minimize();
+			}
+			this.isDesktopPressed = false;
+		}
+		// a tap on a fast link launches it; the overflow button opens the links that did not fit
+		private bool DrawSideBorders(int x, int y)
+		{
+			if (!AppSettings.HitTest(this.linksBounds, x, y))
+			{
+				return false;
+			}
+			System.Collections.ArrayList links = AppSettings.Store.Settings.FastLinks.Links;
+			int count = System.Math.Min(links.Count, FastLinkList.VisibleCount);
+			int index = this.barArea.Width > this.barArea.Height ? (x - this.linksBounds.X) * count / this.linksBounds.Width : (y - this.linksBounds.Y) * count / this.linksBounds.Height;
+			if (index == count - 1 && links.Count > count)
+			{
+				Rectangle button = this.RectangleToScreen(this.linksBounds);
+				new FastLinkBar(links.GetRange(index, links.Count - index), button).Show();
+				return true;
+			}
+			((ExecutableInfo)links[index]).Execute();
+			return true;
+		}
+		// a tap on the clock shows today's date beside the tray, the clock highlighted meanwhile
+		private bool HandleTrayClick(int x, int y)
+		{
+			if (!AppSettings.HitTest(this.trayBounds, x, y))
+			{
+				return false;
+			}
+			Graphics graphics = base.CreateGraphics();
+			this.DrawOverlay(graphics, true);
+			graphics.Dispose();
+			FastLinkBar.TrackMenu(this.messageHandler.Hwnd, new string[] { RefreshClock.dtj.ToLongDateString() }, base.RectangleToScreen(this.trayBounds));
+			return true;
+		}
+		// WM_MEASUREITEM and WM_DRAWITEM of the tray's menu
+		private void DrawHorizontalBar(ref Microsoft.WindowsCE.Forms.Message msg)
+		{
+			FastLinkBar.MeasureItem(ref msg, null);
+		}
+		private void DrawSideBorders(ref Microsoft.WindowsCE.Forms.Message msg)
+		{
+			FastLinkBar.DrawItem(ref msg, null);
+		}
 	}
 }

@@ -4,5 +4,31 @@ namespace Shell
 {
 	internal class WaitStep : IShellItem
 	{
+		public string DisplayName
+		{
+			get { return "About"; }
+		}
+		public string GetColorSchemeControlKey()
+		{
+			return "About";
+		}
+		public void Reset()
+		{
+		}
+		// Its page names the product and its version; it has no values of its own.
+		public void ExpDialogMod_EventHandler_OnSetFontSchemeStyle(Control sender, EventType eventType, object eventObject)
+		{
+			if (eventType == EventType.AfterDialogInit)
+			{
+				SettingsForm.Instance.noteLabel.Text = AppSettings.ProductName + " " + AppSettings.Version;
+				SettingsForm.Instance.noteLabel.Visible = true;
+			}
+		}
+		public void Initialize()
+		{
+		}
+		public void Release()
+		{
+		}
 	}
 }

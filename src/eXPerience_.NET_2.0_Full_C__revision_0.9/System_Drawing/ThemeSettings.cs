@@ -1,5 +1,7 @@
 namespace Shell
 {
+  using System.Reflection;
+
   internal partial class ThemeSettings : IShellItem
   {
     private string value01;
@@ -33,6 +35,142 @@ namespace Shell
       this.InitializeStep7();
       this.InitializeStep8();
       this.InitializeStep9();
+    }
+
+    // The text of index (Text01..Text18) goes into its field (value01..value18).
+    private void Load(int index, string text)
+    {
+      this.Field(index).SetValue(this, SettingsForm.LoadValue(this.Name(index), text));
+    }
+
+    private string Name(int index)
+    {
+      return "Text" + (index + 1).ToString("00");
+    }
+
+    private FieldInfo Field(int index)
+    {
+      return typeof(ThemeSettings).GetField("value" + (index + 1).ToString("00"), BindingFlags.NonPublic | BindingFlags.Instance);
+    }
+
+    private void InitializeStep1()
+    {
+      this.Load(0, "All Programs");
+      this.Load(1, "My Documents");
+    }
+
+    private void InitializeStep2()
+    {
+      this.Load(2, "My Device");
+      this.Load(3, "Control Panel");
+    }
+
+    private void InitializeStep3()
+    {
+      this.Load(4, "Help");
+      this.Load(5, "Find");
+    }
+
+    private void InitializeStep4()
+    {
+      this.Load(6, "Run");
+      this.Load(7, "Exit");
+    }
+
+    private void InitializeStep5()
+    {
+      this.Load(8, "Power Off");
+      this.Load(9, "Soft Reset");
+    }
+
+    private void InitializeStep6()
+    {
+      this.Load(10, "Safe Exit");
+      this.Load(11, "Hard Reset");
+    }
+
+    private void InitializeStep7()
+    {
+      this.Load(12, "Running Programs");
+      this.Load(13, "Go Today");
+    }
+
+    private void InitializeStep8()
+    {
+      this.Load(14, "Free Memory");
+      this.Load(15, "Screen Orientation");
+    }
+
+    private void InitializeStep9()
+    {
+      this.Load(16, "Main Battery");
+      this.Load(17, "Backup Battery");
+    }
+
+    public string DisplayName
+    {
+      get { return "Texts"; }
+    }
+
+    public string GetColorSchemeControlKey()
+    {
+      return "Texts";
+    }
+
+    public void Reset()
+    {
+      this.Initialize();
+    }
+
+    public void ExpDialogMod_EventHandler_OnSetFontSchemeStyle(System.Windows.Forms.Control sender, eXPerience.EventType eventType, object eventObject)
+    {
+      SettingsForm form = SettingsForm.Instance;
+      switch (eventType)
+      {
+        case eXPerience.EventType.AfterDialogInit:
+          object[] texts = new object[18];
+          for (int i = 0; i < texts.Length; i++)
+          {
+            texts[i] = this.Field(i).GetValue(this);
+          }
+          form.ShowChoice(form.iconLabel, "Text of", form.comboBox2, texts, this.currentIndex);
+          form.textBox1.Text = (string)texts[this.currentIndex];
+          form.ShowRow(form.nameLabel, "New text", form.textBox1);
+          return;
+        case eXPerience.EventType.SelectedIndexChanged:
+          this.currentIndex = (int)eventObject;
+          form.textBox1.Text = (string)this.Field(this.currentIndex).GetValue(this);
+          return;
+        case eXPerience.EventType.TextChanged:
+          this.Field(this.currentIndex).SetValue(this, eventObject);
+          return;
+        case eXPerience.EventType.OnDialogClose:
+          object[] values = new object[36];
+          for (int i = 0; i < 18; i++)
+          {
+            values[i * 2] = this.Name(i);
+            values[i * 2 + 1] = this.Field(i).GetValue(this);
+          }
+          SettingsForm.SaveValues(eventObject, values);
+          return;
+      }
+    }
+
+    public void Initialize()
+    {
+      this.InitializeStep1();
+      this.InitializeStep2();
+      this.InitializeStep3();
+      this.InitializeStep4();
+      this.InitializeStep5();
+      this.InitializeStep6();
+      this.InitializeStep7();
+      this.InitializeStep8();
+      this.InitializeStep9();
+    }
+
+    public void Release()
+    {
     }
   }
 }

@@ -119,5 +119,85 @@ namespace Shell
     private AppSettings()
     {
     }
+
+    internal static Microsoft.Win32.RegistryKey OpenSettingsKey()
+    {
+      return Microsoft.Win32.Registry.CurrentUser.CreateSubKey(RegistryKey.TrimStart('\\'));
+    }
+
+    internal static void LoadSettings()
+    {
+      Microsoft.Win32.RegistryKey key = OpenSettingsKey();
+      IsFirstRun = key.ValueCount == 0;
+      ThemeName = (string)key.GetValue("Theme", ThemeCatalog.ThemeBlueDefault);
+      WallpaperPath = (string)key.GetValue("Wallpaper", "");
+      vgaMode = (eXPerience.VGAModes)(int)key.GetValue("VgaMode", (int)eXPerience.VGAModes.Standard);
+      key.Close();
+    }
+
+    // the files of the theme ThemeName: \Windows\eXPerience\name.xml and its icons
+    internal static void LoadTheme()
+    {
+      string folder = WindowsPath + Path.DirectorySeparatorChar + ProductName + Path.DirectorySeparatorChar;
+      ThemeFile = folder + ThemeName + ".xml";
+      IconsPath = folder + "Icons";
+    }
+
+    // a VGA screen (480 pixels or more on its short side)
+    private static void ApplyScreenMode()
+    {
+      UseSmallIcons = Math.Min(ScreenWidth, ScreenHeight) >= 480;
+    }
+
+    private static int ColorToInt(Color color)
+    {
+      return color.ToArgb();
+    }
+
+    // the Win32 COLORREF, 0x00BBGGRR
+    internal static int ToColorRef(Color color)
+    {
+      return color.R | (color.G << 8) | (color.B << 16);
+    }
+
+    internal static eXPerience.VGAModes VgaMode
+    {
+      get { return vgaMode; }
+    }
+
+    // the last part of the path without its extension
+    internal static string GetDisplayName(string path)
+    {
+      string name = path.Substring(path.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
+      int dot = name.LastIndexOf('.');
+      return dot > 0 ? name.Substring(0, dot) : name;
+    }
+
+    internal static bool HitTest(Rectangle bounds, int x, int y)
+    {
+      return bounds.Contains(x, y);
+    }
+
+    // the x (cef) and y (ceg) that centre the text
+    internal static int cef(Graphics graphics, int width, string text, Font font)
+    {
+      return (width - (int)graphics.MeasureString(text, font).Width) / 2;
+    }
+
+    internal static int ceg(Graphics graphics, int height, string text, Font font)
+    {
+      return (height - (int)graphics.MeasureString(text, font).Height) / 2;
+    }
+
+    internal static IntPtr cef(Control control)
+    {
+      return control.Handle;
+    }
+
+    // draws the icon (size x size) at x, y, through its mask
+    internal static void cef(IntPtr icon, IntPtr hDC, int x, int y, int size)
+    {
+      NativeMethods.DrawIconEx(hDC, x, y, icon, size, size, 0, IntPtr.Zero, 3);
+    }
   }
 }

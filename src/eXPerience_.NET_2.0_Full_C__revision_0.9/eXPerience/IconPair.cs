@@ -11,5 +11,20 @@ namespace Shell
       this.smallIconKey = smallIconkey;
       this.largeIconKey = largeIconKey;
     }
+
+    internal System.IntPtr Handle
+    {
+      get { return ShellUtility.GetIconHandle(System.IO.Path.Combine(AppSettings.IconsPath, this.largeIconKey)); }
+    }
+
+    internal System.Drawing.Image SmallIcon
+    {
+      get { return ShellUtility.GetSmallIcon(System.IO.Path.Combine(AppSettings.IconsPath, this.smallIconKey)); }
+    }
+
+    internal System.Drawing.Image LargeIcon
+    {
+      get { return ShellUtility.GetLargeIcon(System.IO.Path.Combine(AppSettings.IconsPath, this.largeIconKey)); }
+    }
   }
 }

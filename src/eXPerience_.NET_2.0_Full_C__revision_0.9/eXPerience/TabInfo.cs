@@ -15,5 +15,22 @@ namespace Shell
     {
       this.tabId = ID;
     }
+
+    internal eXPerience.TabID ID
+    {
+      get { return this.tabId; }
+    }
+
+    internal IVisualState VisualState
+    {
+      get { return this.visualState; }
+      set { this.visualState = value; }
+    }
+
+    internal object Page
+    {
+      get { return this.tabPage; }
+      set { this.tabPage = value; }
+    }
   }
 }

@@ -204,6 +204,85 @@ namespace Shell
         }
 
         #endregion Constructors
+    
+        #region Methods
+
+        private void je()
+        {
+            this._bounds = new Rectangle(this._columnLeft1, this._rowTop1, this._columnLeft8 + this._cellWidth - this._columnLeft1, this._rowTop6 + this._cellHeight - this._rowTop1);
+        }
+
+        private void jf()
+        {
+            this._textBounds = new Rectangle(this._bounds.Left, this._bounds.Top - 20, this._bounds.Width, 16);
+        }
+
+        #endregion Methods
+
+        #region IShellPanel Members
+
+        public Rectangle Bounds
+        {
+            get
+            {
+                return this._bounds;
+            }
+        }
+
+        public IShellHost Host
+        {
+            get
+            {
+                return this._host;
+            }
+            set
+            {
+                this._host = value;
+            }
+        }
+
+        public void Invalidate()
+        {
+            if (this._host != null)
+            {
+                this._host.HandleUpdate(this);
+            }
+        }
+
+        public void ClientPanel_ColorScheme_Loaded()
+        {
+            this._textColor = AppSettings.Store.dvz.dmf.dmu[eXPerience.ThemeColors.DialogBodyText];
+            this._backgroundBrush.Color = AppSettings.Store.dvz.dmf.dmu[eXPerience.ThemeColors.DialogBackground];
+            this.Invalidate();
+        }
+
+        // Paints its area, framed thick while pressed; a tap inside presses it.
+        public bool TryRaiseEvent(Control item, eXPerience.EventType eventType, object eventObject)
+        {
+            switch (eventType)
+            {
+                case eXPerience.EventType.ClientPanelAfterPaint:
+                    Graphics graphics = (Graphics)eventObject;
+                    Pen pen = new Pen(this._textColor, this._active ? 3 : 1);
+                    graphics.FillRectangle(this._backgroundBrush, this._bounds);
+                    graphics.DrawRectangle(pen, this._bounds);
+                    pen.Dispose();
+                    return true;
+                case eXPerience.EventType.ClientPanelMouseDown:
+                case eXPerience.EventType.MouseUp:
+                    MouseEventArgs e = (MouseEventArgs)eventObject;
+                    if (!this._bounds.Contains(e.X, e.Y))
+                    {
+                        return false;
+                    }
+                    this._active = eventType == eXPerience.EventType.ClientPanelMouseDown;
+                    this.Invalidate();
+                    return true;
+            }
+            return false;
+        }
+
+        #endregion IShellPanel Members
     }
 
     #endregion TrackBarControl class
@@ -281,6 +360,39 @@ namespace Shell
         }
 
         #endregion Nested types
+    
+        #region Methods
+
+        private void jr()
+        {
+            this._comboBox = new ComboBox();
+            this._textBox = new TextBox();
+            this._textBox.Font = AppSettings.MediumFont;
+            this._comboBox.Parent = this;
+            this._textBox.Parent = this;
+            this._textBox.BringToFront();
+        }
+
+        // The text box lies over the combo box but for its arrow (editable style); a chosen item goes into it.
+        private void js()
+        {
+            base.Height = this._comboBox.Height;
+            this._comboBox.Dock = DockStyle.Top;
+            this._textBox.Bounds = new Rectangle(0, 0, base.Width - this._comboBox.Height, this._comboBox.Height);
+            this._textBox.Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right;
+            this._textBox.Visible = this._style == ComboStyle.Editable;
+            this._comboBox.SelectedIndexChanged += new EventHandler(this.OnItemSelected);
+        }
+
+        private void OnItemSelected(object sender, EventArgs e)
+        {
+            if (this._comboBox.SelectedItem != null)
+            {
+                this._textBox.Text = this._comboBox.SelectedItem.ToString();
+            }
+        }
+
+        #endregion Methods
     }
 
     #endregion ComboBoxPanel class
@@ -312,6 +424,79 @@ namespace Shell
         private static readonly ThemedItem _instance = new ThemedItem();
 
         #endregion Constructors
+    
+        #region Layout
+
+        private void kf()
+        {
+            _bounds = new Rectangle(0, 0, AppSettings.ScreenWidth, 36);
+            _textBounds = new Rectangle(4, 18, _bounds.Width - 8, 16);
+            _title = "Theme";
+            _shown = true;
+        }
+
+        #endregion Layout
+
+        #region IShellPanel
+
+        public Rectangle Bounds
+        {
+            get { return _bounds; }
+        }
+
+        public IShellHost Host
+        {
+            get { return _host; }
+            set { _host = value; }
+        }
+
+        public void Invalidate()
+        {
+            if (_host != null)
+            {
+                _host.HandleUpdate(this);
+            }
+        }
+
+        // shows the name of the new theme
+        public void ClientPanel_ColorScheme_Loaded()
+        {
+            _text = AppSettings.Store.dvz.dmf.dmu.Title;
+            Invalidate();
+        }
+
+        // the title on the theme's title color, the text under it while shown; a tap shows or hides the text
+        public bool TryRaiseEvent(Control item, eXPerience.EventType eventType, object eventObject)
+        {
+            IColorSet colors = AppSettings.Store.dvz.dmf.dmu;
+            switch (eventType)
+            {
+                case eXPerience.EventType.ClientPanelAfterPaint:
+                    Graphics graphics = (Graphics)eventObject;
+                    SolidBrush brush = new SolidBrush(colors[eXPerience.ThemeColors.DialogSelectedTitle1]);
+                    graphics.FillRectangle(brush, _bounds.X, _bounds.Y, _bounds.Width, 16);
+                    brush.Color = colors[eXPerience.ThemeColors.DialogSelectedTitleText];
+                    graphics.DrawString(_title, AppSettings.SmallBoldFont, brush, _bounds.X + 4, _bounds.Y + 2);
+                    if (_shown)
+                    {
+                        graphics.DrawString(_text, AppSettings.SmallFont, AppSettings.BlackBrush, _textBounds.X, _textBounds.Y);
+                    }
+                    brush.Dispose();
+                    return true;
+                case eXPerience.EventType.ClientPanelMouseDown:
+                    MouseEventArgs down = (MouseEventArgs)eventObject;
+                    if (!_bounds.Contains(down.X, down.Y))
+                    {
+                        return false;
+                    }
+                    _shown = !_shown;
+                    Invalidate();
+                    return true;
+            }
+            return false;
+        }
+
+        #endregion IShellPanel
     }
 
     #endregion ThemedItem class
@@ -355,6 +540,62 @@ namespace Shell
         }
 
         #endregion Constructors
+    
+        #region Layout
+
+        private void kn()
+        {
+            _bounds = new Rectangle(0, 0, AppSettings.ScreenWidth, 20);
+            _textBounds = new Rectangle(6, 3, _bounds.Width - 12, 14);
+            _font = AppSettings.SmallBoldFont;
+        }
+
+        #endregion Layout
+
+        #region IShellPanel
+
+        public Rectangle Bounds
+        {
+            get { return _bounds; }
+        }
+
+        public IShellHost Host
+        {
+            get { return _host; }
+            set { _host = value; }
+        }
+
+        public void Invalidate()
+        {
+            if (_host != null)
+            {
+                _host.HandleUpdate(this);
+            }
+        }
+
+        public void ClientPanel_ColorScheme_Loaded()
+        {
+            Invalidate();
+        }
+
+        // the theme's name on the start menu's top color; a label leaves taps to others
+        public bool TryRaiseEvent(Control item, eXPerience.EventType eventType, object eventObject)
+        {
+            if (!_visible || eventType != eXPerience.EventType.ClientPanelAfterPaint)
+            {
+                return false;
+            }
+            IColorSet colors = AppSettings.Store.dvz.dmf.dmu;
+            Graphics graphics = (Graphics)eventObject;
+            SolidBrush brush = new SolidBrush(colors[eXPerience.ThemeColors.StartPopupTop1]);
+            graphics.FillRectangle(brush, _bounds);
+            brush.Color = colors[eXPerience.ThemeColors.StartPopupTextGroup1];
+            graphics.DrawString(colors.Title, _font, brush, _textBounds.X, _textBounds.Y);
+            brush.Dispose();
+            return true;
+        }
+
+        #endregion IShellPanel
     }
 
     #endregion ThemedLabel class
@@ -383,6 +624,86 @@ namespace Shell
         }
 
         #endregion Finalizer
+
+        #region Constructors
+
+        public ShellItem()
+        {
+        }
+
+        public ShellItem(String exec, String tag, eXPerience.ExecutableTypes type, Rectangle rectangle)
+        {
+            this._exec = exec;
+            this._tag = tag;
+            this._type = type;
+            this._rectangle = rectangle;
+            this._text = AppSettings.GetDisplayName(exec);
+        }
+
+        #endregion Constructors
+
+        #region Properties
+
+        internal Rectangle dek
+        {
+            get
+            {
+                return this._rectangle;
+            }
+        }
+
+        internal String der
+        {
+            get
+            {
+                return this._exec;
+            }
+        }
+
+        internal String Text
+        {
+            get
+            {
+                return this._text;
+            }
+        }
+
+        internal Image SmallIcon
+        {
+            get
+            {
+                if (this._smallIcon == null)
+                {
+                    this._smallIcon = ShellUtility.GetSmallIcon(this._exec);
+                    this._largeIcon = ShellUtility.GetIconHandle(this._exec);
+                }
+                return this._smallIcon;
+            }
+        }
+
+        #endregion Properties
+
+        #region Methods
+
+        internal void li()
+        {
+            TaskbarControl.Instance.Visible = false;
+            new ExecutableInfo(this._exec, this._tag, this._type).Execute();
+        }
+
+        private void lh()
+        {
+            if (this._smallIcon != null)
+            {
+                this._smallIcon.Dispose();
+            }
+            if (this._largeIcon != IntPtr.Zero)
+            {
+                NativeMethods.DestroyIcon(this._largeIcon);
+            }
+        }
+
+        #endregion Methods
     }
 
     #endregion ShellItem class
@@ -415,6 +736,70 @@ namespace Shell
         }
 
         #endregion Constructors
+    
+        #region Layout
+
+        private void lp()
+        {
+            _bounds = new Rectangle(0, 0, AppSettings.ScreenWidth, 18);
+            _textBounds = new Rectangle(8, 2, _bounds.Width - 16, 14);
+        }
+
+        #endregion Layout
+
+        #region IShellPanel
+
+        public Rectangle Bounds
+        {
+            get { return _bounds; }
+        }
+
+        public IShellHost Host
+        {
+            get { return _host; }
+            set { _host = value; }
+        }
+
+        public void Invalidate()
+        {
+            if (_host != null)
+            {
+                _host.HandleUpdate(this);
+            }
+        }
+
+        public void ClientPanel_ColorScheme_Loaded()
+        {
+            Invalidate();
+        }
+
+        // the text in the start menu's right column colors; a tap on it opens its target (the tag)
+        public bool TryRaiseEvent(Control item, eXPerience.EventType eventType, object eventObject)
+        {
+            IColorSet colors = AppSettings.Store.dvz.dmf.dmu;
+            switch (eventType)
+            {
+                case eXPerience.EventType.ClientPanelAfterPaint:
+                    Graphics graphics = (Graphics)eventObject;
+                    SolidBrush brush = new SolidBrush(colors[eXPerience.ThemeColors.StartPopupRight]);
+                    graphics.FillRectangle(brush, _bounds);
+                    brush.Color = colors[eXPerience.ThemeColors.StartPopupTextGroup3];
+                    graphics.DrawString(_text, AppSettings.SmallFont, brush, _textBounds.X, _textBounds.Y);
+                    brush.Dispose();
+                    return true;
+                case eXPerience.EventType.MouseUp:
+                    MouseEventArgs up = (MouseEventArgs)eventObject;
+                    if (!_bounds.Contains(up.X, up.Y))
+                    {
+                        return false;
+                    }
+                    new ExecutableInfo(_tag, "", eXPerience.ExecutableTypes.File).Execute();
+                    return true;
+            }
+            return false;
+        }
+
+        #endregion IShellPanel
     }
 
     #endregion ThemedMenuItem class
@@ -450,6 +835,32 @@ namespace Shell
         }
 
         #endregion Constructors
+    
+        #region Methods
+
+        private void lw(object sender, EventArgs e)
+        {
+            this._topLiner.Bounds = new Rectangle(0, 0, base.Width, base.Height);
+            this._textLabel.Bounds = new Rectangle(0, 1, base.Width, base.Height - 1);
+        }
+
+        // A section title: its text under a line, grey while not active.
+        private void lx()
+        {
+            this._topLiner.BackColor = Color.Gray;
+            this._textLabel.BackColor = this.BackColor;
+            this._textLabel.ForeColor = this._active ? Color.Black : Color.Gray;
+            base.Height = 18;
+            this.lw(this, EventArgs.Empty);
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            this._textLabel.Text = this.Text;
+            base.OnTextChanged(e);
+        }
+
+        #endregion Methods
     }
 
     internal class HostLabel : Label
@@ -596,6 +1007,41 @@ namespace Shell
             }
         }
         #endregion Events
+
+        #region Properties
+
+        internal bool IsPressed
+        {
+            get { return this._mouseDown; }
+        }
+
+        #endregion Properties
+
+        #region Methods
+
+        private void mt(Graphics graphics, Image image)
+        {
+            Rectangle area = new Rectangle(0, 0, image.Width, image.Height);
+            switch (this._mode)
+            {
+                case eXPerience.ImageMode.Stretch:
+                    area.Size = base.ClientSize;
+                    break;
+                case eXPerience.ImageMode.Center:
+                    area.X = (base.ClientSize.Width - image.Width) / 2;
+                    area.Y = (base.ClientSize.Height - image.Height) / 2;
+                    break;
+                case eXPerience.ImageMode.CenterHorizontal:
+                    area.X = (base.ClientSize.Width - image.Width) / 2;
+                    break;
+                case eXPerience.ImageMode.CenterVertical:
+                    area.Y = (base.ClientSize.Height - image.Height) / 2;
+                    break;
+            }
+            graphics.DrawImage(image, area, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, AppSettings.ColorKeyAttributes);
+        }
+
+        #endregion Methods
     }
 
     #endregion ImageButton class
@@ -632,6 +1078,84 @@ namespace Shell
         }
 
         #endregion Constructors
+    
+        #region Layout
+
+        private void no()
+        {
+            _bounds = new Rectangle(0, 0, AppSettings.ScreenWidth, 32);
+            _textBounds = new Rectangle(6, 2, _bounds.Width - 12, 28);
+        }
+
+        #endregion Layout
+
+        #region IShellPanel
+
+        public Rectangle Bounds
+        {
+            get { return _bounds; }
+        }
+
+        public IShellHost Host
+        {
+            get { return _host; }
+            set { _host = value; }
+        }
+
+        public void Invalidate()
+        {
+            if (_host != null)
+            {
+                _host.HandleUpdate(this);
+            }
+        }
+
+        public void ClientPanel_ColorScheme_Loaded()
+        {
+            Invalidate();
+        }
+
+        // the text over its info line in the start menu's left colors; a tap runs its command with the tag
+        public bool TryRaiseEvent(Control item, eXPerience.EventType eventType, object eventObject)
+        {
+            switch (eventType)
+            {
+                case eXPerience.EventType.ClientPanelAfterPaint:
+                    Graphics graphics = (Graphics)eventObject;
+                    SolidBrush brush = new SolidBrush(AppSettings.Store.dvz.dmf.dmu[eXPerience.ThemeColors.StartPopupLeft]);
+                    graphics.FillRectangle(brush, _bounds);
+                    brush.Color = AppSettings.Store.dvz.dmf.dmu[eXPerience.ThemeColors.StartPopupTextGroup2];
+                    graphics.DrawString(_text, AppSettings.SmallBoldFont, brush, _textBounds.X, _textBounds.Y);
+                    graphics.DrawString(_info, AppSettings.SmallFont, brush, _textBounds.X, _textBounds.Y + _textBounds.Height / 2);
+                    brush.Dispose();
+                    return true;
+                case eXPerience.EventType.MouseUp:
+                    MouseEventArgs up = (MouseEventArgs)eventObject;
+                    if (!_bounds.Contains(up.X, up.Y))
+                    {
+                        return false;
+                    }
+                    new ExecutableInfo(_command, _tag, eXPerience.ExecutableTypes.File).Execute();
+                    return true;
+            }
+            return false;
+        }
+
+        #endregion IShellPanel
+
+        #region IShellHost
+
+        public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+        {
+            Invalidate();
+        }
+
+        public void HandleUpdate(object sender)
+        {
+            Invalidate();
+        }
+
+        #endregion IShellHost
     }
 
     #endregion ThemedEntry class
@@ -697,6 +1221,72 @@ namespace Shell
         }
 
         #endregion Overridden methods
+
+        #region Properties
+
+        internal Int32 Value
+        {
+            set
+            {
+                this._currentValue = value;
+                base.Refresh();
+            }
+        }
+
+        // the frame colour (Empty: gray)
+        private Color dgb
+        {
+            set
+            {
+                Color color = value.IsEmpty ? Color.Gray : value;
+                this._thinLinePen = new Pen(color);
+                this._thickLinePen = new Pen(color, 2);
+            }
+        }
+
+        // the bar colour (Empty: the XP blue)
+        private Color dgc
+        {
+            set
+            {
+                this._fillBrush = new SolidBrush(value.IsEmpty ? Color.FromArgb(0x31, 0x6a, 0xc5) : value);
+            }
+        }
+
+        #endregion Properties
+
+        #region Layout
+
+        // the frame: a rectangle with cut corners around the client area
+        private void om()
+        {
+            Int32 right = Math.Max(base.ClientSize.Width - 1, 2);
+            Int32 bottom = Math.Max(base.ClientSize.Height - 1, 2);
+            this._firstSideCornerLow = new Point(0, bottom - 1);
+            this._firstSideCornerHigh = new Point(0, 1);
+            this._secondSideBegin = new Point(1, 0);
+            this._secondSideEndHigh = new Point(right - 1, 0);
+            this._secondSideEndLow = new Point(right, 1);
+            this._thirdSideBegin = new Point(right, bottom - 1);
+            this._thirdSideEndHigh = new Point(right - 1, bottom);
+            this._thirdSideEndLow = new Point(1, bottom);
+            this._theTriangle = new Point[] { this._firstSideCornerLow, this._firstSideCornerHigh, this._secondSideBegin, this._secondSideEndHigh, this._secondSideEndLow, this._thirdSideBegin, this._thirdSideEndHigh, this._thirdSideEndLow };
+        }
+
+        // the bar: two pixels inside the frame
+        private void oo()
+        {
+            this._height = Math.Max(base.ClientSize.Height - 4, 0);
+        }
+
+        private void ol(object sender, EventArgs e)
+        {
+            this.om();
+            this.oo();
+            base.Invalidate();
+        }
+
+        #endregion Layout
     }
 
     #endregion ProgressIndicator class
@@ -795,6 +1385,45 @@ namespace Shell
         }
 
         #endregion NotifierWindow class
+
+        #region Methods
+
+        // the window the notifications come to
+        private void pp()
+        {
+            this._notifierWindow = new NotifierWindow(this);
+            this._handle = this._notifierWindow.Hwnd;
+        }
+
+        // the windows it passes them on to
+        private void pq()
+        {
+            this._listeners = new ArrayList();
+        }
+
+        private void ps()
+        {
+            this._listeners.Clear();
+            this._handle = IntPtr.Zero;
+        }
+
+        // WM_MEASUREITEM and WM_DRAWITEM go on to each listening window
+        private void po(ref Microsoft.WindowsCE.Forms.Message msg)
+        {
+            foreach (IntPtr listener in this._listeners)
+            {
+                Microsoft.WindowsCE.Forms.Message message = Microsoft.WindowsCE.Forms.Message.Create(listener, msg.Msg, msg.WParam, msg.LParam);
+                Microsoft.WindowsCE.Forms.MessageWindow.SendMessage(ref message);
+                msg.Result = message.Result;
+            }
+        }
+
+        private void pu(ref Microsoft.WindowsCE.Forms.Message msg)
+        {
+            this.po(ref msg);
+        }
+
+        #endregion Methods
     }
 
     #endregion ShellNotifier class
@@ -880,7 +1509,174 @@ namespace Shell
         }
 
         #endregion Events
-    }
+
+        #region Properties
+
+        internal Control Taskbar
+        {
+            get { return this._taskbarForm; }
+        }
+
+        internal StartupController Settings
+        {
+            get { return this._startupController; }
+        }
+
+        #endregion Properties
+
+        #region Methods
+
+        private void qv(SplashForm splashScreen)
+        {
+            this.Bounds = this._parent.ClientRectangle;
+            this._parent.Controls.Add(this);
+            this._startupController = new StartupController(splashScreen);
+            this._taskbarHost = new TaskbarHost();
+        }
+
+        private void rb()
+        {
+            if (this._backgroundImage != null)
+            {
+                this._backgroundImage.Dispose();
+            }
+        }
+
+        #endregion Methods
+
+        #region IShellHost members
+
+        // a new taskbar takes the theme's colours
+        public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+        {
+            this.HandleUpdate(sender);
+        }
+
+        // the desktop fills the shell again and a new taskbar is laid out at its anchor
+        public void HandleUpdate(object sender)
+        {
+            if (this._taskbarForm != null)
+            {
+                this._parent.Controls.Remove(this._taskbarForm);
+                this._taskbarForm.Dispose();
+            }
+            this.Bounds = this._parent.ClientRectangle;
+            this._taskbarForm = new TaskbarForm(this);
+            this._parent.Controls.Add(this._taskbarForm);
+            this._taskbarForm.BringToFront();
+            base.Invalidate();
+        }
+
+        #endregion IShellHost members
+
+        #region Desktop icons
+
+        // the plain desktop (wallpaper or colour); the icons are drawn once GlobalSettings lists any
+        private void qx(PaintEventArgs e)
+        {
+            if (this._items.Count == 0)
+            {
+                this._items = GlobalSettings.Items;
+                if (this._items.Count > 0)
+                {
+                    this.ra(e);
+                    return;
+                }
+            }
+            if (this._backgroundImage != null)
+            {
+                e.Graphics.DrawImage(this._backgroundImage, this.ClientRectangle);
+            }
+            else
+            {
+                e.Graphics.Clear(this.BackColor);
+            }
+        }
+
+        private void ra(PaintEventArgs e)
+        {
+            this.qx(e);
+            Rectangle area = this.IconArea();
+            for (int i = 0; i < this._items.Count; i++)
+            {
+                ExecutableInfo info = (ExecutableInfo)this._items[i];
+                Rectangle cell = GlobalSettings.GetBounds(i, area);
+                if (this._isPressed && info == this._selectedExecutable)
+                {
+                    e.Graphics.FillRectangle(AppSettings.HighlightBrush, cell);
+                }
+                GlobalSettings.Draw(e.Graphics, info, cell);
+            }
+        }
+
+        // the work area under the Today items shown
+        private Rectangle IconArea()
+        {
+            Rectangle area = GlobalState.GetWorkArea();
+            foreach (Control control in this.Controls)
+            {
+                if (control is PluginHost && control.Visible && control.Bottom > area.Top)
+                {
+                    area = Rectangle.FromLTRB(area.Left, control.Bottom, area.Right, area.Bottom);
+                }
+            }
+            return area;
+        }
+
+        private ExecutableInfo IconAt(int x, int y)
+        {
+            Rectangle area = this.IconArea();
+            for (int i = 0; i < this._items.Count; i++)
+            {
+                if (GlobalSettings.GetBounds(i, area).Contains(x, y))
+                {
+                    return (ExecutableInfo)this._items[i];
+                }
+            }
+            return null;
+        }
+
+        // a tap closes the menus and presses the icon under it; released there, the icon launches
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            this.CloseMenus();
+            this._selectedExecutable = this.IconAt(e.X, e.Y);
+            this._isPressed = this._selectedExecutable != null;
+            base.Invalidate();
+            base.OnMouseDown(e);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            if (this._isPressed)
+            {
+                this._isPressed = false;
+                base.Invalidate();
+                if (this.IconAt(e.X, e.Y) == this._selectedExecutable)
+                {
+                    this._selectedExecutable.Execute();
+                }
+            }
+            base.OnMouseUp(e);
+        }
+
+        #endregion Desktop icons
+
+        #region Menus
+
+        // the taskbar menu closes by itself (TrackPopupMenuEx returns once it is done)
+        internal void CloseMenus()
+        {
+            TaskbarControl.Instance.Visible = false;
+        }
+
+        internal void ShowMenu(int x, int y)
+        {
+            ShellMenu.Show(x, y);
+        }
+
+        #endregion Menus
+}
 
     #endregion SplashHost class
 
@@ -956,6 +1752,74 @@ namespace Shell
         }
 
         #endregion TaskbarWindow class
+    
+        #region Methods
+
+        // each enabled item of the device's Today item list, in its order, in a PluginHost that GlobalState puts on the desktop
+        private void sq()
+        {
+            this._taskbarWindow = new TaskbarWindow(this);
+            NativeMethods.SetGlobalMessageHandler(this._taskbarWindow.Hwnd);
+            GlobalState.Instance.Clear();
+            Microsoft.Win32.RegistryKey list = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Today\Items");
+            ArrayList items = new ArrayList();
+            foreach (String name in list == null ? new String[0] : list.GetSubKeyNames())
+            {
+                Microsoft.Win32.RegistryKey key = list.OpenSubKey(name);
+                items.Add(new TodayListItem(key, name));
+                key.Close();
+            }
+            items.Sort();
+            this._todayItems = (TodayListItem[])items.ToArray(typeof(TodayListItem));
+            ArrayList plugins = new ArrayList();
+            foreach (TodayListItem item in this._todayItems)
+            {
+                if (item.IsEnabled)
+                {
+                    PluginHost host = new PluginHost();
+                    host.Load(item);
+                    item.Host = host;
+                    plugins.Add(host);
+                    GlobalState.Instance.Add(item);
+                }
+            }
+            this._plugins = (PluginHost[])plugins.ToArray(typeof(PluginHost));
+            this._started = true;
+        }
+
+        private void ss()
+        {
+            if (this._started)
+            {
+                NativeMethods.ResetTodayHookList();
+                foreach (PluginHost host in this._plugins)
+                {
+                    host.Unload();
+                }
+                this._started = false;
+            }
+        }
+
+        // WM_MEASUREITEM: the item itemID gets its host's width and height
+        private void su(ref Microsoft.WindowsCE.Forms.Message msg)
+        {
+            PluginHost host = this._plugins[System.Runtime.InteropServices.Marshal.ReadInt32(msg.LParam, 8)];
+            System.Runtime.InteropServices.Marshal.WriteInt32(msg.LParam, 12, host.Width);
+            System.Runtime.InteropServices.Marshal.WriteInt32(msg.LParam, 16, host.Height);
+            msg.Result = new IntPtr(1);
+        }
+
+        // WM_DRAWITEM: its host fills the item's background (1125; hDC, rcItem, itemData are a WindowRegionInfo)
+        private void sw(ref Microsoft.WindowsCE.Forms.Message msg)
+        {
+            PluginHost host = this._plugins[System.Runtime.InteropServices.Marshal.ReadInt32(msg.LParam, 8)];
+            IntPtr region = new IntPtr(msg.LParam.ToInt64() + 20 + (IntPtr.Size == 8 ? 4 : 0) + IntPtr.Size);
+            Microsoft.WindowsCE.Forms.Message fill = Microsoft.WindowsCE.Forms.Message.Create(host.MessageHandle, 1125, IntPtr.Zero, region);
+            Microsoft.WindowsCE.Forms.MessageWindow.SendMessage(ref fill);
+            msg.Result = new IntPtr(1);
+        }
+
+        #endregion Methods
     }
 
     #endregion TaskbarHost class
@@ -1123,49 +1987,49 @@ namespace Shell
         protected override void OnMouseDown(MouseEventArgs e)
         {
             // pressed shell items are painted on the next refresh
-            if (AppSettings.cef(this._item1.dek, e.X, e.Y))
+            if (AppSettings.HitTest(this._item1.dek, e.X, e.Y))
             {
                 this._item1Pressed = true;
                 this._repaintPressed = true;
                 Refresh();
                 return;
             }
-            if (AppSettings.cef(this._item2.dek, e.X, e.Y))
+            if (AppSettings.HitTest(this._item2.dek, e.X, e.Y))
             {
                 this._item2Pressed = true;
                 this._repaintPressed = true;
                 Refresh();
                 return;
             }
-            if (AppSettings.cef(this._item3.dek, e.X, e.Y))
+            if (AppSettings.HitTest(this._item3.dek, e.X, e.Y))
             {
                 this._item3Pressed = true;
                 this._repaintPressed = true;
                 Refresh();
                 return;
             }
-            if (AppSettings.cef(this._item4.dek, e.X, e.Y))
+            if (AppSettings.HitTest(this._item4.dek, e.X, e.Y))
             {
                 this._item4Pressed = true;
                 this._repaintPressed = true;
                 Refresh();
                 return;
             }
-            if (AppSettings.cef(this._item5.dek, e.X, e.Y))
+            if (AppSettings.HitTest(this._item5.dek, e.X, e.Y))
             {
                 this._item5Pressed = true;
                 this._repaintPressed = true;
                 Refresh();
                 return;
             }
-            if (AppSettings.cef(this._item6.dek, e.X, e.Y))
+            if (AppSettings.HitTest(this._item6.dek, e.X, e.Y))
             {
                 this._item6Pressed = true;
                 this._repaintPressed = true;
                 Refresh();
                 return;
             }
-            if (AppSettings.cef(this._item7.dek, e.X, e.Y))
+            if (AppSettings.HitTest(this._item7.dek, e.X, e.Y))
             {
                 this._item7Pressed = true;
                 this._repaintPressed = true;
@@ -1174,52 +2038,52 @@ namespace Shell
             }
 
             // buttons act right away
-            if (AppSettings.cef(this._titleLabel.Bounds, e.X, e.Y))
+            if (AppSettings.HitTest(this._titleLabel.Bounds, e.X, e.Y))
             {
                 this.vy();
                 return;
             }
-            if (AppSettings.cef(this._button3.Bounds, e.X, e.Y))
+            if (AppSettings.HitTest(this._button3.Bounds, e.X, e.Y))
             {
                 this.vz();
                 return;
             }
-            if (AppSettings.cef(this._button4.Bounds, e.X, e.Y))
+            if (AppSettings.HitTest(this._button4.Bounds, e.X, e.Y))
             {
                 this.wa();
                 return;
             }
-            if (AppSettings.cef(this._button5.Bounds, e.X, e.Y))
+            if (AppSettings.HitTest(this._button5.Bounds, e.X, e.Y))
             {
                 this.wb();
                 return;
             }
-            if (AppSettings.cef(this._button6.Bounds, e.X, e.Y))
+            if (AppSettings.HitTest(this._button6.Bounds, e.X, e.Y))
             {
                 this.wc();
                 return;
             }
-            if (AppSettings.cef(this._button7.Bounds, e.X, e.Y))
+            if (AppSettings.HitTest(this._button7.Bounds, e.X, e.Y))
             {
                 this.wd();
                 return;
             }
-            if (AppSettings.cef(this._button8.Bounds, e.X, e.Y))
+            if (AppSettings.HitTest(this._button8.Bounds, e.X, e.Y))
             {
                 this.we();
                 return;
             }
-            if (AppSettings.cef(this._extraButton.Bounds, e.X, e.Y))
+            if (AppSettings.HitTest(this._extraButton.Bounds, e.X, e.Y))
             {
                 this.wf();
                 return;
             }
-            if (AppSettings.cef(this._button1.Bounds, e.X, e.Y))
+            if (AppSettings.HitTest(this._button1.Bounds, e.X, e.Y))
             {
                 this.wg();
                 return;
             }
-            if (AppSettings.cef(this._button2.Bounds, e.X, e.Y))
+            if (AppSettings.HitTest(this._button2.Bounds, e.X, e.Y))
             {
                 this.wh();
             }
@@ -1325,6 +2189,564 @@ namespace Shell
         private delegate void RefreshHandler();
 
         #endregion Nested types
+
+        #region Properties
+
+        // sizes at 240 dots; VGA doubles them
+        private const int MenuWidth = 224, TopHeight = 28, BottomHeight = 33, RowHeight = 20, GapHeight = 5;
+
+        internal static TaskbarControl Instance
+        {
+            get
+            {
+                return _instance;
+            }
+        }
+
+        // the highlighted entry; entries the menu does not show are refused
+        internal eXPerience.TabID CurrentTab
+        {
+            get
+            {
+                return this._currentTab;
+            }
+            set
+            {
+                if (value != eXPerience.TabID.StartButton && (value > eXPerience.TabID.PowerOff || this.Entries[(int)value].IsEmpty))
+                {
+                    return;
+                }
+                this._currentTab = value;
+                this._repaintOverlay = true;
+                Refresh();
+            }
+        }
+
+        // the entries' bounds by TabID, StartButton to PowerOff (empty: not shown)
+        private Rectangle[] Entries
+        {
+            get
+            {
+                return new Rectangle[] { Rectangle.Empty, this._titleLabel.Bounds, this._item1.dek, this._item2.dek, this._item3.dek, this._item4.dek, this._item5.dek, this._item6.dek, this._item7.dek, this._extraButton.Bounds, this._button3.Bounds, this._button4.Bounds, this._button5.Bounds, this._button6.Bounds, this._button7.Bounds, this._button8.Bounds, Rectangle.Empty, this._button1.Bounds, this._button2.Bounds };
+            }
+        }
+
+        #endregion Properties
+
+        #region Methods
+
+        // an entry acts as a tap on it; the power choices act at once
+        internal void Activate(eXPerience.TabID tabID)
+        {
+            Rectangle bounds = tabID > eXPerience.TabID.PowerOff ? Rectangle.Empty : this.Entries[(int)tabID];
+            MouseEventArgs tap = new MouseEventArgs(MouseButtons.Left, 1, bounds.X + 1, bounds.Y + 1, 0);
+            switch (tabID)
+            {
+                case eXPerience.TabID.SafeExit: ShellUtility.SafeExit(); return;
+                case eXPerience.TabID.SoftReset: ShellUtility.SoftReset(); return;
+                case eXPerience.TabID.HardReset: this.AskText(tabID); return;
+            }
+            if (bounds.IsEmpty)
+            {
+                this.Visible = false;
+                return;
+            }
+            this.OnMouseDown(tap);
+            this.OnMouseUp(tap);
+        }
+
+        private void va()
+        {
+            String[] texts = new String[] { ShellMenu.ExitLabel, "Turn Off", "My Documents", "My Device", "Control Panel", "Help", "Find", "Run...", "All Programs" };
+            ImageButton[] buttons = new ImageButton[texts.Length];
+            for (int i = 0; i < texts.Length; i++)
+            {
+                buttons[i] = new ImageButton();
+                buttons[i].Text = texts[i];
+            }
+            this._button1 = buttons[0];
+            this._button2 = buttons[1];
+            this._button3 = buttons[2];
+            this._button4 = buttons[3];
+            this._button5 = buttons[4];
+            this._button6 = buttons[5];
+            this._button7 = buttons[6];
+            this._button8 = buttons[7];
+            this._extraButton = buttons[8];
+            this._titleLabel = new Label();
+            base.Visible = false;
+            this._visibleChanged = new RefreshHandler(this.vr);
+            AppSettings.Store.Controls.Add(this);
+        }
+
+        // owner name, links (fast links default to the taskbar's), layout, theme colours
+        private void vr()
+        {
+            int s = Math.Max(1, Math.Min(AppSettings.ScreenWidth, AppSettings.ScreenHeight) / 240);
+            int width = MenuWidth * s, row = RowHeight * s, gap = GapHeight * s, left = width * 11 / 20, top = (TopHeight + 2) * s;
+            ArrayList fastLinks = AppSettings.Store.Settings.FastLinks.Links;
+            ShellItem[] items = new ShellItem[7];
+            ImageButton[] buttons = new ImageButton[] { this._button3, this._button4, this._button5, this._button6, this._button7, this._button8 };
+            this._titleLabel.Text = (String)Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\ControlPanel\Owner", "Name", null) ?? "Owner";
+            Microsoft.Win32.RegistryKey key = AppSettings.OpenSettingsKey();
+            for (int i = 0; i < 7; i++)
+            {
+                String target = (String)key.GetValue(i < 4 ? "StartFastLink" + (i + 1) : "StartRecentLink" + (i - 3), i < 4 && i < fastLinks.Count ? fastLinks[i].ToString() : "");
+                items[i] = new ShellItem(target, "", Directory.Exists(target) ? eXPerience.ExecutableTypes.Folder : eXPerience.ExecutableTypes.File, target.Length == 0 ? Rectangle.Empty : new Rectangle(0, top + i * row + (i < 4 ? 0 : gap), left, row));
+            }
+            key.Close();
+            this._item1 = items[0];
+            this._item2 = items[1];
+            this._item3 = items[2];
+            this._item4 = items[3];
+            this._item5 = items[4];
+            this._item6 = items[5];
+            this._item7 = items[6];
+            for (int i = 0; i < buttons.Length; i++)
+            {
+                buttons[i].Bounds = new Rectangle(left, top + 2 * s + i * row + Math.Min(2, Math.Max(0, i - 1)) * gap, width - left, row);
+            }
+            this.Size = new Size(width, top + 8 * row + 2 * gap + (2 + BottomHeight) * s);
+            this._titleBounds = new Rectangle(0, 0, width, TopHeight * s);
+            this._titleLabel.Bounds = new Rectangle(4 * s, 2 * s, width - 8 * s, (TopHeight - 4) * s);
+            this._extraButton.Bounds = new Rectangle(0, top + 7 * row + 2 * gap, left, row);
+            this._button1.Bounds = new Rectangle(width - 112 * s, this.Height - (BottomHeight - 6) * s, 52 * s, 22 * s);
+            this._button2.Bounds = new Rectangle(width - 58 * s, this._button1.Top, 54 * s, 22 * s);
+            this._colors = AppSettings.Store.dvz.dmf.dmu;
+            this._currentTab = eXPerience.TabID.StartButton;
+            this._hostWindow.Invalidate();
+        }
+
+        private void vg()
+        {
+            this._textBrush.Dispose();
+            this._linePen.Dispose();
+        }
+
+        #endregion Methods
+
+        #region Painting
+
+        private void vj(Graphics g)
+        {
+            Boolean[] pressed = new Boolean[] { this._item1Pressed, this._item2Pressed, this._item3Pressed, this._item4Pressed, this._item5Pressed, this._item6Pressed, this._item7Pressed };
+            ShellItem[] items = new ShellItem[] { this._item1, this._item2, this._item3, this._item4, this._item5, this._item6, this._item7 };
+            for (int i = 0; i < items.Length; i++)
+            {
+                if (pressed[i])
+                {
+                    this.ut(g, items[i], true);
+                }
+            }
+        }
+
+        // the menu again, its highlighted entry changed (DrawEntry)
+        private void uw(Graphics g)
+        {
+            this._repaintOverlay = false;
+            this._hostWindow.dua = null;
+            this.OnPaint(new PaintEventArgs(g, base.ClientRectangle));
+        }
+
+        // the top band's 27 lines; the bottom band's 33 (vt)
+        private void ux(Graphics g)
+        {
+            int s = this.Width / MenuWidth;
+            for (int i = 0; i < 27; i++)
+            {
+                this._textBrush.Color = this._colors[eXPerience.ThemeColors.StartPopupTop1 + i];
+                g.FillRectangle(this._textBrush, 0, i * s, this.Width, s);
+            }
+        }
+
+        private void vt(Graphics g)
+        {
+            int s = this.Width / MenuWidth;
+            for (int i = 0; i < 33; i++)
+            {
+                this._textBrush.Color = this._colors[eXPerience.ThemeColors.StartPopupBottom1 + i];
+                g.FillRectangle(this._textBrush, 0, this.Height - (BottomHeight - i) * s, this.Width, s);
+            }
+        }
+
+        private void vw(Graphics g)
+        {
+            this._linePen.Color = this._colors[eXPerience.ThemeColors.StartPopupTopLiner];
+            g.DrawLine(this._linePen, 0, this._titleBounds.Bottom - 1, this.Width, this._titleBounds.Bottom - 1);
+        }
+
+        private void vx(Graphics g)
+        {
+            this._linePen.Color = this._colors[eXPerience.ThemeColors.DialogBorder];
+            g.DrawRectangle(this._linePen, 0, 0, this.Width - 1, this.Height - 1);
+        }
+
+        private void uy(Graphics g)
+        {
+            this._textBrush.Color = this._colors[eXPerience.ThemeColors.StartPopupLeft];
+            g.FillRectangle(this._textBrush, 0, this._titleBounds.Bottom, this._button3.Left, this.Height);
+        }
+
+        private void uz(Graphics g)
+        {
+            this._textBrush.Color = this._colors[eXPerience.ThemeColors.StartPopupRight];
+            g.FillRectangle(this._textBrush, this._button3.Left, this._titleBounds.Bottom, this.Width, this.Height);
+            this._linePen.Color = this._colors[eXPerience.ThemeColors.StartPopupRightBorder];
+            g.DrawLine(this._linePen, this._button3.Left, this._titleBounds.Bottom, this._button3.Left, this.Height);
+        }
+
+        // separators: left column (vv), right column (vu)
+        private void vv(Graphics g)
+        {
+            int y = this._extraButton.Top - this._extraButton.Height / 8;
+            this._linePen.Color = this._colors[eXPerience.ThemeColors.StartPopupLeftSeparator];
+            g.DrawLine(this._linePen, 4, y, this._extraButton.Right - 4, y);
+            y -= this._extraButton.Height * 13 / 4;
+            g.DrawLine(this._linePen, 4, y, this._extraButton.Right - 4, y);
+        }
+
+        private void vu(Graphics g)
+        {
+            int y = this._button4.Bottom + this._button4.Height / 8;
+            this._linePen.Color = this._colors[eXPerience.ThemeColors.StartPopupRightSeparator];
+            g.DrawLine(this._linePen, this._button4.Left + 4, y, this._button4.Right - 4, y);
+            y = this._button5.Bottom + this._button5.Height / 8;
+            g.DrawLine(this._linePen, this._button5.Left + 4, y, this._button5.Right - 4, y);
+        }
+
+        private void ut(Graphics g, ShellItem item, Boolean pressed)
+        {
+            if (!item.dek.IsEmpty)
+            {
+                this.DrawEntry(g, item.dek, item.Text, item.SmallIcon, 1, pressed, AppSettings.SmallFont);
+            }
+        }
+
+        private void ut(Graphics g, Boolean pressed)
+        {
+            Rectangle bounds = this._extraButton.Bounds;
+            int x = bounds.Right - bounds.Height, y = bounds.Top + bounds.Height / 2, d = bounds.Height / 4;
+            this.DrawEntry(g, bounds, this._extraButton.Text, null, 1, pressed, AppSettings.SmallBoldFont);
+            g.FillPolygon(this._textBrush, new Point[] { new Point(x, y - d), new Point(x, y + d), new Point(x + d, y) });
+        }
+
+        private void uu(Graphics g, Boolean pressed)
+        {
+            this.DrawButton(g, this._button3, 2, pressed);
+        }
+
+        private void uv(Graphics g, Boolean pressed)
+        {
+            this.DrawButton(g, this._button4, 2, pressed);
+        }
+
+        private void uw(Graphics g, Boolean pressed)
+        {
+            this.DrawButton(g, this._button5, 2, pressed);
+        }
+
+        private void ux(Graphics g, Boolean pressed)
+        {
+            this.DrawButton(g, this._button6, 2, pressed);
+        }
+
+        private void uy(Graphics g, Boolean pressed)
+        {
+            this.DrawButton(g, this._button7, 2, pressed);
+        }
+
+        private void uz(Graphics g, Boolean pressed)
+        {
+            this.DrawButton(g, this._button8, 2, pressed);
+        }
+
+        private void vu(Graphics g, Boolean pressed)
+        {
+            this.DrawButton(g, this._button1, 0, pressed);
+        }
+
+        private void vv(Graphics g, Boolean pressed)
+        {
+            this.DrawButton(g, this._button2, 0, pressed);
+        }
+
+        private void DrawButton(Graphics g, ImageButton button, int group, Boolean pressed)
+        {
+            this.DrawEntry(g, button.Bounds, button.Text, null, group, pressed, AppSettings.SmallFont);
+        }
+
+        private void vt(Graphics g, Boolean selected)
+        {
+            this.DrawEntry(g, this._titleLabel.Bounds, this._titleLabel.Text, null, 0, selected, AppSettings.MediumBoldFont);
+        }
+
+        // group 0: the bands, 1: left column, 2: right column; pressed or highlighted (CurrentTab)
+        private void DrawEntry(Graphics g, Rectangle bounds, String text, Image icon, int group, Boolean pressed, Font font)
+        {
+            int size = bounds.Height * 4 / 5, x = bounds.X + bounds.Height / 5;
+            pressed |= bounds == this.Entries[(int)this._currentTab];
+            this._textBrush.Color = this._colors[eXPerience.ThemeColors.StartPopupSelectedBackground1 + 2 * group];
+            if (pressed)
+            {
+                g.FillRectangle(this._textBrush, bounds);
+            }
+            if (icon != null)
+            {
+                g.DrawImage(icon, new Rectangle(x, bounds.Y + bounds.Height / 10, size, size), 0, 0, icon.Width, icon.Height, GraphicsUnit.Pixel, AppSettings.ColorKeyAttributes);
+                x += bounds.Height;
+            }
+            this._textBrush.Color = this._colors[pressed ? eXPerience.ThemeColors.StartPopupSelectedText1 + 2 * group : eXPerience.ThemeColors.StartPopupTextGroup1 + group];
+            float height = g.MeasureString(text, font).Height;
+            g.DrawString(text, font, this._textBrush, new RectangleF(x, bounds.Y + (bounds.Height - height) / 2, bounds.Right - x, height));
+        }
+
+        public void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea)
+        {
+            this.OnPaint(new PaintEventArgs(g, RotatedArea));
+        }
+
+        // the arrow keys reach TabManager.wn instead of moving the focus
+        protected override Boolean IsInputKey(Keys keyData)
+        {
+            return true;
+        }
+
+        #endregion Painting
+
+        #region Taps
+
+        private void vy()
+        {
+            this._pendingAction10 = true;
+            this.Visible = false;
+            SettingsForm.Instance.ShowScreen();
+        }
+
+        // buttons show pressed, then act in OnMouseUp
+        private void vz()
+        {
+            this._pendingAction2 = true;
+            this.CurrentTab = eXPerience.TabID.MyDocuments;
+        }
+
+        private void wa()
+        {
+            this._pendingAction3 = true;
+            this.CurrentTab = eXPerience.TabID.MyDevice;
+        }
+
+        private void wb()
+        {
+            this._pendingAction4 = true;
+            this.CurrentTab = eXPerience.TabID.ControlPanel;
+        }
+
+        private void wc()
+        {
+            this._pendingAction5 = true;
+            this.CurrentTab = eXPerience.TabID.Help;
+        }
+
+        private void wd()
+        {
+            this._pendingAction6 = true;
+            this.CurrentTab = eXPerience.TabID.Find;
+        }
+
+        private void we()
+        {
+            this._pendingAction7 = true;
+            this.CurrentTab = eXPerience.TabID.Run;
+        }
+
+        private void wf()
+        {
+            this._pendingAction1 = true;
+            this.CurrentTab = eXPerience.TabID.AllPrograms;
+        }
+
+        private void wg()
+        {
+            this._pendingAction8 = true;
+            this.CurrentTab = eXPerience.TabID.Exit;
+        }
+
+        private void wh()
+        {
+            this._pendingAction9 = true;
+            this.CurrentTab = eXPerience.TabID.PowerOff;
+        }
+
+        // the target first among the recent links
+        private void vt(String target)
+        {
+            ArrayList links = new ArrayList(new String[] { target, this._item5.der, this._item6.der, this._item7.der });
+            int last = links.LastIndexOf(target);
+            links.RemoveAt(last > 0 ? last : 3);
+            Microsoft.Win32.RegistryKey key = AppSettings.OpenSettingsKey();
+            for (int i = 0; i < 3; i++)
+            {
+                key.SetValue("StartRecentLink" + (i + 1), links[i]);
+            }
+            key.Close();
+            this.vr();
+        }
+
+        // All Programs: pick one of the start menu folder's programs
+        private void vn()
+        {
+            Microsoft.Win32.RegistryKey key = AppSettings.OpenSettingsKey();
+            String folder = Path.Combine(AppSettings.WindowsPath, "Start Menu");
+            switch ((eXPerience.StartMenuSource)(int)key.GetValue("StartMenuSource", 0))
+            {
+                case eXPerience.StartMenuSource.ProgramsPath: folder = Path.Combine(folder, "Programs"); break;
+                case eXPerience.StartMenuSource.CustomPath: folder = (String)key.GetValue("StartMenuPath", folder); break;
+            }
+            key.Close();
+            ArrayList programs = new ArrayList();
+            IntPtr menu = NativeMethods.CreatePopupMenu();
+            this.AddPrograms(new DirectoryInfo(folder), programs, menu);
+            int pick = this.TrackMenu(menu, this._extraButton);
+            if (pick > 0)
+            {
+                this.Open((String)programs[pick - 1], "", eXPerience.ExecutableTypes.File);
+                this.vt((String)programs[pick - 1]);
+            }
+        }
+
+        // subfolders as submenus, then the programs (id: index + 1)
+        private void AddPrograms(DirectoryInfo folder, ArrayList programs, IntPtr menu)
+        {
+            if (!folder.Exists)
+            {
+                return;
+            }
+            FileInfo[] files = folder.GetFiles();
+            DirectoryInfo[] folders = folder.GetDirectories();
+            Array.Sort(files, new FileNameComparer());
+            Array.Sort(folders, new FileNameComparer());
+            foreach (DirectoryInfo child in folders)
+            {
+                IntPtr submenu = NativeMethods.CreatePopupMenu();
+                this.AddPrograms(child, programs, submenu);
+                NativeMethods.AppendMenu(menu, 0x10, submenu, child.Name);
+            }
+            foreach (FileInfo file in files)
+            {
+                programs.Add(file.FullName);
+                NativeMethods.AppendMenu(menu, 0, (IntPtr)programs.Count, Path.GetFileNameWithoutExtension(file.Name));
+            }
+        }
+
+        // the chosen entry's id, 0 for none; the menu closes
+        private int TrackMenu(IntPtr menu, Control button)
+        {
+            Point point = this.PointToScreen(new Point(button.Right, button.Top));
+            int pick = NativeMethods.TrackPopupMenuEx(menu, 0x100, point.X, point.Y, this.Handle, IntPtr.Zero); // TPM_RETURNCMD
+            NativeMethods.DestroyMenu(menu);
+            this.Visible = false;
+            return pick;
+        }
+
+        private void Open(String target, String arguments, eXPerience.ExecutableTypes type)
+        {
+            new ShellItem(target, arguments, type, Rectangle.Empty).li();
+        }
+
+        private void vh()
+        {
+            this.Open(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "", eXPerience.ExecutableTypes.Folder);
+        }
+
+        private void vi()
+        {
+            this.Open(Path.DirectorySeparatorChar.ToString(), "", eXPerience.ExecutableTypes.Folder);
+        }
+
+        private void vp()
+        {
+            this.Open(Path.Combine(AppSettings.WindowsPath, "ctlpnl.exe"), "", eXPerience.ExecutableTypes.File);
+        }
+
+        private void vk()
+        {
+            this.Open(Path.Combine(AppSettings.WindowsPath, "peghelp.exe"), "", eXPerience.ExecutableTypes.File);
+        }
+
+        private void vl()
+        {
+            this.Open(Path.Combine(AppSettings.WindowsPath, "shfind.exe"), "", eXPerience.ExecutableTypes.File);
+        }
+
+        private void vo()
+        {
+            this.AskText(eXPerience.TabID.Run);
+        }
+
+        private void vq()
+        {
+            AppSettings.Store.Close();
+        }
+
+        // Turn Off
+        private void vm()
+        {
+            String[] texts = new String[] { ShellMenu.PowerOffLabel, ShellMenu.SafeExitLabel, ShellMenu.SoftResetLabel, "Hard Reset" };
+            IntPtr menu = NativeMethods.CreatePopupMenu();
+            for (int i = 0; i < texts.Length; i++)
+            {
+                NativeMethods.AppendMenu(menu, 0, (IntPtr)(int)(eXPerience.TabID.PowerOff + i), texts[i]);
+            }
+            int pick = this.TrackMenu(menu, this._button2);
+            if (pick == (int)eXPerience.TabID.PowerOff)
+            {
+                ShellUtility.PowerOff();
+            }
+            else if (pick > 0)
+            {
+                this.Activate((eXPerience.TabID)pick);
+            }
+        }
+
+        // a line to type into where the menu was: a command line (Run) or the password (Hard Reset)
+        private void AskText(eXPerience.TabID tabID)
+        {
+            TextBox box = new TextBox();
+            this.Visible = false;
+            box.Bounds = new Rectangle(this.Left, this.Top, this.Width, this._titleBounds.Height);
+            box.PasswordChar = tabID == eXPerience.TabID.Run ? '\0' : '*';
+            box.Tag = tabID;
+            box.KeyDown += new KeyEventHandler(this.OnPromptKeyDown);
+            AppSettings.Store.Controls.Add(box);
+            box.BringToFront();
+            box.Focus();
+        }
+
+        // Enter acts, Escape drops the line
+        private void OnPromptKeyDown(object sender, KeyEventArgs e)
+        {
+            TextBox box = (TextBox)sender;
+            if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape)
+            {
+                AppSettings.Store.Controls.Remove(box);
+            }
+            if (e.KeyCode != Keys.Enter)
+            {
+                return;
+            }
+            String arguments;
+            if ((eXPerience.TabID)box.Tag == eXPerience.TabID.Run)
+            {
+                this.Open(ExecutableInfo.SplitCommandLine(box.Text, out arguments), arguments, eXPerience.ExecutableTypes.File);
+            }
+            else if (box.Text == (String)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER" + AppSettings.RegistryKey, eXPerience.Password.HardReset + "Password", ""))
+            {
+                NativeMethods.SetCleanRebootFlag();
+                ShellUtility.SoftReset();
+            }
+        }
+
+        #endregion Taps
     }
 
     #endregion TaskbarControl class
@@ -1353,10 +2775,16 @@ namespace Shell
 
         #region Nested classes
 
+        // going back to the start button closes the menu
         private class StartTab : IRefreshable
         {
             public StartTab()
             {
+            }
+
+            public void Refresh()
+            {
+                TaskbarControl.Instance.Visible = false;
             }
         }
 
@@ -1365,12 +2793,27 @@ namespace Shell
             public ProgramsTab()
             {
             }
+
+            public void Refresh()
+            {
+                TaskbarControl.Instance.Activate(eXPerience.TabID.AllPrograms);
+            }
         }
 
         private class SettingsTab : IVisualState
         {
             public SettingsTab()
             {
+            }
+
+            public void SetVisible(bool visibility)
+            {
+                TaskbarControl.Instance.CurrentTab = visibility ? eXPerience.TabID.UserName : eXPerience.TabID.StartButton;
+            }
+
+            public void Activate()
+            {
+                TaskbarControl.Instance.Activate(eXPerience.TabID.UserName);
             }
         }
 
@@ -1382,10 +2825,97 @@ namespace Shell
             {
                 this._tabID = tabID;
             }
+
+            public void SetVisible(bool visibility)
+            {
+                TaskbarControl.Instance.CurrentTab = visibility ? this._tabID : eXPerience.TabID.StartButton;
+            }
+
+            public void Activate()
+            {
+                TaskbarControl.Instance.Activate(this._tabID);
+            }
         }
 
         #endregion Nested classes
+
+        #region Methods
+
+        // arrows move, Enter acts, Escape closes (Right on All Programs opens it)
+        internal void wn(object sender, KeyEventArgs e)
+        {
+            TaskbarControl menu = TaskbarControl.Instance;
+            if (!menu.Visible)
+            {
+                return;
+            }
+            this._currentTab = this._shortcuts[menu.CurrentTab];
+            switch (e.KeyCode)
+            {
+                case Keys.Up:
+                case Keys.Left:
+                    this.MoveSelection(-1);
+                    break;
+                case Keys.Right:
+                    if (this._currentTab.ID == eXPerience.TabID.AllPrograms)
+                    {
+                        ((IRefreshable)this._currentTab.Page).Refresh();
+                        break;
+                    }
+                    this.MoveSelection(1);
+                    break;
+                case Keys.Down:
+                    this.MoveSelection(1);
+                    break;
+                case Keys.Enter:
+                    this._currentTab.VisualState.Activate();
+                    break;
+                case Keys.Escape:
+                    ((IRefreshable)this._shortcuts[eXPerience.TabID.StartButton].Page).Refresh();
+                    break;
+                default:
+                    return;
+            }
+            e.Handled = true;
+        }
+
+        // to the next entry the menu shows (the start button, highlighting none, is one)
+        private void MoveSelection(int step)
+        {
+            int count = (int)eXPerience.TabID.Cancel + 1;
+            TabInfo next = this._currentTab;
+            do
+            {
+                next = this._shortcuts[(eXPerience.TabID)(((int)next.ID + step + count) % count)];
+                next.VisualState.SetVisible(true);
+            }
+            while (TaskbarControl.Instance.CurrentTab != next.ID);
+            this._currentTab = next;
+        }
+
+        private void wl()
+        {
+            for (eXPerience.TabID id = eXPerience.TabID.StartButton; id <= eXPerience.TabID.Cancel; id++)
+            {
+                TabInfo info = new TabInfo(id);
+                info.VisualState = id == eXPerience.TabID.UserName ? (IVisualState)new SettingsTab() : new TabItem(id);
+                this._shortcuts.Add(info);
+            }
+            this._shortcuts[eXPerience.TabID.StartButton].Page = new StartTab();
+            this._shortcuts[eXPerience.TabID.AllPrograms].Page = new ProgramsTab();
+        }
+
+        #endregion Methods
     }
 
     #endregion TabManager class
+
+    #region ef class
+
+    // the source of the shell's notifications
+    internal class ef
+    {
+    }
+
+    #endregion ef class
 }

@@ -43,6 +43,201 @@ namespace Shell
         }
 
         #endregion ToString
+    
+        #region Name
+
+        protected internal string dcx
+        {
+            set { _name = value; }
+        }
+
+        public string Title
+        {
+            get { return _name; }
+            set { _name = value; }
+        }
+
+        public string InternalName
+        {
+            get { return _name; }
+            set { _name = value; }
+        }
+
+        #endregion Name
+
+        #region Colors
+
+        private const int ColorCount = (int)ThemeColors.StartPopupBottom33 + 1;
+
+        private Color[] _colors = new Color[ColorCount]; // computed by gh, gi or gj
+
+        public Color this[ThemeColors clr]
+        {
+            get { return ColorOverrides.ContainsKey(clr) ? (Color)ColorOverrides[clr] : _colors[(int)clr]; }
+            set { ColorOverrides[clr] = value; }
+        }
+
+        public Color this[int clrIndex]
+        {
+            get { return this[(ThemeColors)clrIndex]; }
+            set { this[(ThemeColors)clrIndex] = value; }
+        }
+
+        public void Clone(IColorSet target)
+        {
+            for (int i = 0; i < ColorCount; i++)
+            {
+                target[i] = this[i];
+            }
+        }
+
+        public void Clone(Color color)
+        {
+            for (int i = 0; i < ColorCount; i++)
+            {
+                this[i] = color;
+            }
+        }
+
+        public void SetBackColor(Color color)
+        {
+            SetColors("Back", color);
+        }
+
+        public void SetTextColor(Color color)
+        {
+            SetColors("Text", color);
+        }
+
+        public void SetBorderColor(Color color)
+        {
+            SetColors("Border", color);
+        }
+
+        public void SetHighlightColor(Color color)
+        {
+            SetColors("Highlight", color);
+        }
+
+        // the kind read from each color's name
+        private void SetColors(string kind, Color color)
+        {
+            for (int i = 0; i < ColorCount; i++)
+            {
+                string name = ((ThemeColors)i).ToString();
+                string nameKind = name.IndexOf("Selected") >= 0 && name.IndexOf("Background") >= 0 ? "Highlight"
+                    : name.IndexOf("Text") >= 0 || name.EndsWith("Clock") ? "Text"
+                    : name.IndexOf("Border") >= 0 || name.IndexOf("Separator") >= 0 || name.ToLower().IndexOf("line") >= 0 ? "Border" : "Back";
+                if (nameKind == kind)
+                {
+                    this[i] = color;
+                }
+            }
+        }
+
+        #endregion Colors
+
+        #region Styles
+
+        // Blue's style
+        protected internal void gh()
+        {
+            Compute(20, 35, 100, 85, true);
+        }
+
+        // the light schemes
+        protected internal void gi()
+        {
+            Compute(50, 20, 100, 70, false);
+        }
+
+        // the dark schemes
+        protected internal void gj()
+        {
+            Compute(0, 45, 50, 75, false);
+        }
+
+        // every ThemeColors value from the levels (body) and the accent, mixed by the percents given
+        private void Compute(int highWhite, int lowBlack, int trayAccent, int paleWhite, bool paleFromBody)
+        {
+            Color body = Color.FromArgb(RedLevel, GreenLevel, BlueLevel);
+            Color accent = Color.FromArgb(AccentRed, AccentGreen, AccentBlue);
+            Color high = Mix(accent, Color.White, highWhite);
+            Color low = Mix(body, Color.Black, lowBlack);
+            Color tray = Mix(body, accent, trayAccent);
+            Color pale = Mix(paleFromBody ? body : accent, Color.White, paleWhite);
+            Color[] c = _colors;
+            c[(int)ThemeColors.StartButton] = Color.FromArgb(58, 152, 58);
+            c[(int)ThemeColors.StartButtonText] = Color.White;
+            c[(int)ThemeColors.ButtonBackground] = pale;
+            c[(int)ThemeColors.ButtonText] = Mix(low, Color.Black, 30);
+
+            c[(int)ThemeColors.TaskBar1] = low;
+            Ramp(ThemeColors.TaskBar2, 4, high, Mix(high, body, 75));
+            c[(int)ThemeColors.TaskBarBody] = body;
+            c[(int)ThemeColors.TaskBarUnderline] = low;
+
+            c[(int)ThemeColors.SystemBar1] = low;
+            Ramp(ThemeColors.SystemBar2, 5, Mix(tray, Color.White, 40), tray);
+            c[(int)ThemeColors.SystemBarBody] = tray;
+            c[(int)ThemeColors.SystemBarUnderline] = Mix(tray, Color.Black, 30);
+            c[(int)ThemeColors.SystemBarClock] = tray.R + tray.G + tray.B > 540 ? Color.Black : Color.White;
+            c[(int)ThemeColors.SystemBarClockSelectedBackground] = Mix(tray, Color.Black, 30);
+            c[(int)ThemeColors.SystemBarClockSelectedText] = Color.White;
+
+            c[(int)ThemeColors.DialogBorder] = Mix(body, Color.White, 50);
+            c[(int)ThemeColors.DialogSelectedBorder] = body;
+            c[(int)ThemeColors.DialogBackground] = Mix(pale, Color.White, 60);
+            c[(int)ThemeColors.DialogBodyText] = Color.Black;
+            c[(int)ThemeColors.DialogTitleText] = pale;
+            c[(int)ThemeColors.DialogSelectedTitleText] = Color.White;
+            Ramp(ThemeColors.DialogSelectedTitle1, 6, high, body);
+            Ramp(ThemeColors.DialogSelectedTitle7, 17, body, low);
+            for (int i = 0; i < 23; i++)
+            {
+                c[(int)ThemeColors.DialogTitle1 + i] = Mix(c[(int)ThemeColors.DialogSelectedTitle1 + i], Color.White, 45);
+            }
+
+            c[(int)ThemeColors.StartPopupTextGroup1] = Color.White;
+            c[(int)ThemeColors.StartPopupTextGroup2] = Color.Black;
+            c[(int)ThemeColors.StartPopupTextGroup3] = Mix(low, Color.Black, 50);
+            for (int i = (int)ThemeColors.StartPopupSelectedBackground1; i <= (int)ThemeColors.StartPopupSelectedText3; i += 2)
+            {
+                c[i] = body;
+                c[i + 1] = Color.White;
+            }
+            Ramp(ThemeColors.StartPopupTop1, 8, high, body);
+            Ramp(ThemeColors.StartPopupTop9, 19, body, Mix(body, Color.Black, 15));
+            c[(int)ThemeColors.StartPopupTopLiner] = tray;
+            c[(int)ThemeColors.StartPopupLeftBorder] = body;
+            c[(int)ThemeColors.StartPopupLeft] = Color.White;
+            c[(int)ThemeColors.StartPopupLeftSeparator] = Mix(body, Color.White, 70);
+            c[(int)ThemeColors.StartPopupRightBorder] = Mix(body, Color.White, 40);
+            c[(int)ThemeColors.StartPopupRight] = pale;
+            c[(int)ThemeColors.StartPopupRightSeparator] = Mix(body, Color.White, 55);
+            Ramp(ThemeColors.StartPopupBottom1, 6, high, body);
+            Ramp(ThemeColors.StartPopupBottom7, 27, body, low);
+        }
+
+        // count colors from first on, evenly from one color to the other
+        private void Ramp(ThemeColors first, int count, Color from, Color to)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                _colors[(int)first + i] = Mix(from, to, i * 100 / (count - 1));
+            }
+        }
+
+        // a mixed with percent of b
+        private static Color Mix(Color a, Color b, int percent)
+        {
+            return Color.FromArgb(
+                a.R + (b.R - a.R) * percent / 100,
+                a.G + (b.G - a.G) * percent / 100,
+                a.B + (b.B - a.B) * percent / 100);
+        }
+
+        #endregion Styles
     }
 
     #endregion ThemeBase class
@@ -360,6 +555,85 @@ namespace Shell
         }
 
         #endregion ToString
+    
+        #region Colors
+
+        // the names of the colors, in the order of their RGB triples in the hex string
+        private static readonly string[] _names = new string[] {
+            SystemColorNames.ScrollbarColor, SystemColorNames.BackgroundColor, SystemColorNames.ActiveTitleBarColor,
+            SystemColorNames.InactiveTitleBarColor, SystemColorNames.MenuBackgroundColor, SystemColorNames.WindowBackgroundColor,
+            SystemColorNames.WindowFrameColor, SystemColorNames.MenuTextColor, SystemColorNames.WindowTextColor,
+            SystemColorNames.ActiveWindowTitleTextColor, SystemColorNames.ActiveBorderColor, SystemColorNames.InactiveBorderColor,
+            SystemColorNames.ApplicationWorkspaceColor, SystemColorNames.HighlightColor, SystemColorNames.HighlightTextColor,
+            SystemColorNames.ButtonFaceColor, SystemColorNames.ButtonShadowColor, SystemColorNames.GrayTextColor,
+            SystemColorNames.ButtonTextColor, SystemColorNames.InactiveTitleBarTextColor, SystemColorNames.ButtonHighlightColor,
+            SystemColorNames.ButtonDarkShadowColor, SystemColorNames.ButtonLightColor, SystemColorNames.InfoTextColor,
+            SystemColorNames.InfoWindowColor, SystemColorNames.ButtonAlternateFaceColor, SystemColorNames.HotTrackingColor,
+            SystemColorNames.SpareColor1, SystemColorNames.SpareColor2 };
+
+        private void gx()
+        {
+            _colorHash.Clear();
+            for (int i = 0; i < ParsedCount; i++)
+            {
+                _colorHash[_names[i]] = ParsedColor(i);
+            }
+        }
+
+        private int ParsedCount
+        {
+            get { return Math.Min(_names.Length, _rgbArray.Length / 3); }
+        }
+
+        private Color ParsedColor(int index)
+        {
+            return Color.FromArgb(_rgbArray[index * 3], _rgbArray[index * 3 + 1], _rgbArray[index * 3 + 2]);
+        }
+
+        public Color this[string clrName]
+        {
+            get { return _colorHash.ContainsKey(clrName) ? (Color)_colorHash[clrName] : Color.Empty; }
+            set { _colorHash[clrName] = value; }
+        }
+
+        // true when the colors are no longer those of the hex string
+        public bool IsCustom()
+        {
+            bool custom = _colorHash.Count != ParsedCount;
+            for (int i = 0; i < ParsedCount; i++)
+            {
+                custom |= this[_names[i]].ToArgb() != ParsedColor(i).ToArgb();
+            }
+            return custom;
+        }
+
+        public void Reset()
+        {
+            gx();
+        }
+
+        // copies these colors into target
+        public void Merge(INamedColorMap target)
+        {
+            foreach (DictionaryEntry entry in _colorHash)
+            {
+                target[(string)entry.Key] = (Color)entry.Value;
+            }
+        }
+
+        public string Title
+        {
+            get { return _name; }
+            set { _name = value; }
+        }
+
+        public string InternalName
+        {
+            get { return _name; }
+            set { _name = value; }
+        }
+
+        #endregion Colors
     }
 
     #endregion ColorScheme class
@@ -387,6 +661,14 @@ namespace Shell
             _largeIcon = largeIcon;
         }
 
+        public IconHolder(IntPtr largeIcon, string name, string command, int imageIndex)
+            : this(largeIcon)
+        {
+            _name = name;
+            _command = command;
+            _imageIndex = imageIndex;
+        }
+
         #endregion Constructors
 
         #region Finalizer
@@ -409,6 +691,45 @@ namespace Shell
         }
 
         #endregion ToString method
+
+        #region Properties
+
+        internal IntPtr Handle
+        {
+            get { return _largeIcon; }
+        }
+
+        internal string Command
+        {
+            get { return _command; }
+        }
+
+        internal Image SmallIcon
+        {
+            get { return DrawIcon(16); }
+        }
+
+        internal Image LargeIcon
+        {
+            get { return DrawIcon(32); }
+        }
+
+        #endregion Properties
+
+        #region Methods
+
+        private Image DrawIcon(int size)
+        {
+            Bitmap bitmap = new Bitmap(size, size);
+            Graphics graphics = Graphics.FromImage(bitmap);
+            IntPtr hDC = graphics.GetHdc();
+            AppSettings.cef(_largeIcon, hDC, 0, 0, size);
+            graphics.ReleaseHdc(hDC);
+            graphics.Dispose();
+            return bitmap;
+        }
+
+        #endregion Methods
     }
 
     #endregion IconHolder class

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace Shell
@@ -61,5 +62,79 @@ namespace Shell
         }
 
         #endregion MessageRouter
+
+        #region Properties
+
+        internal static WindowMessageHook ddn
+        {
+            get { return _instance; }
+        }
+
+        // the control panel applets, by their command ("file.cpl,index")
+        internal static WindowMessageHook Applets
+        {
+            get { return _instance; }
+        }
+
+        internal IconHolder this[string command]
+        {
+            get
+            {
+                foreach (IconHolder applet in _controlArrayList)
+                {
+                    if (applet.Command == command)
+                    {
+                        return applet;
+                    }
+                }
+                return null;
+            }
+        }
+
+        #endregion Properties
+
+        #region Methods
+
+        // the message window, and the control panel applets read through eXPerience.dll
+        private void hs()
+        {
+            _msgWindow1 = new MessageRouter(this);
+            _controlArrayList = new ArrayList();
+            while (NativeMethods.ReadControlPanelApplets())
+            {
+                int index = NativeMethods.GetAppletIndex();
+                string command = Marshal.PtrToStringUni(NativeMethods.GetAppletCplFileName()) + "," + index;
+                _controlArrayList.Add(new IconHolder(NativeMethods.GetAppletIcon(index), Marshal.PtrToStringUni(NativeMethods.GetAppletName()), command, index));
+            }
+        }
+
+        // WM_MEASUREITEM: an applet entry is as high as its icon and a margin
+        private void hr(ref Microsoft.WindowsCE.Forms.Message msg)
+        {
+            Marshal.WriteInt32(msg.LParam, 16, 20); // MEASUREITEMSTRUCT.itemHeight
+            msg.Result = (IntPtr)1;
+        }
+
+        // WM_DRAWITEM: the icon of the applet whose index is the entry's item data
+        private void hx(ref Microsoft.WindowsCE.Forms.Message msg)
+        {
+            ShellMenu.DrawItemInfo item = (ShellMenu.DrawItemInfo)Marshal.PtrToStructure(msg.LParam, typeof(ShellMenu.DrawItemInfo));
+            AppSettings.cef(((IconHolder)_controlArrayList[(int)item.ItemData]).Handle, item.Hdc, item.Bounds.Left + 2, item.Bounds.Top + 2, 16);
+            msg.Result = (IntPtr)1;
+        }
+
+        // message 1025: settings, theme and every module reloaded; the new taskbar takes the new colours too
+        internal void hu()
+        {
+            AppSettings.LoadSettings();
+            AppSettings.LoadTheme();
+            foreach (IShellItem module in AppSettings.Store.Settings.Modules)
+            {
+                module.Initialize();
+            }
+            AppSettings.Store.HandleUpdate(this);
+        }
+
+        #endregion Methods
     }
 }

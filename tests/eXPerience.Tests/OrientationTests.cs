@@ -1,0 +1,92 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using eXPerience;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Shell.Tests
+{
+	[Collection("shell")]
+	public class OrientationTests
+	{
+		private ShellFixture fixture;
+
+		public OrientationTests(ShellFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		private static void Restore(bool landscape)
+		{
+			OrientationSettings.ChangeOrientation(landscape ? ScreenOrientations.LandscapeLeft : ScreenOrientations.Portrait);
+			DisplayInterop.SetOrientation(DMD.DMDO_0);
+		}
+
+		[Fact]
+		public void EachChoiceTurnsTheDisplayAndTheShellLaysItselfOutAgain()
+		{
+			DMD[] asked = new DMD[] { DMD.DMDO_0, DMD.DMDO_180, DMD.DMDO_90, DMD.DMDO_270 };
+			int shortSide = Math.Min(AppSettings.ScreenWidth, AppSettings.ScreenHeight);
+			int longSide = Math.Max(AppSettings.ScreenWidth, AppSettings.ScreenHeight);
+			bool landscape = AppSettings.ScreenWidth > AppSettings.ScreenHeight;
+			try
+			{
+				for (int i = 0; i < asked.Length; i++)
+				{
+					OrientationSettings.ChangeOrientation((ScreenOrientations)(i + 1));
+					Application.DoEvents();
+					Control taskbar = this.fixture.Shell.Forms.Taskbar;
+
+					Assert.Equal(asked[i], DisplayInterop.GetOrientation());
+					Assert.Equal(i < 2 ? shortSide : longSide, AppSettings.ScreenWidth);
+					Assert.Equal(i < 2 ? longSide : shortSide, AppSettings.ScreenHeight);
+					Assert.Equal(new Size(AppSettings.ScreenWidth, AppSettings.ScreenHeight), this.fixture.Shell.Size);
+					Assert.Equal(AppSettings.ScreenWidth, taskbar.Width);
+					Assert.Equal(AppSettings.ScreenHeight, taskbar.Bottom);
+				}
+			}
+			finally
+			{
+				Restore(landscape);
+			}
+		}
+
+		private static object SavedValue(bool delete)
+		{
+			RegistryKey key = AppSettings.OpenSettingsKey();
+			object value = key.GetValue("Orientation");
+			if (delete)
+			{
+				key.DeleteValue("Orientation", false);
+			}
+			key.Close();
+			return value;
+		}
+
+		[Fact]
+		public void TheModuleTakesTheDisplaysOrientationAndSavesTheOneChosen()
+		{
+			OrientationSettings settings = new OrientationSettings();
+			bool landscape = AppSettings.ScreenWidth > AppSettings.ScreenHeight;
+			try
+			{
+				SavedValue(true);
+				DisplayInterop.SetOrientation(DMD.DMDO_180);
+				settings.Initialize();
+				settings.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(null, EventType.AfterDialogInit, null);
+				Assert.Equal("Portrait 180", SettingsForm.Instance.comboBox2.Text);
+
+				settings.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(null, EventType.SelectedIndexChanged, 2);
+				settings.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(null, EventType.OnDialogClose, DialogResult.OK);
+				Assert.Equal(3, SavedValue(false));
+				Assert.Equal(DMD.DMDO_90, DisplayInterop.GetOrientation());
+			}
+			finally
+			{
+				SavedValue(true);
+				Restore(landscape);
+			}
+		}
+	}
+}

@@ -1,0 +1,118 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using eXPerience;
+using Microsoft.WindowsCE.Forms;
+using Xunit;
+
+namespace Shell.Tests
+{
+	[Collection("shell")]
+	public class ShellMenuTests
+	{
+		private ShellFixture fixture;
+
+		public ShellMenuTests(ShellFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		private static object Field(string name)
+		{
+			return typeof(ShellMenu).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ShellMenu.SpecialItems);
+		}
+
+		[Fact]
+		public void TheMenuListsItsEntriesAndDoesTheOneChosen()
+		{
+			WindowInfo[] windows = WindowInfo.GetTopLevelWindows();
+			Environment.SetEnvironmentVariable("CE_MENU_PICK", windows.Length.ToString());
+			try
+			{
+				this.fixture.Shell.Forms.ShowMenu(20, 300);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("CE_MENU_PICK", null);
+			}
+
+			ArrayList texts = new ArrayList();
+			foreach (ShellMenu.MenuEntry entry in (ArrayList)Field("menuItems"))
+			{
+				texts.Add(entry.Text);
+			}
+			Assert.Equal(windows[0].ToString(), texts[0]);
+			Assert.Equal(new string[] { "Task Manager", "Running Programs", "Go Today" }, texts.GetRange(windows.Length, 3).ToArray());
+			Assert.StartsWith("Time: ", (string)texts[windows.Length + 3]);
+			Assert.Equal("Date: " + DateTime.Now.ToShortDateString(), texts[windows.Length + 4]);
+			Assert.StartsWith("Main Battery: ", (string)texts[windows.Length + 6]);
+			Assert.StartsWith("Free Memory: ", (string)texts[windows.Length + 8]);
+			Assert.Contains("Landscape Right", (string[])texts.ToArray(typeof(string)));
+			Assert.Equal(new string[] { "Soft Reset", "Power Off", "Exit", "Safe Exit" }, texts.GetRange(texts.Count - 4, 4).ToArray());
+			Assert.Equal(windows[windows.Length - 1].Handle, NativeMethods.GetForegroundWindow());
+			Assert.Equal(IntPtr.Zero, Field("menuHandle"));
+		}
+
+		private static object Send(int msg, object info)
+		{
+			IntPtr buffer = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ShellMenu.DrawItemInfo)));
+			Marshal.StructureToPtr(info, buffer, false);
+			Message message = Message.Create(((MessageWindow)Field("messageHook")).Hwnd, msg, IntPtr.Zero, buffer);
+			MessageWindow.SendMessage(ref message);
+			info = Marshal.PtrToStructure(buffer, info.GetType());
+			Marshal.FreeHGlobal(buffer);
+			return info;
+		}
+
+		[Fact]
+		public void EntriesAreMeasuredAndDrawnInTheThemeColours()
+		{
+			IntPtr text = Marshal.StringToHGlobalUni("Free Memory: 12.5 MB");
+			ShellMenu.MeasureItemInfo measure = new ShellMenu.MeasureItemInfo();
+			measure.ItemData = text;
+			measure = (ShellMenu.MeasureItemInfo)Send(0x2c, measure);
+			Assert.InRange(measure.ItemWidth, 60, 200);
+			Assert.InRange(measure.ItemHeight, 10, 40);
+
+			int width = measure.ItemWidth, height = measure.ItemHeight;
+			Bitmap bitmap = new Bitmap(width, height * 2);
+			Graphics graphics = Graphics.FromImage(bitmap);
+			IntPtr hdc = graphics.GetHdc();
+			for (int state = 0; state < 2; state++)
+			{
+				ShellMenu.DrawItemInfo draw = new ShellMenu.DrawItemInfo();
+				draw.Hdc = hdc;
+				draw.ItemData = text;
+				draw.ItemState = state;
+				draw.Bounds.Top = height * state;
+				draw.Bounds.Right = width;
+				draw.Bounds.Bottom = height * (state + 1);
+				Send(0x2b, draw);
+			}
+			graphics.ReleaseHdc(hdc);
+			graphics.Dispose();
+			Marshal.FreeHGlobal(text);
+
+			IColorSet colors = AppSettings.Store.dvz.dmf.dmu;
+			Assert.Equal(colors[ThemeColors.StartPopupLeft].ToArgb(), bitmap.GetPixel(width - 2, 1).ToArgb());
+			Assert.Equal(colors[ThemeColors.StartPopupSelectedBackground1].ToArgb(), bitmap.GetPixel(width - 2, height + 1).ToArgb());
+			bool drawn = false;
+			for (int x = 0; x < width; x++)
+			{
+				drawn |= bitmap.GetPixel(x, height / 2).ToArgb() != bitmap.GetPixel(width - 2, 1).ToArgb();
+			}
+			Assert.True(drawn);
+		}
+
+		[Fact]
+		public void BatteryAndSpecialItems()
+		{
+			Assert.Equal("Main Battery: 87%", ShellMenu.GetBatteryText(ShellMenu.MainBatteryLabel, 87));
+			Assert.Equal("Backup Battery: unknown", ShellMenu.GetBatteryText(ShellMenu.BackupBatteryLabel, 255));
+			Assert.NotNull(ShellMenu.SpecialItems[ShellMenu.SafeExitLabel]);
+			Assert.Null(ShellMenu.SpecialItems[ShellMenu.TimeLabel]);
+		}
+	}
+}

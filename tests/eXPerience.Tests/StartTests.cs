@@ -1,0 +1,48 @@
+using System.Drawing;
+using System.Windows.Forms;
+using eXPerience;
+using Xunit;
+
+namespace Shell.Tests
+{
+	[Collection("shell")]
+	public class StartTests
+	{
+		private ShellFixture fixture;
+
+		public StartTests(ShellFixture fixture)
+		{
+			this.fixture = fixture;
+		}
+
+		[Fact]
+		public void StartEndsWithTheTaskbarAtItsAnchorInsideTheScreen()
+		{
+			ShellForm shell = this.fixture.Shell;
+			Rectangle screen = new Rectangle(0, 0, AppSettings.ScreenWidth, AppSettings.ScreenHeight);
+			Control taskbar = shell.Forms.Taskbar;
+
+			Assert.Same(shell, AppSettings.Store);
+			Assert.Equal(11, shell.Settings.Modules.Length);
+			Assert.DoesNotContain(null, shell.Settings.Modules);
+			foreach (Form form in Application.OpenForms)
+			{
+				Assert.IsNotType<SplashForm>(form);
+			}
+			Assert.Equal(screen, shell.Forms.Bounds);
+			Assert.Same(shell, taskbar.Parent);
+			Assert.True(taskbar.Visible);
+			Assert.True(screen.Contains(taskbar.Bounds));
+			Assert.Equal(TaskBarAnchor.Bottom, shell.Settings.TaskBar.Anchor);
+			Assert.Equal(screen.Bottom, taskbar.Bottom);
+		}
+
+		[Fact]
+		public void DisplayNamesAndColorRefs()
+		{
+			Assert.Equal("Notes", AppSettings.GetDisplayName(@"\Windows\Start Menu\Programs\Notes.lnk"));
+			Assert.Equal("My Documents", AppSettings.GetDisplayName(@"\My Documents"));
+			Assert.Equal(0x030201, AppSettings.ToColorRef(Color.FromArgb(1, 2, 3)));
+		}
+	}
+}

@@ -1,0 +1,134 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using eXPerience;
+using Xunit;
+
+namespace Shell.Tests
+{
+	[Collection("shell")]
+	public class TodayTests : IDisposable
+	{
+		private const string List = @"Software\Microsoft\Today\Items";
+		private ShellFixture fixture;
+
+		public TodayTests(ShellFixture fixture)
+		{
+			this.fixture = fixture;
+			Item("eXPTestLast", 2, 1);
+			Item("eXPTestFirst", 1, 1);
+			Item("eXPTestOff", 0, 0);
+			AppSettings.OpenSettingsKey().DeleteSubKeyTree("Today", false);
+			Today("", "BackColor", Color.Blue.ToArgb());
+			Today("", "TextColor", Color.White.ToArgb());
+			Today("", "BorderStyle", (int)PluginBorderStyles.None);
+			Today("eXPTestFirst", "BackColor", Color.Red.ToArgb());
+			Today("eXPTestFirst", "BorderStyle", (int)PluginBorderStyles.Thin);
+			Today("eXPTestLast", "TextColor", Color.Yellow.ToArgb());
+		}
+
+		public void Dispose()
+		{
+			GlobalState.Instance.Clear();
+			foreach (string name in new string[] { "eXPTestLast", "eXPTestFirst", "eXPTestOff" })
+			{
+				Registry.LocalMachine.DeleteSubKeyTree(List + "\\" + name, false);
+			}
+			AppSettings.OpenSettingsKey().DeleteSubKeyTree("Today", false);
+		}
+
+		private static void Item(string name, int order, int enabled)
+		{
+			RegistryKey key = Registry.LocalMachine.CreateSubKey(List + "\\" + name);
+			key.SetValue("DLL", @"\Windows\" + name + ".dll");
+			key.SetValue("Order", order);
+			key.SetValue("Enabled", enabled);
+			key.SetValue("Type", 4);
+			key.Close();
+		}
+
+		private static void Today(string item, string name, int value)
+		{
+			RegistryKey key = AppSettings.OpenSettingsKey().CreateSubKey(item.Length == 0 ? "Today" : "Today\\" + item);
+			key.SetValue(name, value);
+			key.Close();
+		}
+
+		[Fact]
+		public void TheEnabledItemsAreHostedInOrderWithTheirHeightsAndColoursOrTheGlobalOnes()
+		{
+			TaskbarHost today = new TaskbarHost();
+			GlobalState.Instance.OnRefreshTick(null, EventArgs.Empty);
+			PluginHost[] hosts = (PluginHost[])typeof(TaskbarHost).GetField("_plugins", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(today);
+			Rectangle area = GlobalState.GetWorkArea();
+
+			Assert.Equal(2, hosts.Length);
+			Assert.Same(this.fixture.Shell.Forms, hosts[0].Parent);
+			Assert.Equal(new Rectangle(area.Left, area.Top, area.Width, 20), hosts[0].Bounds);
+			Assert.Equal(new Rectangle(area.Left, area.Top + 20, area.Width, 20), hosts[1].Bounds);
+			Microsoft.WindowsCE.Forms.Message height = Microsoft.WindowsCE.Forms.Message.Create(hosts[1].MessageHandle, 1124, IntPtr.Zero, IntPtr.Zero);
+			Microsoft.WindowsCE.Forms.MessageWindow.SendMessage(ref height);
+			Assert.Equal(20, height.Result.ToInt32());
+			Assert.Equal(Color.Red.ToArgb(), hosts[0].BackColor.ToArgb());
+			Assert.Equal(Color.Blue.ToArgb(), hosts[1].BackColor.ToArgb());
+			Assert.Equal(Color.White.ToArgb(), hosts[0].TextColor.ToArgb());
+			Assert.Equal(Color.Yellow.ToArgb(), hosts[1].TextColor.ToArgb());
+			Assert.Equal(PluginBorderStyles.Thin, hosts[0].BorderStyle);
+			Assert.Equal(PluginBorderStyles.Normal, hosts[1].BorderStyle);
+
+			Today("", "GlobalBackColor", (int)GlobalState.GlobalBackColor.All);
+			Today("", "GlobalTextColor", (int)GlobalState.GlobalTextColor.All);
+			Today("", "GlobalBorderStyle", (int)GlobalState.GlobalBorderStyles.All);
+			Today("eXPTestFirst", "Visible", 0);
+			GlobalState.Instance.OnRefreshTick(null, EventArgs.Empty);
+
+			Assert.Equal(Color.Blue.ToArgb(), hosts[0].BackColor.ToArgb());
+			Assert.Equal(Color.White.ToArgb(), hosts[1].TextColor.ToArgb());
+			Assert.Equal(PluginBorderStyles.None, hosts[1].BorderStyle);
+			Assert.False(hosts[0].Visible);
+			Assert.Equal(GlobalState.GetWorkArea().Top, hosts[1].Top);
+
+			Today("", "GlobalVisibility", (int)GlobalState.GlobalVisibilities.Hide);
+			GlobalState.Instance.OnRefreshTick(null, EventArgs.Empty);
+			Assert.False(hosts[1].Visible);
+		}
+
+		[Fact]
+		public void ATapOnADesktopIconLaunchesItsShortcutsTarget()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "today-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			string program = Path.Combine(dir, "notes");
+			File.WriteAllText(program, "#!/bin/sh\necho \"$@\" > \"$(dirname \"$0\")/ran\"\n");
+			Process.Start("chmod", "+x \"" + program + "\"").WaitForExit();
+			string target = "\"" + program + "\" -new";
+			File.WriteAllText(Path.Combine(dir, "notes.lnk"), target.Length + "#" + target + "\r\n");
+			SplashHost desktop = this.fixture.Shell.Forms;
+			GlobalSettings.Items.Add(new ExecutableInfo(Path.Combine(dir, "notes.lnk"), "", ExecutableTypes.File));
+			try
+			{
+				Rectangle cell = GlobalSettings.GetBounds(GlobalSettings.Items.Count - 1, GlobalState.GetWorkArea());
+				MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+				desktop.Refresh();
+				typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(desktop, new object[] { e });
+				typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(desktop, new object[] { e });
+			}
+			finally
+			{
+				GlobalSettings.Items.RemoveAt(GlobalSettings.Items.Count - 1);
+			}
+			string ran = Path.Combine(dir, "ran");
+			for (int i = 0; i < 50 && !File.Exists(ran); i++)
+			{
+				Thread.Sleep(100);
+			}
+			Thread.Sleep(100);
+			Assert.Equal("-new", File.ReadAllText(ran).Trim());
+		}
+	}
+}
