@@ -37,14 +37,7 @@ namespace Shell
 			get { return handle; }
 		}
 
-		internal string ClassName
-		{
-			get { return className; }
-		}
-
-		/// <summary>
-		/// The visible top-level windows with a title, as the device lists them.
-		/// </summary>
+		// the visible top-level windows with a title
 		internal static WindowInfo[] GetTopLevelWindows()
 		{
 			System.Collections.ArrayList list = new System.Collections.ArrayList();

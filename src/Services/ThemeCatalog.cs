@@ -47,9 +47,10 @@ namespace Shell
 		private Hashtable savedImageTable;
 		private Hashtable settingsTable;
 	
+		// the applied theme; the one chosen on the page (colors) only shows in the preview until saved
 		internal IColorSet dmu
 		{
-			get { return this.colors; }
+			get { return this.savedColors; }
 		}
 
 		public string DisplayName
@@ -89,6 +90,7 @@ namespace Shell
 			this.SelectByName((string)key.GetValue("Theme", AppSettings.ThemeName));
 			key.Close();
 			this.savedColorKey = this.colorKey;
+			this.savedColors = this.colors;
 			if (this.host == null)
 			{
 				this.host = new HostWindow(SettingsForm.Instance.rootControl, this);
@@ -112,16 +114,7 @@ namespace Shell
 			switch (eventType)
 			{
 			case EventType.AfterDialogInit:
-				SettingsForm.Instance.colorLabel.Text = "Color scheme:";
-				SettingsForm.Instance.colorLabel.Visible = true;
-				ComboBox list = SettingsForm.Instance.comboBox5;
-				list.Items.Clear();
-				foreach (IColorSet theme in this.themes)
-				{
-					list.Items.Add(theme.Title);
-				}
-				list.SelectedIndex = this.selectedIndex;
-				list.Visible = true;
+				SettingsForm.Instance.ShowChoice(SettingsForm.Instance.colorLabel, "Color scheme:", SettingsForm.Instance.comboBox5, this.themes.ToArray(), this.selectedIndex);
 				break;
 			case EventType.SelectedIndexChanged:
 				this.Select((int)eventObject);

@@ -2,10 +2,7 @@ using System.Drawing;
 
 namespace Shell
 {
-	/// <summary>
-	/// Hosts an owner-drawn part (IPaintable) on a control: the part paints into an image that is kept
-	/// (dua) until the part changes.
-	/// </summary>
+	// an owner-drawn part (IPaintable) of a control, painted into an image kept (dua) until the part changes
 	internal class HostWindow
 	{
 		private BaseControl2 owner;
@@ -31,9 +28,6 @@ namespace Shell
 			}
 		}
 
-		/// <summary>
-		/// Paints the part into area of g, from the kept image while the part has not changed.
-		/// </summary>
 		internal void Draw(Graphics g, Rectangle area)
 		{
 			if (this.image == null || this.image.Width != area.Width || this.image.Height != area.Height)
@@ -47,9 +41,7 @@ namespace Shell
 			g.DrawImage(this.image, area.X, area.Y);
 		}
 
-		/// <summary>
-		/// The part has changed: drops the kept image and repaints the control.
-		/// </summary>
+		// the part has changed: drops the kept image and repaints the control
 		internal void Invalidate()
 		{
 			this.dua = null;

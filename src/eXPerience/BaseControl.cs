@@ -118,10 +118,20 @@ namespace Shell
 			this.topImage = new Bitmap(size, BaseControl.FrameTop);
 			this.middleImage = new Bitmap(BaseControl.FrameEdge, size);
 			this.bottomImage = new Bitmap(size, BaseControl.FrameEdge);
+		}
+		// The frame in the active theme: its border, the title's rows spread over the title colours.
+		private void PaintImages(IColorSet colors)
+		{
 			foreach (Image image in new Image[] { this.topImage, this.middleImage, this.bottomImage })
 			{
 				Graphics graphics = Graphics.FromImage(image);
-				graphics.Clear(Color.FromArgb(0, 84, 227));
+				graphics.Clear(colors[ThemeColors.DialogSelectedBorder]);
+				for (int y = 0; image == this.topImage && y < BaseControl.FrameTop; y++)
+				{
+					Pen pen = new Pen(colors[(int)ThemeColors.DialogSelectedTitle1 + y * 23 / BaseControl.FrameTop]);
+					graphics.DrawLine(pen, 0, y, image.Width, y);
+					pen.Dispose();
+				}
 				graphics.Dispose();
 			}
 		}
@@ -171,9 +181,13 @@ namespace Shell
 			graphics.FillRectangle(this.backBrush, 0, 0, base.Width, base.Height);
 			if (this.showFrame)
 			{
+				IColorSet colors = AppSettings.Store.dvz.dmf.dmu;
+				this.PaintImages(colors);
 				graphics.DrawImage(this.topImage, 0, 0);
 				graphics.DrawImage(this.bottomImage, 0, base.Height - edge);
-				graphics.DrawString(base.Text, AppSettings.MediumBoldFont, AppSettings.WhiteBrush, 4f, 2f);
+				SolidBrush brush = new SolidBrush(colors[ThemeColors.DialogSelectedTitleText]);
+				graphics.DrawString(base.Text, AppSettings.MediumBoldFont, brush, 4f, 2f);
+				brush.Dispose();
 			}
 			graphics.Dispose();
 			if (this.cachedImage != null)

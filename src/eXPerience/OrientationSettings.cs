@@ -9,6 +9,7 @@ namespace Shell
 	{
 		private ScreenOrientations orientation = ScreenOrientations.NoneSelected;
 		private const string RegistryValue = "Orientation";
+		private bool chosen;
 		internal static readonly string[] ChoiceNames = new string[] { "Portrait", "Portrait 180", "Landscape Left", "Landscape Right" };
 		private static readonly DMD[] angles = new DMD[] { DMD.DMDO_0, DMD.DMDO_0, DMD.DMDO_180, DMD.DMDO_90, DMD.DMDO_270 };
 
@@ -37,9 +38,11 @@ namespace Shell
 				break;
 			case EventType.SelectedIndexChanged:
 				this.orientation = (ScreenOrientations)((int)eventObject + 1);
+				this.chosen = true;
 				break;
 			case EventType.OnDialogClose:
-				if ((DialogResult)eventObject == DialogResult.OK)
+				// OK on any page comes here: only a choice made on this page is saved and applied
+				if ((DialogResult)eventObject == DialogResult.OK && this.chosen)
 				{
 					RegistryKey key = AppSettings.OpenSettingsKey();
 					key.SetValue(RegistryValue, (int)this.orientation);
@@ -64,6 +67,7 @@ namespace Shell
 				value = Array.LastIndexOf(angles, DisplayInterop.GetOrientation());
 			}
 			this.orientation = (ScreenOrientations)(int)value;
+			this.chosen = false;
 		}
 
 		public void Release()

@@ -107,22 +107,6 @@ namespace Shell
 			}
 		}
 
-		internal Color TextColor
-		{
-			get
-			{
-				return this.textColor;
-			}
-		}
-
-		internal PluginBorderStyles BorderStyle
-		{
-			get
-			{
-				return this.borderStyle;
-			}
-		}
-
 		internal void SetStyle(Color back, Color text, PluginBorderStyles border)
 		{
 			if (this.BackColor != back || this.textColor != text || this.borderStyle != border)

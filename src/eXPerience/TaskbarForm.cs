@@ -226,10 +226,10 @@ namespace Shell
 				menu.Location = new Point(base.Left, System.Math.Max(0, base.Top - menu.Height));
 				break;
 			case TaskBarAnchor.Left:
-				menu.Location = new Point(base.Right, base.Top);
+				menu.Location = new Point(System.Math.Min(base.Right, AppSettings.ScreenWidth - menu.Width), base.Top);
 				break;
 			case TaskBarAnchor.Right:
-				menu.Location = new Point(base.Left - menu.Width, base.Top);
+				menu.Location = new Point(System.Math.Max(0, base.Left - menu.Width), base.Top);
 				break;
 			}
 			menu.BringToFront();

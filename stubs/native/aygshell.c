@@ -2,7 +2,7 @@
 #include <stdio.h>
 #include <stdint.h>
 
-/* ---- the shell takes or gives back the screen (ShellForm, also used by Safe Exit) ---- */
+/* ---- the shell takes or gives back the screen (ShellForm) ---- */
 void SHFullScreen(intptr_t hwnd, int state)
 {
 	fprintf(stderr, "[ce] SHFullScreen %s device taskbar\n", state & 0x2 ? "hide" : "show");

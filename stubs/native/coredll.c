@@ -90,12 +90,6 @@ int GetWindowTextW(intptr_t hwnd, uint16_t *buffer, int size)
 	return copy_utf16(buffer, size, i >= 0 ? titles[i] : "");
 }
 
-int GetWindowTextLengthW(intptr_t hwnd)
-{
-	int i = window_index(hwnd);
-	return i >= 0 ? (int)strlen(titles[i]) : 0;
-}
-
 int GetClassNameW(intptr_t hwnd, uint16_t *buffer, int size)
 {
 	int i = window_index(hwnd);
@@ -103,7 +97,6 @@ int GetClassNameW(intptr_t hwnd, uint16_t *buffer, int size)
 }
 
 int IsWindowVisible(intptr_t hwnd) { return window_index(hwnd) >= 0; }
-int IsWindow(intptr_t hwnd) { return window_index(hwnd) >= 0; }
 
 int SetForegroundWindow(intptr_t hwnd)
 {

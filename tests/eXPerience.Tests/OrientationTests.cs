@@ -77,6 +77,11 @@ namespace Shell.Tests
 				settings.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(null, EventType.AfterDialogInit, null);
 				Assert.Equal("Portrait 180", SettingsForm.Instance.comboBox2.Text);
 
+				// OK on another page keeps the taskbar menu's choice
+				OrientationSettings.ChangeOrientation(ScreenOrientations.LandscapeRight);
+				settings.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(null, EventType.OnDialogClose, DialogResult.OK);
+				Assert.Equal(DMD.DMDO_270, DisplayInterop.GetOrientation());
+				Assert.Null(SavedValue(false));
 				settings.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(null, EventType.SelectedIndexChanged, 2);
 				settings.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(null, EventType.OnDialogClose, DialogResult.OK);
 				Assert.Equal(3, SavedValue(false));

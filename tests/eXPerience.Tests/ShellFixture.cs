@@ -7,10 +7,7 @@ using Xunit;
 
 namespace Shell.Tests
 {
-	/// <summary>
-	/// The running shell, started once for the tests as Main starts it: ShellForm shown, its load done.
-	/// CE_WINDOWS names two windows of other programs.
-	/// </summary>
+	// the running shell, started once as Main starts it (ShellForm shown, its load done); CE_WINDOWS names two windows
 	public class ShellFixture : IDisposable
 	{
 		internal ShellForm Shell;

@@ -28,6 +28,7 @@ namespace Shell.Tests
 		public void TheMenuListsItsEntriesAndDoesTheOneChosen()
 		{
 			WindowInfo[] windows = WindowInfo.GetTopLevelWindows();
+			windows[0].Activate();
 			Environment.SetEnvironmentVariable("CE_MENU_PICK", windows.Length.ToString());
 			try
 			{
@@ -73,8 +74,10 @@ namespace Shell.Tests
 			ShellMenu.MeasureItemInfo measure = new ShellMenu.MeasureItemInfo();
 			measure.ItemData = text;
 			measure = (ShellMenu.MeasureItemInfo)Send(0x2c, measure);
-			Assert.InRange(measure.ItemWidth, 60, 200);
-			Assert.InRange(measure.ItemHeight, 10, 40);
+			// the text and its margins: the taskbar menu draws no icons
+			SizeF size = Graphics.FromImage(new Bitmap(1, 1)).MeasureString("Free Memory: 12.5 MB", AppSettings.MediumFont);
+			Assert.Equal((int)size.Width + 8, measure.ItemWidth);
+			Assert.Equal((int)size.Height + 4, measure.ItemHeight);
 
 			int width = measure.ItemWidth, height = measure.ItemHeight;
 			Bitmap bitmap = new Bitmap(width, height * 2);

@@ -10,9 +10,9 @@ using Xunit;
 
 namespace Shell.Tests
 {
-	// the CreateProcess stand-in runs the programs made here: scripts writing their arguments to "ran"
+	// the CreateProcess stand-in runs the programs made here: scripts writing their name and arguments to "ran"
 	[Collection("shell")]
-	public class StartMenuTests
+	public class StartMenuTests : IDisposable
 	{
 		private ShellFixture fixture;
 		private string dir;
@@ -32,10 +32,15 @@ namespace Shell.Tests
 			}
 		}
 
+		public void Dispose()
+		{
+			Directory.Delete(this.dir, true);
+		}
+
 		private string Program(string name)
 		{
 			string path = Path.Combine(this.dir, name);
-			File.WriteAllText(path, "#!/bin/sh\necho \"$@\" > \"$(dirname \"$0\")/ran\"\n");
+			File.WriteAllText(path, "#!/bin/sh\necho \"${0##*/} $@\" > \"$(dirname \"$0\")/ran\"\n");
 			Process.Start("chmod", "+x \"" + path + "\"").WaitForExit();
 			return path;
 		}
@@ -107,7 +112,7 @@ namespace Shell.Tests
 			Call(this.menu, "OnMouseDown", tap);
 			Call(this.menu, "OnMouseUp", tap);
 			Assert.False(this.menu.Visible);
-			Assert.Equal("", this.Ran());
+			Assert.Equal("notes", this.Ran());
 		}
 
 		[Fact]
@@ -121,7 +126,7 @@ namespace Shell.Tests
 			this.menu.Activate(eXPerience.TabID.AllPrograms);
 			Environment.SetEnvironmentVariable("CE_MENU_PICK", null);
 
-			Assert.Equal("", this.Ran());
+			Assert.Equal("beta", this.Ran());
 			Assert.Equal(beta, AppSettings.OpenSettingsKey().GetValue("StartRecentLink1"));
 		}
 
@@ -133,7 +138,7 @@ namespace Shell.Tests
 			this.Prompt().Text = "\"" + program + "\" one two";
 			Call(this.Prompt(), "OnKeyDown", new KeyEventArgs(Keys.Enter));
 			Assert.Null(this.Prompt());
-			Assert.Equal("one two", this.Ran());
+			Assert.Equal("tool one two", this.Ran());
 
 			this.menu.Activate(eXPerience.TabID.Run);
 			Call(this.Prompt(), "OnKeyDown", new KeyEventArgs(Keys.Escape));
@@ -154,7 +159,7 @@ namespace Shell.Tests
 			Assert.Equal(eXPerience.TabID.FastLink2, this.menu.CurrentTab);
 			this.Key(Keys.Enter);
 			Assert.False(this.menu.Visible);
-			Assert.Equal("", this.Ran());
+			Assert.Equal("calc", this.Ran());
 
 			this.menu.Visible = true;
 			this.Key(Keys.Escape);

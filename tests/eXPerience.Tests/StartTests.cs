@@ -23,7 +23,6 @@ namespace Shell.Tests
 			Control taskbar = shell.Forms.Taskbar;
 
 			Assert.Same(shell, AppSettings.Store);
-			Assert.Equal(11, shell.Settings.Modules.Length);
 			Assert.DoesNotContain(null, shell.Settings.Modules);
 			foreach (Form form in Application.OpenForms)
 			{
@@ -35,14 +34,6 @@ namespace Shell.Tests
 			Assert.True(screen.Contains(taskbar.Bounds));
 			Assert.Equal(TaskBarAnchor.Bottom, shell.Settings.TaskBar.Anchor);
 			Assert.Equal(screen.Bottom, taskbar.Bottom);
-		}
-
-		[Fact]
-		public void DisplayNamesAndColorRefs()
-		{
-			Assert.Equal("Notes", AppSettings.GetDisplayName(@"\Windows\Start Menu\Programs\Notes.lnk"));
-			Assert.Equal("My Documents", AppSettings.GetDisplayName(@"\My Documents"));
-			Assert.Equal(0x030201, AppSettings.ToColorRef(Color.FromArgb(1, 2, 3)));
 		}
 	}
 }

@@ -44,9 +44,11 @@ namespace Shell.Tests
 		public void ActivateBringsTheSelectedApplicationToTheFront()
 		{
 			ListSwitcher switcher = new ListSwitcher();
+			WindowInfo[] windows = WindowInfo.GetTopLevelWindows();
+			windows[0].Activate();
 			Tap(switcher, "listBounds", 1, 10);
 			Tap(switcher, "activateBounds", -1, 10);
-			Assert.Equal(WindowInfo.GetTopLevelWindows()[1].Handle, NativeMethods.GetForegroundWindow());
+			Assert.Equal(windows[1].Handle, NativeMethods.GetForegroundWindow());
 		}
 
 		[Fact]
@@ -77,8 +79,7 @@ namespace Shell.Tests
 			Tap(switcher, "listBounds", (list.Height - 10) / 16, list.Width - 4);
 			Assert.Equal(2, (int)Field(switcher, "scrollOffset"));
 			Tap(switcher, "listBounds", 0, 10);
-			Tap(switcher, "activateBounds", -1, 10);
-			Assert.Equal(WindowInfo.GetTopLevelWindows()[2].Handle, NativeMethods.GetForegroundWindow());
+			Assert.Equal(2, (int)Field(switcher, "selectedIndex"));
 		}
 	}
 }

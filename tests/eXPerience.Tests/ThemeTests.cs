@@ -33,7 +33,9 @@ namespace Shell.Tests
 		private static Bitmap Choose(int index)
 		{
 			ThemeCatalog catalog = AppSettings.Store.dvz.dmf;
+			IColorSet applied = catalog.dmu;
 			catalog.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(SettingsForm.Instance.comboBox5, EventType.SelectedIndexChanged, index);
+			Assert.Same(applied, catalog.dmu);
 			catalog.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(SettingsForm.Instance, EventType.OnDialogClose, DialogResult.OK);
 			Microsoft.WindowsCE.Forms.Message message = Microsoft.WindowsCE.Forms.Message.Create(AppSettings.Store.MessageHandle, 1025, IntPtr.Zero, IntPtr.Zero);
 			Microsoft.WindowsCE.Forms.MessageWindow.SendMessage(ref message);

@@ -20,26 +20,42 @@ namespace Shell.Tests
 		public TodayTests(ShellFixture fixture)
 		{
 			this.fixture = fixture;
-			Item("eXPTestLast", 2, 1);
-			Item("eXPTestFirst", 1, 1);
+			Item("eXPTestBelow", 2, 1);
+			Item("eXPTestTop", 1, 1);
 			Item("eXPTestOff", 0, 0);
 			AppSettings.OpenSettingsKey().DeleteSubKeyTree("Today", false);
 			Today("", "BackColor", Color.Blue.ToArgb());
 			Today("", "TextColor", Color.White.ToArgb());
 			Today("", "BorderStyle", (int)PluginBorderStyles.None);
-			Today("eXPTestFirst", "BackColor", Color.Red.ToArgb());
-			Today("eXPTestFirst", "BorderStyle", (int)PluginBorderStyles.Thin);
-			Today("eXPTestLast", "TextColor", Color.Yellow.ToArgb());
+			Today("eXPTestTop", "BackColor", Color.Red.ToArgb());
+			Today("eXPTestTop", "BorderStyle", (int)PluginBorderStyles.Thin);
+			Today("eXPTestBelow", "TextColor", Color.Yellow.ToArgb());
 		}
 
 		public void Dispose()
 		{
 			GlobalState.Instance.Clear();
-			foreach (string name in new string[] { "eXPTestLast", "eXPTestFirst", "eXPTestOff" })
+			foreach (string name in new string[] { "eXPTestBelow", "eXPTestTop", "eXPTestOff" })
 			{
 				Registry.LocalMachine.DeleteSubKeyTree(List + "\\" + name, false);
 			}
+			// and the keys above them that are left empty
+			foreach (string name in new string[] { List, @"Software\Microsoft\Today", @"Software\Microsoft", "Software" })
+			{
+				RegistryKey key = Registry.LocalMachine.OpenSubKey(name);
+				if (key == null || key.SubKeyCount + key.ValueCount > 0)
+				{
+					break;
+				}
+				key.Close();
+				Registry.LocalMachine.DeleteSubKey(name);
+			}
 			AppSettings.OpenSettingsKey().DeleteSubKeyTree("Today", false);
+		}
+
+		private static object Field(object owner, string name)
+		{
+			return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 		}
 
 		private static void Item(string name, int order, int enabled)
@@ -64,7 +80,7 @@ namespace Shell.Tests
 		{
 			TaskbarHost today = new TaskbarHost();
 			GlobalState.Instance.OnRefreshTick(null, EventArgs.Empty);
-			PluginHost[] hosts = (PluginHost[])typeof(TaskbarHost).GetField("_plugins", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(today);
+			PluginHost[] hosts = (PluginHost[])Field(today, "_plugins");
 			Rectangle area = GlobalState.GetWorkArea();
 
 			Assert.Equal(2, hosts.Length);
@@ -76,20 +92,20 @@ namespace Shell.Tests
 			Assert.Equal(20, height.Result.ToInt32());
 			Assert.Equal(Color.Red.ToArgb(), hosts[0].BackColor.ToArgb());
 			Assert.Equal(Color.Blue.ToArgb(), hosts[1].BackColor.ToArgb());
-			Assert.Equal(Color.White.ToArgb(), hosts[0].TextColor.ToArgb());
-			Assert.Equal(Color.Yellow.ToArgb(), hosts[1].TextColor.ToArgb());
-			Assert.Equal(PluginBorderStyles.Thin, hosts[0].BorderStyle);
-			Assert.Equal(PluginBorderStyles.Normal, hosts[1].BorderStyle);
+			Assert.Equal(Color.White.ToArgb(), ((Color)Field(hosts[0], "textColor")).ToArgb());
+			Assert.Equal(Color.Yellow.ToArgb(), ((Color)Field(hosts[1], "textColor")).ToArgb());
+			Assert.Equal(PluginBorderStyles.Thin, Field(hosts[0], "borderStyle"));
+			Assert.Equal(PluginBorderStyles.Normal, Field(hosts[1], "borderStyle"));
 
 			Today("", "GlobalBackColor", (int)GlobalState.GlobalBackColor.All);
 			Today("", "GlobalTextColor", (int)GlobalState.GlobalTextColor.All);
 			Today("", "GlobalBorderStyle", (int)GlobalState.GlobalBorderStyles.All);
-			Today("eXPTestFirst", "Visible", 0);
+			Today("eXPTestTop", "Visible", 0);
 			GlobalState.Instance.OnRefreshTick(null, EventArgs.Empty);
 
 			Assert.Equal(Color.Blue.ToArgb(), hosts[0].BackColor.ToArgb());
-			Assert.Equal(Color.White.ToArgb(), hosts[1].TextColor.ToArgb());
-			Assert.Equal(PluginBorderStyles.None, hosts[1].BorderStyle);
+			Assert.Equal(Color.White.ToArgb(), ((Color)Field(hosts[1], "textColor")).ToArgb());
+			Assert.Equal(PluginBorderStyles.None, Field(hosts[1], "borderStyle"));
 			Assert.False(hosts[0].Visible);
 			Assert.Equal(GlobalState.GetWorkArea().Top, hosts[1].Top);
 
@@ -129,6 +145,7 @@ namespace Shell.Tests
 			}
 			Thread.Sleep(100);
 			Assert.Equal("-new", File.ReadAllText(ran).Trim());
+			Directory.Delete(dir, true);
 		}
 	}
 }

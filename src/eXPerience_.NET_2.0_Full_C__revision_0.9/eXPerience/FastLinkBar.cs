@@ -122,7 +122,7 @@ namespace Shell
       graphics.Dispose();
       bitmap.Dispose();
       item.ItemWidth = (links == null ? 0 : TaskbarLayout.smallIconSize.Width + Margin) + (int)size.Width + Margin * 2;
-      item.ItemHeight = Math.Max(TaskbarLayout.smallIconSize.Height, (int)size.Height) + Margin;
+      item.ItemHeight = Math.Max(links == null ? 0 : TaskbarLayout.smallIconSize.Height, (int)size.Height) + Margin;
       Marshal.StructureToPtr(item, msg.LParam, false);
       msg.Result = (IntPtr)1;
     }

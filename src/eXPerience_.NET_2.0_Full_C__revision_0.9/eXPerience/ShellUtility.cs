@@ -64,10 +64,9 @@ namespace Shell
       NativeMethods.KernelIoControl(0x101003C, System.IntPtr.Zero, 0, System.IntPtr.Zero, 0, System.IntPtr.Zero);
     }
 
-    // gives the device back its own taskbar (SHFS_SHOWTASKBAR | SHFS_SHOWSIPBUTTON | SHFS_SHOWSTARTICON) and Today items
+    // gives the device back its Today items; closing gives back its taskbar
     internal static void SafeExit()
     {
-      NativeMethods.SHFullScreen(AppSettings.Store.Handle, 0x15);
       NativeMethods.RefreshTodayScreen();
       AppSettings.Store.Close();
     }

@@ -1571,7 +1571,7 @@ namespace Shell
 
         #region Desktop icons
 
-        // the plain desktop (wallpaper or colour); the icons are drawn once GlobalSettings lists any
+        // the plain desktop; the icons are drawn once GlobalSettings lists any
         private void qx(PaintEventArgs e)
         {
             if (this._items.Count == 0)
@@ -1583,14 +1583,7 @@ namespace Shell
                     return;
                 }
             }
-            if (this._backgroundImage != null)
-            {
-                e.Graphics.DrawImage(this._backgroundImage, this.ClientRectangle);
-            }
-            else
-            {
-                e.Graphics.Clear(this.BackColor);
-            }
+            e.Graphics.Clear(this.BackColor);
         }
 
         private void ra(PaintEventArgs e)
@@ -1676,7 +1669,7 @@ namespace Shell
         }
 
         #endregion Menus
-}
+    }
 
     #endregion SplashHost class
 
