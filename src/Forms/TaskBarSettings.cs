@@ -18,6 +18,8 @@ namespace Shell
 		private SolidBrush brush;
 		private Rectangle bounds;
 		private HostWindow host;
+		// the values the shell was laid out with (loaded at start, after OK or Cancel); the page changes the others
+		private TaskBarSettings applied;
 		public TaskBarSettings()
 		{
 			this.brush = new SolidBrush(Color.Black);
@@ -25,27 +27,27 @@ namespace Shell
 		}
 		internal bool AlwaysOnTop
 		{
-			get { return this.alwaysOnTop; }
+			get { return this.applied.alwaysOnTop; }
 		}
 		internal TaskBarAnchor Anchor
 		{
-			get { return this.anchor; }
+			get { return this.applied.anchor; }
 		}
 		internal bool ShowStartButton
 		{
-			get { return this.showStartButton; }
+			get { return this.applied.showStartButton; }
 		}
 		internal int BarHeight
 		{
-			get { return this.barHeight; }
+			get { return this.applied.barHeight; }
 		}
 		internal TaskBarVisibility Visibility
 		{
-			get { return this.visibility; }
+			get { return this.applied.visibility; }
 		}
 		internal bool ShowClock
 		{
-			get { return this.showClock; }
+			get { return this.applied.showClock; }
 		}
 		public string DisplayName
 		{
@@ -71,7 +73,6 @@ namespace Shell
 				form.ShowCheck(form.checkBox1, "Clock", this.showClock);
 				form.ShowCheck(form.checkBox2, "Start button", this.showStartButton);
 				form.ShowCheck(form.checkBox3, "Always on top", this.alwaysOnTop);
-				form.ShowCheck(form.checkBox4, "Locked", this.locked);
 				return;
 			case EventType.SelectedIndexChanged:
 			case EventType.ValueChanged:
@@ -82,7 +83,6 @@ namespace Shell
 				this.showClock = form.checkBox1.Checked;
 				this.showStartButton = form.checkBox2.Checked;
 				this.alwaysOnTop = form.checkBox3.Checked;
-				this.locked = form.checkBox4.Checked;
 				break;
 			case EventType.OnDialogClose:
 				SettingsForm.SaveValues(eventObject, "TaskBarHeight", this.barHeight, "TaskBarAnchor", this.anchor.ToString(), "TaskBarVisibility", this.visibility.ToString(),
@@ -95,6 +95,7 @@ namespace Shell
 		}
 		public void Initialize()
 		{
+			this.applied = null;
 			this.barHeight = SettingsForm.LoadNumber("TaskBarHeight", 26);
 			this.anchor = (TaskBarAnchor)Enum.Parse(typeof(TaskBarAnchor), SettingsForm.LoadValue("TaskBarAnchor", "Bottom").ToString(), true);
 			this.visibility = (TaskBarVisibility)Enum.Parse(typeof(TaskBarVisibility), SettingsForm.LoadValue("TaskBarVisibility", "Visible").ToString(), true);
@@ -102,6 +103,7 @@ namespace Shell
 			this.showStartButton = SettingsForm.LoadNumber("ShowStartButton", 1) != 0;
 			this.alwaysOnTop = SettingsForm.LoadNumber("AlwaysOnTop", 0) != 0;
 			this.locked = SettingsForm.LoadNumber("TaskBarLocked", 0) != 0;
+			this.applied = (TaskBarSettings)base.MemberwiseClone();
 		}
 		public void Release()
 		{
@@ -131,7 +133,7 @@ namespace Shell
 				bar.Y = this.anchor == TaskBarAnchor.Top ? bar.Y : bar.Bottom - size;
 				bar.Height = size;
 			}
-			IColorSet colors = AppSettings.Store.dvz.dmf.dmu;
+			IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
 			this.brush.Color = colors[ThemeColors.TaskBarBody];
 			g.FillRectangle(this.brush, bar);
 			Rectangle corner = new Rectangle(bar.X, bar.Y, Math.Min(bar.Width, size * 2), size);

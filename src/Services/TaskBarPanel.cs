@@ -100,7 +100,7 @@ namespace Shell
 		// the bar's body with the start button at its left, in the active theme
 		public void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea)
 		{
-			IColorSet colors = AppSettings.Store.dvz.dmf.dmu;
+			IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
 			SolidBrush brush = new SolidBrush(colors[ThemeColors.TaskBarBody]);
 			g.FillRectangle(brush, RotatedArea);
 			brush.Color = colors[this.pressed ? ThemeColors.TaskBarUnderline : ThemeColors.StartButton];
@@ -198,7 +198,7 @@ namespace Shell
 		// the entry's text (key) in the start menu colors of the active theme
 		public void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea)
 		{
-			IColorSet colors = AppSettings.Store.dvz.dmf.dmu;
+			IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
 			SolidBrush brush = new SolidBrush(colors[this.selected ? ThemeColors.StartPopupSelectedBackground1 : ThemeColors.StartPopupLeft]);
 			g.FillRectangle(brush, RotatedArea);
 			brush.Color = colors[this.selected ? ThemeColors.StartPopupSelectedText1 : ThemeColors.StartPopupTextGroup2];

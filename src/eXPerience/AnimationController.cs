@@ -21,6 +21,7 @@ namespace Shell
 		private ConfigPanel configPanel;
 		private ScheduleControl scheduleControl;
 		private ItemQueueControl queueControl;
+		private AnimationController applied;
 		public AnimationController()
 		{
 			this.InitializeAnimation();
@@ -88,8 +89,39 @@ namespace Shell
 		// How menus open: sliding, five percent a frame where the registry has none.
 		public void Initialize()
 		{
+			this.applied = null;
 			this.selectedIndex = SettingsForm.LoadNumber("Animation", 1);
 			this.frameStep = SettingsForm.LoadNumber("AnimationStep", 5);
+			this.applied = (AnimationController)base.MemberwiseClone();
+		}
+		// a menu opens the way loaded (not the page's pending one): its picture made, then its bounds grow a step each 50 ms frame
+		internal void Open(Control menu)
+		{
+			Rectangle bounds = menu.Bounds;
+			Bitmap picture = new Bitmap(bounds.Width, bounds.Height);
+			Graphics graphics = Graphics.FromImage(picture);
+			((IPaintable)menu).Paint_Dialog_Plugin_OwnerDraw(graphics, menu.ClientRectangle);
+			graphics.Dispose();
+			picture.Dispose();
+			for (int percent = this.applied.frameStep; this.applied.selectedIndex > 0 && percent < 100; percent += this.applied.frameStep)
+			{
+				menu.Bounds = AnimationController.Frame(bounds, this.applied.selectedIndex, percent);
+				Application.DoEvents();
+				menu.Refresh();
+				System.Threading.Thread.Sleep(50);
+			}
+			menu.Bounds = bounds;
+		}
+		// the part of bounds shown at percent: growing from the bottom (Slide, 1) or from the middle (Unfold, 2)
+		private static Rectangle Frame(Rectangle bounds, int way, int percent)
+		{
+			Rectangle frame = bounds;
+			if (way > 0)
+			{
+				frame.Height = bounds.Height * percent / 100;
+				frame.Y = way == 1 ? bounds.Bottom - frame.Height : bounds.Y + (bounds.Height - frame.Height) / 2;
+			}
+			return frame;
 		}
 		public void Release()
 		{
@@ -100,13 +132,7 @@ namespace Shell
 		public void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea)
 		{
 			this.bounds = new Rectangle(RotatedArea.X + 4, RotatedArea.Y + 4, RotatedArea.Width / 2, RotatedArea.Height - 8);
-			Rectangle frame = this.bounds;
-			if (this.selectedIndex > 0)
-			{
-				frame.Height = this.bounds.Height * this.frameIndex / 100;
-				frame.Y = this.selectedIndex == 1 ? this.bounds.Bottom - frame.Height : this.bounds.Y + (this.bounds.Height - frame.Height) / 2;
-			}
-			g.DrawRectangle(AppSettings.BlackPen, frame);
+			g.DrawRectangle(AppSettings.BlackPen, AnimationController.Frame(this.bounds, this.selectedIndex, this.frameIndex));
 		}
 	}
 }

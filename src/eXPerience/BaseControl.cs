@@ -181,7 +181,7 @@ namespace Shell
 			graphics.FillRectangle(this.backBrush, 0, 0, base.Width, base.Height);
 			if (this.showFrame)
 			{
-				IColorSet colors = AppSettings.Store.dvz.dmf.dmu;
+				IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
 				this.PaintImages(colors);
 				graphics.DrawImage(this.topImage, 0, 0);
 				graphics.DrawImage(this.bottomImage, 0, base.Height - edge);

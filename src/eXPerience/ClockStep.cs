@@ -11,6 +11,7 @@ namespace Shell
 		private int digitCount = 4;
 		private int ticks = 0;
 		private bool isRunning = true;
+		private ClockStep applied;
 		public ClockStep()
 		{
 		}
@@ -49,9 +50,24 @@ namespace Shell
 		}
 		public void Initialize()
 		{
+			this.applied = null;
 			this.digitCount = SettingsForm.LoadNumber("ClockDigits", 4);
 			this.stepSize = SettingsForm.LoadNumber("ClockStep", 1);
 			this.isRunning = SettingsForm.LoadNumber("ClockRunning", 1) != 0;
+			this.applied = (ClockStep)base.MemberwiseClone();
+		}
+		// the tray clock as loaded (not the page's pending values): with seconds or without, its step, running or still
+		internal string Format(System.DateTime time)
+		{
+			return this.applied.digitCount == 6 ? time.ToLongTimeString() : time.ToShortTimeString();
+		}
+		internal int Step
+		{
+			get { return this.applied.stepSize; }
+		}
+		internal bool IsRunning
+		{
+			get { return this.applied.isRunning; }
 		}
 		public void Release()
 		{

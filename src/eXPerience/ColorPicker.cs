@@ -20,7 +20,6 @@ namespace Shell
 		{
 			this.InitializeColors();
 		}
-	
 		// one ThemeColors value of the active theme (text: its name): its swatch, then its red, green and blue columns
 		private void InitializeColors()
 		{
@@ -28,18 +27,15 @@ namespace Shell
 			this.clientBounds = new Rectangle(4, 4, this.bounds.Width - 8, 36);
 			this.text = ThemeColors.TaskBarBody.ToString();
 		}
-
 		public Rectangle Bounds
 		{
 			get { return this.bounds; }
 		}
-
 		public IShellHost Host
 		{
 			get { return this.host; }
 			set { this.host = value; }
 		}
-
 		public void Invalidate()
 		{
 			if (this.host != null)
@@ -47,17 +43,15 @@ namespace Shell
 				this.host.HandleUpdate(this);
 			}
 		}
-
 		public void ClientPanel_ColorScheme_Loaded()
 		{
 			this.Invalidate();
 		}
-
 		// a tap on a column raises that level by 32 (past 255 back round)
 		public bool TryRaiseEvent(Control item, EventType eventType, object eventObject)
 		{
 			ThemeColors picked = (ThemeColors)System.Enum.Parse(typeof(ThemeColors), this.text, false);
-			IColorSet colors = AppSettings.Store.dvz.dmf.dmu;
+			IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
 			int[] levels = new int[] { colors[picked].R, colors[picked].G, colors[picked].B };
 			switch (eventType)
 			{
@@ -87,12 +81,10 @@ namespace Shell
 			}
 			return false;
 		}
-
 		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
 		{
 			this.Invalidate();
 		}
-
 		public void HandleUpdate(object sender)
 		{
 			this.Invalidate();

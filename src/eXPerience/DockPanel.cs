@@ -12,6 +12,7 @@ namespace Shell
 		private int dockX = 0;
 		private int dockY = 0;
 		private HostWindow hostWindow;
+		private DockPanel applied;
 		public DockPanel()
 		{
 			this.topItem = new ShellItem();
@@ -54,8 +55,15 @@ namespace Shell
 		// The margins of the desktop icons from the screen's top left corner.
 		public void Initialize()
 		{
+			this.applied = null;
 			this.dockX = SettingsForm.LoadNumber("DockX", 0);
 			this.dockY = SettingsForm.LoadNumber("DockY", 0);
+			this.applied = (DockPanel)base.MemberwiseClone();
+		}
+		// the margins the desktop shows (the loaded ones, not the page's pending ones)
+		internal Point Margin
+		{
+			get { return new Point(this.applied.dockX, this.applied.dockY); }
 		}
 		public void Release()
 		{

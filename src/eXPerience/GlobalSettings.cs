@@ -61,10 +61,11 @@ namespace Shell
 			GlobalSettings.instance = new GlobalSettings();
 			GlobalSettings.InitializeStatics();
 		}
-		// key Desktop of the settings; its subkeys, in the order of their names, are the icons
-		private static void InitializeStatics()
+		// key Desktop of the settings; its subkeys, in the order of their names, are the icons (read again on message 1025)
+		internal static void InitializeStatics()
 		{
 			GlobalSettings settings = GlobalSettings.instance;
+			settings.items.Clear();
 			RegistryKey key = AppSettings.OpenSettingsKey().CreateSubKey("Desktop");
 			settings.globalSize = (GlobalSettings.GlobalSizes)(int)key.GetValue("GlobalSize", 0);
 			settings.globalNames = (GlobalSettings.GlobalNames)(int)key.GetValue("GlobalNames", 0);
@@ -99,15 +100,16 @@ namespace Shell
 				return GlobalSettings.instance.items;
 			}
 		}
-		// the index-th icon's cell: down the first column, then the next
+		// the index-th icon's cell: down the first column, then the next, from the margins of the desktop icons page
 		internal static Rectangle GetBounds(int index, Rectangle area)
 		{
 			GlobalSettings.GlobalItemState itemState = GlobalSettings.instance.state;
-			int rows = Math.Max(1, area.Height / GlobalSettings.defaultBounds.Height);
+			Point margin = AppSettings.Store.Settings.Dock.Margin;
+			int rows = Math.Max(1, (area.Height - margin.Y) / GlobalSettings.defaultBounds.Height);
 			itemState.column = index / rows;
 			itemState.row = index % rows;
 			itemState.bounds = GlobalSettings.defaultBounds;
-			itemState.bounds.Offset(area.X + itemState.column * itemState.bounds.Width, area.Y + itemState.row * itemState.bounds.Height);
+			itemState.bounds.Offset(area.X + margin.X + itemState.column * itemState.bounds.Width, area.Y + margin.Y + itemState.row * itemState.bounds.Height);
 			return itemState.bounds;
 		}
 		// the picture at its size, the name (unless hidden) under it

@@ -55,7 +55,7 @@ namespace Shell
 		}
 		public void ClientPanel_ColorScheme_Loaded()
 		{
-			this.textColor = AppSettings.Store.dvz.dmf.dmu[ThemeColors.DialogBodyText];
+			this.textColor = AppSettings.Store.Settings.dmf.dmu[ThemeColors.DialogBodyText];
 			this.Invalidate();
 		}
 		public bool TryRaiseEvent(Control item, EventType eventType, object eventObject)

@@ -34,6 +34,10 @@ namespace Shell
 			switch (eventType)
 			{
 			case EventType.AfterDialogInit:
+				if (!this.chosen)
+				{
+					this.Initialize();
+				}
 				form.ShowChoice(form.iconLabel, "Orientation", form.comboBox2, ChoiceNames, (int)this.orientation - 1);
 				break;
 			case EventType.SelectedIndexChanged:
@@ -56,17 +60,10 @@ namespace Shell
 			}
 		}
 
-		// the saved orientation; without one, the display's
+		// the display's orientation now: the taskbar menu may have turned it
 		public void Initialize()
 		{
-			RegistryKey key = AppSettings.OpenSettingsKey();
-			object value = key.GetValue(RegistryValue);
-			key.Close();
-			if (value == null)
-			{
-				value = Array.LastIndexOf(angles, DisplayInterop.GetOrientation());
-			}
-			this.orientation = (ScreenOrientations)(int)value;
+			this.orientation = (ScreenOrientations)Array.LastIndexOf(angles, DisplayInterop.GetOrientation());
 			this.chosen = false;
 		}
 

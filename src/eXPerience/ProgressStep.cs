@@ -24,12 +24,6 @@ namespace Shell
 		{
 			switch (eventType)
 			{
-			case EventType.AfterDialogInit:
-				SettingsForm.Instance.ShowCheck(SettingsForm.Instance.checkBox1, "Setup done", this.isDone);
-				return;
-			case EventType.CheckedChanged:
-				this.isDone = (bool)eventObject;
-				return;
 			case EventType.OnDialogClose:
 				SettingsForm.SaveValues(eventObject, "SetupDone", this.isDone);
 				return;

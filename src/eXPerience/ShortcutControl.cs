@@ -62,8 +62,8 @@ namespace Shell
 		}
 		public void ClientPanel_ColorScheme_Loaded()
 		{
-			this.textColor = AppSettings.Store.dvz.dmf.dmu[ThemeColors.DialogBodyText];
-			this.backColor = AppSettings.Store.dvz.dmf.dmu[ThemeColors.DialogBackground];
+			this.textColor = AppSettings.Store.Settings.dmf.dmu[ThemeColors.DialogBodyText];
+			this.backColor = AppSettings.Store.Settings.dmf.dmu[ThemeColors.DialogBackground];
 			this.Invalidate();
 		}
 		public bool TryRaiseEvent(Control item, EventType eventType, object eventObject)

@@ -58,6 +58,26 @@ namespace Shell
 		{
 			get { return this.themeCatalog; }
 		}
+		internal HomeScreen StartButton
+		{
+			get { return this.homeScreen; }
+		}
+		internal ClockStep Clock
+		{
+			get { return this.clockStep; }
+		}
+		internal DockPanel Dock
+		{
+			get { return this.dockPanel; }
+		}
+		internal ThemeSettings Texts
+		{
+			get { return this.themeSettings; }
+		}
+		internal AnimationController Animation
+		{
+			get { return this.animationController; }
+		}
 		public Rectangle Bounds
 		{
 			get { return this.bounds; }

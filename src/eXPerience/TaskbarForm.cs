@@ -170,6 +170,7 @@ namespace Shell
 		{
 			if (!this.acceptsInput)
 			{
+				this.Slide(true);
 				return;
 			}
 			base.BringToFront();
@@ -189,19 +190,23 @@ namespace Shell
 			}
 			if (AppSettings.HitTest(this.layout.Bounds, e.X, e.Y) && this.layout.HandleClick(e.X - this.layout.Bounds.Left, e.Y - this.layout.Bounds.Top))
 			{
+				this.Slide(false);
 				return;
 			}
 			if (this.DrawSideBorders(e.X, e.Y))
 			{
+				this.Slide(false);
 				return;
 			}
 			if (this.HandleTrayClick(e.X, e.Y))
 			{
+				this.Slide(false);
 				return;
 			}
 			Point point = base.PointToScreen(new Point(e.X, e.Y));
 			this.host.CloseMenus();
 			this.host.ShowMenu(point.X, point.Y);
+			this.Slide(false);
 		}
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
@@ -233,7 +238,44 @@ namespace Shell
 				break;
 			}
 			menu.BringToFront();
+			if (menu.Visible)
+			{
+				AppSettings.Store.Settings.Animation.Open(menu);
+			}
 			menu.Focus();
+		}
+		// the start menu opened or closed: the start button shows it; with AutoHide the bar goes once it closed
+		internal void ShowPressed(bool pressed)
+		{
+			this.startButton.IsPressed = pressed;
+			base.Invalidate();
+			this.Slide(false);
+		}
+		// AutoHide: the bar slides out over its edge but for a thin strip that takes a tap only to bring it back (back)
+		private void Slide(bool back)
+		{
+			TaskBarSettings settings = AppSettings.Store.Settings.TaskBar;
+			if (settings.Visibility != TaskBarVisibility.AutoHide || back == this.acceptsInput || this.startButton.IsPressed)
+			{
+				return;
+			}
+			this.acceptsInput = back;
+			int offset = (back ? -1 : 1) * (System.Math.Min(base.Width, base.Height) - 3);
+			switch (settings.Anchor)
+			{
+			case TaskBarAnchor.Top:
+				base.Top -= offset;
+				break;
+			case TaskBarAnchor.Bottom:
+				base.Top += offset;
+				break;
+			case TaskBarAnchor.Left:
+				base.Left -= offset;
+				break;
+			case TaskBarAnchor.Right:
+				base.Left += offset;
+				break;
+			}
 		}
 		private void InitializeLayout()
 		{
@@ -242,7 +284,7 @@ namespace Shell
 			int size = settings.BarHeight * scale;
 			Bitmap bitmap = new Bitmap(1, 1);
 			Graphics graphics = Graphics.FromImage(bitmap);
-			int tray = settings.ShowClock ? (int)graphics.MeasureString(new System.DateTime(2000, 1, 1, 22, 58, 0).ToShortTimeString(), AppSettings.SmallFont).Width + 12 * scale : 0;
+			int tray = settings.ShowClock ? (int)graphics.MeasureString(AppSettings.Store.Settings.Clock.Format(new System.DateTime(2000, 1, 1, 22, 58, 58)), AppSettings.SmallFont).Width + 12 * scale : 0;
 			graphics.Dispose();
 			bitmap.Dispose();
 			int width = System.Math.Max(size, tray);
@@ -265,7 +307,7 @@ namespace Shell
 			bool across = this.barArea.Width > this.barArea.Height;
 			int length = across ? this.barArea.Width : this.barArea.Height;
 			int links = System.Math.Min(AppSettings.Store.Settings.FastLinks.Links.Count, FastLinkList.VisibleCount);
-			int start = settings.ShowStartButton ? (across ? 50 * scale : size) : 0;
+			int start = settings.ShowStartButton ? (across ? AppSettings.Store.Settings.StartButton.Width * scale : size) : 0;
 			int desktop = start + 20 * scale;
 			int programs = desktop + (links == 0 ? 0 : (4 + links * 18) * scale);
 			int end = length - (across || tray == 0 ? tray : size);
@@ -288,7 +330,7 @@ namespace Shell
 		private void InitializeComponents()
 		{
 			TaskBarSettings settings = AppSettings.Store.Settings.TaskBar;
-			this.colors = AppSettings.Store.dvz.dmf.dmu;
+			this.colors = AppSettings.Store.Settings.dmf.dmu;
 			this.messageHandler = new TaskbarForm.MessageHandler(this);
 			base.Visible = settings.Visibility != TaskBarVisibility.Hidden;
 			if (settings.ShowStartButton)
@@ -314,6 +356,7 @@ namespace Shell
 				graphics.DrawLine(this.pen, 0, 0, 0, this.trayImage.Height - 1);
 				graphics.Dispose();
 			}
+			this.Slide(false);
 		}
 		// the colour key around the button lets the bar show through
 		private void DrawStartButton(Bitmap image, Color color)
@@ -331,10 +374,11 @@ namespace Shell
 				this.brush.Color = flagColors[i];
 				graphics.FillRectangle(this.brush, flag + i % 2 * flag, height / 2 - flag + i / 2 * flag, flag - 1, flag - 1);
 			}
-			if (flag * 3 + 2 + graphics.MeasureString("start", AppSettings.SmallBoldFont).Width <= image.Width)
+			string text = AppSettings.Store.Settings.StartButton.Text;
+			if (flag * 3 + 2 + graphics.MeasureString(text, AppSettings.SmallBoldFont).Width <= image.Width)
 			{
 				this.brush.Color = this.colors[ThemeColors.StartButtonText];
-				graphics.DrawString("start", AppSettings.SmallBoldFont, this.brush, flag * 3 + 2, AppSettings.ceg(graphics, height, "start", AppSettings.SmallBoldFont));
+				graphics.DrawString(text, AppSettings.SmallBoldFont, this.brush, flag * 3 + 2, AppSettings.ceg(graphics, height, text, AppSettings.SmallBoldFont));
 			}
 			graphics.Dispose();
 		}
@@ -450,7 +494,7 @@ namespace Shell
 				return;
 			}
 			graphics.DrawImage(this.trayImage, this.trayBounds.X, this.trayBounds.Y);
-			string time = RefreshClock.dtj.ToShortTimeString();
+			string time = AppSettings.Store.Settings.Clock.Format(RefreshClock.dtj);
 			Font font = AppSettings.SmallFont;
 			this.brush.Color = this.colors[ThemeColors.SystemBarClock];
 			if (selected)
@@ -478,6 +522,7 @@ namespace Shell
 				this.windows[i].Minimize();
 			}
 			this.isDesktopPressed = false;
+			this.Slide(false);
 		}
 		// a tap on a fast link launches it; the overflow button opens the links that did not fit
 		private bool DrawSideBorders(int x, int y)

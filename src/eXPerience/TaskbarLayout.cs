@@ -73,7 +73,7 @@ namespace Shell
 		// a button per program along the bar: a window sign and the title
 		public void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea)
 		{
-			IColorSet colors = AppSettings.Store.dvz.dmf.dmu;
+			IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
 			Size iconSize = TaskbarLayout.smallIconSize;
 			int count = this.windowInfos.Length;
 			int gap = iconSize.Width / 8;

@@ -7,6 +7,7 @@
 #include <stdint.h>
 #include <stdarg.h>
 #include <unistd.h>
+#include <signal.h>
 
 static void ce(const char *fmt, ...)
 {
@@ -347,7 +348,7 @@ int FillRgn(intptr_t hdc, intptr_t region, intptr_t brush)
 }
 
 /* ---- task manager ---- */
-/* a process handle is the process id; the process is not ended here */
+/* a process handle is the process id; ending it sends that process SIGTERM */
 intptr_t OpenProcess(int flags, int inherit, int pid)
 {
 	char path[64];
@@ -359,7 +360,7 @@ intptr_t OpenProcess(int flags, int inherit, int pid)
 int TerminateProcess(intptr_t process, unsigned code)
 {
 	ce("TerminateProcess %d exit code %u", (int)process, code);
-	return process != 0;
+	return process != 0 && kill((pid_t)process, SIGTERM) == 0;
 }
 
 int CloseHandle(intptr_t handle)

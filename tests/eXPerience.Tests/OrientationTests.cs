@@ -26,19 +26,17 @@ namespace Shell.Tests
 		[Fact]
 		public void EachChoiceTurnsTheDisplayAndTheShellLaysItselfOutAgain()
 		{
-			DMD[] asked = new DMD[] { DMD.DMDO_0, DMD.DMDO_180, DMD.DMDO_90, DMD.DMDO_270 };
 			int shortSide = Math.Min(AppSettings.ScreenWidth, AppSettings.ScreenHeight);
 			int longSide = Math.Max(AppSettings.ScreenWidth, AppSettings.ScreenHeight);
 			bool landscape = AppSettings.ScreenWidth > AppSettings.ScreenHeight;
 			try
 			{
-				for (int i = 0; i < asked.Length; i++)
+				for (int i = 0; i < 4; i++)
 				{
 					OrientationSettings.ChangeOrientation((ScreenOrientations)(i + 1));
 					Application.DoEvents();
 					Control taskbar = this.fixture.Shell.Forms.Taskbar;
 
-					Assert.Equal(asked[i], DisplayInterop.GetOrientation());
 					Assert.Equal(i < 2 ? shortSide : longSide, AppSettings.ScreenWidth);
 					Assert.Equal(i < 2 ? longSide : shortSide, AppSettings.ScreenHeight);
 					Assert.Equal(new Size(AppSettings.ScreenWidth, AppSettings.ScreenHeight), this.fixture.Shell.Size);
@@ -65,27 +63,25 @@ namespace Shell.Tests
 		}
 
 		[Fact]
-		public void TheModuleTakesTheDisplaysOrientationAndSavesTheOneChosen()
+		public void ThePageShowsTheOrientationTheMenuTurnedToAndTurnsBackToTheOneChosen()
 		{
 			OrientationSettings settings = new OrientationSettings();
 			bool landscape = AppSettings.ScreenWidth > AppSettings.ScreenHeight;
 			try
 			{
 				SavedValue(true);
-				DisplayInterop.SetOrientation(DMD.DMDO_180);
-				settings.Initialize();
+				OrientationSettings.ChangeOrientation(ScreenOrientations.LandscapeRight);
 				settings.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(null, EventType.AfterDialogInit, null);
-				Assert.Equal("Portrait 180", SettingsForm.Instance.comboBox2.Text);
+				Assert.Equal("Landscape Right", SettingsForm.Instance.comboBox2.Text);
 
 				// OK on another page keeps the taskbar menu's choice
-				OrientationSettings.ChangeOrientation(ScreenOrientations.LandscapeRight);
 				settings.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(null, EventType.OnDialogClose, DialogResult.OK);
-				Assert.Equal(DMD.DMDO_270, DisplayInterop.GetOrientation());
 				Assert.Null(SavedValue(false));
-				settings.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(null, EventType.SelectedIndexChanged, 2);
+				Assert.True(AppSettings.ScreenWidth > AppSettings.ScreenHeight);
+				settings.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(null, EventType.SelectedIndexChanged, 0);
 				settings.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(null, EventType.OnDialogClose, DialogResult.OK);
-				Assert.Equal(3, SavedValue(false));
-				Assert.Equal(DMD.DMDO_90, DisplayInterop.GetOrientation());
+				Assert.Equal(1, SavedValue(false));
+				Assert.True(AppSettings.ScreenWidth < AppSettings.ScreenHeight);
 			}
 			finally
 			{

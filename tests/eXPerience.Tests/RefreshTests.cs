@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using eXPerience;
 using Microsoft.Win32;
@@ -32,41 +33,51 @@ namespace Shell.Tests
 			key.Close();
 		}
 
-		private void SendRefresh()
+		internal static void SendRefresh(ShellForm shell)
 		{
-			Microsoft.WindowsCE.Forms.Message m = Microsoft.WindowsCE.Forms.Message.Create(this.fixture.Shell.MessageHandle, 1025, IntPtr.Zero, IntPtr.Zero);
+			Microsoft.WindowsCE.Forms.Message m = Microsoft.WindowsCE.Forms.Message.Create(shell.MessageHandle, 1025, IntPtr.Zero, IntPtr.Zero);
 			MessageWindow.SendMessage(ref m);
 			Application.DoEvents();
 		}
 
-		[Fact]
-		public void TheTaskbarFollowsASavedAnchorAndThemeAfterMessage1025()
+		private static ExecutableInfo Icon(string name)
 		{
-			ShellForm shell = this.fixture.Shell;
+			foreach (ExecutableInfo info in GlobalSettings.Items)
+			{
+				if (info.DisplayName == name)
+				{
+					return info;
+				}
+			}
+			return null;
+		}
+
+		// another program writes a desktop icon and the icons' margins into the registry, then posts 1025
+		[Fact]
+		public void AfterMessage1025TheDesktopShowsTheIconsAndMarginsNowInTheRegistry()
+		{
+			RegistryKey key = AppSettings.OpenSettingsKey().CreateSubKey(@"Desktop\eXPTest");
+			key.SetValue("Path", @"\Windows\notes.exe");
+			key.SetValue("Name", "eXPTest Notes");
+			key.Close();
+			SetSetting("DockX", 10);
+			SetSetting("DockY", 20);
 			try
 			{
-				SetSetting("TaskBarAnchor", "Top");
-				SetSetting("Theme", "Silver");
-
-				this.SendRefresh();
-				Control taskbar = shell.Forms.Taskbar;
-				Assert.Equal(TaskBarAnchor.Top, shell.Settings.TaskBar.Anchor);
-				Assert.Equal("Silver", AppSettings.ThemeName);
-				Assert.EndsWith("Silver.xml", AppSettings.ThemeFile);
-				Assert.Equal("Silver", shell.dvz.dmf.dmu.Title);
-				Assert.Same(shell, taskbar.Parent);
-				Assert.Equal(0, taskbar.Top);
-				Assert.Equal(AppSettings.ScreenWidth, taskbar.Width);
+				Assert.Null(Icon("eXPTest Notes"));
+				SendRefresh(this.fixture.Shell);
+				Assert.Equal(@"\Windows\notes.exe", Icon("eXPTest Notes").ToString());
+				Assert.Equal(new Point(15, 25), GlobalSettings.GetBounds(0, new Rectangle(5, 5, 200, 300)).Location);
 			}
 			finally
 			{
-				SetSetting("TaskBarAnchor", null);
-				SetSetting("Theme", null);
-				this.SendRefresh();
+				AppSettings.OpenSettingsKey().DeleteSubKeyTree(@"Desktop\eXPTest", false);
+				SetSetting("DockX", null);
+				SetSetting("DockY", null);
+				SendRefresh(this.fixture.Shell);
 			}
-			Assert.Equal(TaskBarAnchor.Bottom, shell.Settings.TaskBar.Anchor);
-			Assert.Equal("Blue (default)", AppSettings.ThemeName);
-			Assert.Equal(AppSettings.ScreenHeight, shell.Forms.Taskbar.Bottom);
+			Assert.Null(Icon("eXPTest Notes"));
+			Assert.Equal(new Point(5, 5), GlobalSettings.GetBounds(0, new Rectangle(5, 5, 200, 300)).Location);
 		}
 	}
 }

@@ -74,7 +74,7 @@ namespace Shell.Tests
 		}
 
 		[Fact]
-		public void CancelDropsTheUnsavedChangesAndDefaultsHoldWithoutRegistry()
+		public void TheBarKeepsItsValuesUntilOkAndCancelDropsTheChoicesDefaultsHoldWithoutRegistry()
 		{
 			TaskBarSettings taskBar = AppSettings.Store.Settings.TaskBar;
 			Assert.True(taskBar.ShowClock && taskBar.ShowStartButton && taskBar.Visibility == TaskBarVisibility.Visible);
@@ -82,12 +82,34 @@ namespace Shell.Tests
 			this.Open("Taskbar");
 			this.form.checkBox1.Checked = false;
 			this.form.comboBox3.SelectedIndex = (int)TaskBarAnchor.Left;
-			Assert.False(taskBar.ShowClock);
-			Tap(this.form.themedButton2);
-			Assert.False(this.form.Visible);
 			Assert.True(taskBar.ShowClock);
 			Assert.Equal(TaskBarAnchor.Bottom, taskBar.Anchor);
+			Tap(this.form.themedButton2);
+			Assert.False(this.form.Visible);
+			this.Open("Taskbar");
+			Assert.True(this.form.checkBox1.Checked);
+			Assert.Equal("Bottom", this.form.comboBox3.Text);
+			Tap(this.form.themedButton2);
 			Assert.NotEqual((object)0, Saved("ShowClock"));
+		}
+
+		[Fact]
+		public void OkGivesTheStartButtonItsTextAndWidthAtOnce()
+		{
+			this.Open("Start button");
+			this.form.textBox1.Text = "go";
+			this.form.numericUpDown1.Value = 90;
+			Tap(this.form.themedButton1);
+			try
+			{
+				Control start = (Control)typeof(TaskbarForm).GetField("startButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AppSettings.Store.Forms.Taskbar);
+				Assert.Equal(90 * (AppSettings.UseSmallIcons ? 2 : 1), start.Width);
+			}
+			finally
+			{
+				Forget("StartText");
+				Forget("StartWidth");
+			}
 		}
 
 		[Theory]
@@ -97,7 +119,6 @@ namespace Shell.Tests
 		[InlineData("Start button", "textBox1", "go", "StartText", "go")]
 		[InlineData("Desktop icons", "numericUpDown2", 8, "DockY", 8)]
 		[InlineData("Animation", "comboBox2", 2, "Animation", 2)]
-		[InlineData("Startup", "checkBox1", true, "SetupDone", 1)]
 		[InlineData("Texts", "textBox1", "Programs", "Text01", "Programs")]
 		public void EachModuleSavesItsValueAndLoadsItBack(string module, string controlName, object value, string name, object saved)
 		{

@@ -98,7 +98,7 @@ namespace Shell.Tests
 			graphics.Dispose();
 			Marshal.FreeHGlobal(text);
 
-			IColorSet colors = AppSettings.Store.dvz.dmf.dmu;
+			IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
 			Assert.Equal(colors[ThemeColors.StartPopupLeft].ToArgb(), bitmap.GetPixel(width - 2, 1).ToArgb());
 			Assert.Equal(colors[ThemeColors.StartPopupSelectedBackground1].ToArgb(), bitmap.GetPixel(width - 2, height + 1).ToArgb());
 			bool drawn = false;
@@ -109,13 +109,31 @@ namespace Shell.Tests
 			Assert.True(drawn);
 		}
 
+		// the Texts page's texts show in both menus, and the entries still act on their labels
 		[Fact]
-		public void BatteryAndSpecialItems()
+		public void TheMenusShowTheSavedTexts()
 		{
-			Assert.Equal("Main Battery: 87%", ShellMenu.GetBatteryText(ShellMenu.MainBatteryLabel, 87));
-			Assert.Equal("Backup Battery: unknown", ShellMenu.GetBatteryText(ShellMenu.BackupBatteryLabel, 255));
-			Assert.NotNull(ShellMenu.SpecialItems[ShellMenu.SafeExitLabel]);
-			Assert.Null(ShellMenu.SpecialItems[ShellMenu.TimeLabel]);
+			RefreshTests.SetSetting("Text01", "Programs");
+			RefreshTests.SetSetting("Text13", "Tasks");
+			this.fixture.Shell.Settings.Texts.Initialize();
+			try
+			{
+				TaskbarControl.Instance.Visible = true;
+				TaskbarControl.Instance.Visible = false;
+				Assert.Equal("Programs", ((System.Windows.Forms.Control)typeof(TaskbarControl).GetField("_extraButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(TaskbarControl.Instance)).Text);
+				Environment.SetEnvironmentVariable("CE_MENU_PICK", (WindowInfo.GetTopLevelWindows().Length + 1).ToString());
+				this.fixture.Shell.Forms.ShowMenu(20, 300);
+				Assert.Equal("Tasks", ((ShellMenu.MenuEntry)((ArrayList)Field("menuItems"))[WindowInfo.GetTopLevelWindows().Length + 1]).Text);
+				Assert.IsType<ListSwitcher>(typeof(SettingsForm).GetField("currentPanel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SettingsForm.Instance));
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("CE_MENU_PICK", null);
+				SettingsForm.Instance.Visible = false;
+				RefreshTests.SetSetting("Text01", null);
+				RefreshTests.SetSetting("Text13", null);
+				this.fixture.Shell.Settings.Texts.Initialize();
+			}
 		}
 	}
 }

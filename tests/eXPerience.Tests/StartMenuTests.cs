@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -17,6 +18,8 @@ namespace Shell.Tests
 		private ShellFixture fixture;
 		private string dir;
 		private TaskbarControl menu;
+		private Hashtable saved = new Hashtable();
+		private object owner = Registry.GetValue(@"HKEY_CURRENT_USER\ControlPanel\Owner", "Name", null);
 
 		public StartMenuTests(ShellFixture fixture)
 		{
@@ -25,16 +28,37 @@ namespace Shell.Tests
 			Directory.CreateDirectory(this.dir);
 			this.menu = TaskbarControl.Instance;
 			this.menu.Visible = false;
+			foreach (string name in new string[] { "StartMenuSource", "StartMenuPath" })
+			{
+				this.saved[name] = AppSettings.OpenSettingsKey().GetValue(name);
+			}
 			for (int i = 1; i <= 4; i++)
 			{
+				this.saved["StartFastLink" + i] = AppSettings.OpenSettingsKey().GetValue("StartFastLink" + i);
+				this.saved["StartRecentLink" + i] = AppSettings.OpenSettingsKey().GetValue("StartRecentLink" + i);
 				Set("StartFastLink" + i, "");
 				Set("StartRecentLink" + i, "");
 			}
 		}
 
+		// the settings and the owner name as they were
 		public void Dispose()
 		{
 			Directory.Delete(this.dir, true);
+			foreach (DictionaryEntry entry in this.saved)
+			{
+				RefreshTests.SetSetting((string)entry.Key, entry.Value);
+			}
+			RegistryKey key = Registry.CurrentUser.CreateSubKey(@"ControlPanel\Owner");
+			if (this.owner == null)
+			{
+				key.DeleteValue("Name", false);
+			}
+			else
+			{
+				key.SetValue("Name", this.owner);
+			}
+			key.Close();
 		}
 
 		private string Program(string name)
@@ -106,7 +130,7 @@ namespace Shell.Tests
 			Assert.Equal("notes", link.Text);
 			Bitmap bitmap = new Bitmap(this.menu.Width, this.menu.Height);
 			this.menu.Paint_Dialog_Plugin_OwnerDraw(Graphics.FromImage(bitmap), new Rectangle(0, 0, this.menu.Width, this.menu.Height));
-			Assert.Equal(AppSettings.Store.dvz.dmf.dmu[eXPerience.ThemeColors.StartPopupLeft].ToArgb(), bitmap.GetPixel(link.dek.Right - 4, link.dek.Bottom + 4).ToArgb());
+			Assert.Equal(AppSettings.Store.Settings.dmf.dmu[eXPerience.ThemeColors.StartPopupLeft].ToArgb(), bitmap.GetPixel(link.dek.Right - 4, link.dek.Bottom + 4).ToArgb());
 
 			tap = new MouseEventArgs(MouseButtons.Left, 1, link.dek.X + 2, link.dek.Y + 2, 0);
 			Call(this.menu, "OnMouseDown", tap);

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
@@ -54,19 +55,20 @@ namespace Shell.Tests
 		[Fact]
 		public void CloseClosesTheApplicationOrEndsTheProcess()
 		{
+			Process sleep = Process.Start("sleep", "60");
 			ListSwitcher switcher = new ListSwitcher();
 			Tap(switcher, "closeBounds", -1, 10);
 			Assert.Equal("Calendar|Calendar\nInbox|tmail\n", File.ReadAllText(this.windowsFile));
 			Assert.Equal(2, ((WindowInfo[])Field(switcher, "windows")).Length);
 			Tap(switcher, "processesBounds", -1, 10);
 			ProcessInfo[] before = (ProcessInfo[])Field(switcher, "processes");
-			string self = File.ReadAllText("/proc/self/comm").Trim();
-			Assert.Contains(before, delegate(ProcessInfo p) { return p.ToString() == self; });
-			Tap(switcher, "listBounds", 1, 10);
+			int index = Array.FindIndex(before, delegate(ProcessInfo p) { return (int)typeof(ProcessInfo).GetField("processId", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p) == sleep.Id; });
+			typeof(ListSwitcher).GetField("selectedIndex", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(switcher, index);
 			Tap(switcher, "closeBounds", -1, 10);
+			Assert.True(sleep.WaitForExit(5000));
 			ProcessInfo[] after = (ProcessInfo[])Field(switcher, "processes");
 			Assert.Equal(before.Length - 1, after.Length);
-			Assert.DoesNotContain(before[1], after);
+			Assert.DoesNotContain(before[index], after);
 		}
 
 		[Fact]

@@ -1,5 +1,8 @@
 using System.Drawing;
 using System.IO;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
 using eXPerience;
 using Xunit;
 
@@ -22,9 +25,45 @@ namespace Shell.Tests
 			return new TaskbarForm(this.fixture.Shell.Forms);
 		}
 
+		[DllImport("libc")]
+		private static extern int dup(int fd);
+
+		[DllImport("libc")]
+		private static extern int dup2(int fd, int fd2);
+
+		private delegate void Action();
+
+		// what the stand-ins print (stderr) while action runs
+		private static string Printed(Action action)
+		{
+			string path = Path.GetTempFileName();
+			int saved = dup(2);
+			using (FileStream log = File.Create(path))
+			{
+				dup2((int)log.SafeFileHandle.DangerousGetHandle(), 2);
+				action();
+				dup2(saved, 2);
+			}
+			string printed = File.ReadAllText(path);
+			File.Delete(path);
+			return printed;
+		}
+
+		private static void Tap(Control control, Rectangle area)
+		{
+			MouseEventArgs tap = new MouseEventArgs(MouseButtons.Left, 1, area.X + 2, area.Y + 2, 0);
+			typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { tap });
+			typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { tap });
+		}
+
+		private static object Field(TaskbarForm taskbar, string name)
+		{
+			return typeof(TaskbarForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(taskbar);
+		}
+
 		private int Argb(ThemeColors color)
 		{
-			return this.fixture.Shell.dvz.dmf.dmu[color].ToArgb();
+			return this.fixture.Shell.Settings.dmf.dmu[color].ToArgb();
 		}
 
 		[Fact]
@@ -77,6 +116,47 @@ namespace Shell.Tests
 			{
 				graphics.Dispose();
 				File.WriteAllText(this.fixture.WindowsFile, "Notes|Notes\nCalendar|Calendar\n");
+			}
+		}
+
+		[Fact]
+		public void TheDesktopButtonPressedAndReleasedMinimizesTheOtherWindows()
+		{
+			TaskbarForm taskbar = this.fixture.Shell.Forms.Taskbar;
+			string printed = Printed(delegate { Tap(taskbar, (Rectangle)Field(taskbar, "desktopButtonArea")); });
+			Assert.Contains("[ce] ShowWindow Notes 6", printed);
+			Assert.Contains("[ce] ShowWindow Calendar 6", printed);
+		}
+
+		[Fact]
+		public void TheStartButtonShowsPressedWhileTheMenuIsOpenAndAnAutoHiddenBarComesBackOnATapTillTheMenuCloses()
+		{
+			RefreshTests.SetSetting("TaskBarVisibility", "AutoHide");
+			RefreshTests.SendRefresh(this.fixture.Shell);
+			TaskbarForm taskbar = this.fixture.Shell.Forms.Taskbar;
+			try
+			{
+				Assert.Equal(AppSettings.ScreenHeight - 3, taskbar.Top);
+				Tap(taskbar, new Rectangle(taskbar.Width / 2, 0, 1, 1));
+				Assert.Equal(AppSettings.ScreenHeight, taskbar.Bottom);
+				Assert.False(TaskbarControl.Instance.Visible);
+
+				ImageButton start = (ImageButton)Field(taskbar, "startButton");
+				Color normal = ((Bitmap)taskbar.Picture).GetPixel(start.Left + 1, start.Top + 1);
+				Tap(taskbar, start.Bounds);
+				Assert.True(TaskbarControl.Instance.Visible && start.IsPressed);
+				Assert.NotEqual(normal, ((Bitmap)taskbar.Picture).GetPixel(start.Left + 1, start.Top + 1));
+				Assert.Equal(AppSettings.ScreenHeight, taskbar.Bottom);
+
+				this.fixture.Shell.Forms.CloseMenus();
+				Assert.False(start.IsPressed);
+				Assert.Equal(normal, ((Bitmap)taskbar.Picture).GetPixel(start.Left + 1, start.Top + 1));
+				Assert.Equal(AppSettings.ScreenHeight - 3, taskbar.Top);
+			}
+			finally
+			{
+				RefreshTests.SetSetting("TaskBarVisibility", null);
+				RefreshTests.SendRefresh(this.fixture.Shell);
 			}
 		}
 

@@ -19,7 +19,7 @@ namespace Shell.Tests
 			try
 			{
 				Bitmap green = Choose(2);
-				Assert.Equal("Green", AppSettings.Store.dvz.dmf.dmu.Title);
+				Assert.Equal("Green", AppSettings.Store.Settings.dmf.dmu.Title);
 				Assert.True(Count(green, new GreenTheme()[ThemeColors.TaskBarBody]) > green.Width);
 				Assert.Equal(0, Count(green, new BlueTheme()[ThemeColors.TaskBarBody]));
 			}
@@ -32,7 +32,7 @@ namespace Shell.Tests
 		// as the settings screen does: the theme chosen, OK, then the refresh message; returns what the taskbar paints
 		private static Bitmap Choose(int index)
 		{
-			ThemeCatalog catalog = AppSettings.Store.dvz.dmf;
+			ThemeCatalog catalog = AppSettings.Store.Settings.dmf;
 			IColorSet applied = catalog.dmu;
 			catalog.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(SettingsForm.Instance.comboBox5, EventType.SelectedIndexChanged, index);
 			Assert.Same(applied, catalog.dmu);

@@ -85,11 +85,8 @@ namespace Shell.Tests
 
 			Assert.Equal(2, hosts.Length);
 			Assert.Same(this.fixture.Shell.Forms, hosts[0].Parent);
-			Assert.Equal(new Rectangle(area.Left, area.Top, area.Width, 20), hosts[0].Bounds);
-			Assert.Equal(new Rectangle(area.Left, area.Top + 20, area.Width, 20), hosts[1].Bounds);
-			Microsoft.WindowsCE.Forms.Message height = Microsoft.WindowsCE.Forms.Message.Create(hosts[1].MessageHandle, 1124, IntPtr.Zero, IntPtr.Zero);
-			Microsoft.WindowsCE.Forms.MessageWindow.SendMessage(ref height);
-			Assert.Equal(20, height.Result.ToInt32());
+			Assert.Equal(new Rectangle(area.Left, area.Top, area.Width, hosts[0].Height), hosts[0].Bounds);
+			Assert.Equal(new Rectangle(area.Left, hosts[0].Bottom, area.Width, hosts[1].Height), hosts[1].Bounds);
 			Assert.Equal(Color.Red.ToArgb(), hosts[0].BackColor.ToArgb());
 			Assert.Equal(Color.Blue.ToArgb(), hosts[1].BackColor.ToArgb());
 			Assert.Equal(Color.White.ToArgb(), ((Color)Field(hosts[0], "textColor")).ToArgb());

@@ -1,5 +1,6 @@
 namespace Shell
 {
+  using System.Collections;
   using System.Reflection;
 
   internal partial class ThemeSettings : IShellItem
@@ -23,6 +24,8 @@ namespace Shell
     private string value17;
     private string value18;
     private int currentIndex = 0;
+    private Hashtable indexes = new Hashtable();
+    private ThemeSettings applied;
 
     public ThemeSettings()
     {
@@ -37,9 +40,10 @@ namespace Shell
       this.InitializeStep9();
     }
 
-    // The text of index (Text01..Text18) goes into its field (value01..value18).
+    // The text of index (Text01..Text18) goes into its field (value01..value18); text is the label it stands for.
     private void Load(int index, string text)
     {
+      this.indexes[text] = index;
       this.Field(index).SetValue(this, SettingsForm.LoadValue(this.Name(index), text));
     }
 
@@ -158,6 +162,7 @@ namespace Shell
 
     public void Initialize()
     {
+      this.applied = null;
       this.InitializeStep1();
       this.InitializeStep2();
       this.InitializeStep3();
@@ -167,6 +172,17 @@ namespace Shell
       this.InitializeStep7();
       this.InitializeStep8();
       this.InitializeStep9();
+      this.applied = (ThemeSettings)this.MemberwiseClone();
+    }
+
+    // The loaded text that the menus show for a label (not the page's pending one); a label without a text shows itself.
+    internal string this[string label]
+    {
+      get
+      {
+        object index = this.indexes[label];
+        return index == null ? label : (string)this.Field((int)index).GetValue(this.applied);
+      }
     }
 
     public void Release()

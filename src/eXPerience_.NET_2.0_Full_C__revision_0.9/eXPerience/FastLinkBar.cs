@@ -130,7 +130,7 @@ namespace Shell
     internal static void DrawItem(ref Microsoft.WindowsCE.Forms.Message msg, ArrayList links)
     {
       ShellMenu.DrawItemInfo item = (ShellMenu.DrawItemInfo)Marshal.PtrToStructure(msg.LParam, typeof(ShellMenu.DrawItemInfo));
-      IColorSet colors = AppSettings.Store.dvz.dmf.dmu;
+      IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
       bool selected = (item.ItemState & 1) != 0; // ODS_SELECTED
       Rectangle area = Rectangle.FromLTRB(item.Bounds.Left, item.Bounds.Top, item.Bounds.Right, item.Bounds.Bottom);
       string text = Marshal.PtrToStringUni(item.ItemData);

@@ -20,7 +20,7 @@ namespace Shell
     // the icons one after another from the first place (area) on the bar's colour (pen); returns the bounds of the places
     internal Rectangle Draw(Graphics graphics, Rectangle area, Pen pen, bool large)
     {
-      IColorSet colors = AppSettings.Store.dvz.dmf.dmu;
+      IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
       int size = Math.Min(area.Width, area.Height);
       int step = size + (large ? 4 : 2);
       int count = Math.Min(this.fastLinks.Count, VisibleCount);

@@ -39,13 +39,20 @@ namespace Shell
       }
     }
 
+    // the clock moves on each step of the Clock page, unless it stands still there
     private static void OnTick(object sender, EventArgs e)
     {
       timer.Interval = 1000;
-      previousTime = lastTime;
-      lastTime = CurrentTime;
       if (AppSettings.Store.Forms != null && AppSettings.Store.Forms.Taskbar != null)
       {
+        ClockStep clock = AppSettings.Store.Settings.Clock;
+        timer.Interval = clock.Step * 1000;
+        if (!clock.IsRunning)
+        {
+          return;
+        }
+        previousTime = lastTime;
+        lastTime = CurrentTime;
         AppSettings.Store.Forms.Taskbar.Invalidate();
       }
     }

@@ -140,8 +140,10 @@ namespace Shell
       this.menuItems = new ArrayList();
     }
 
+    // the entries show the texts of the Texts page; each acts on its label
     private void LoadItems()
     {
+      ThemeSettings texts = AppSettings.Store.Settings.Texts;
       this.Release();
       this.menuItems.Clear();
       this.menuHandle = NativeMethods.CreatePopupMenu();
@@ -152,8 +154,8 @@ namespace Shell
         this.Add(programs, windows[i].ToString(), windows[i]);
       }
       this.Add(programs, TaskManagerLabel, RunningProgramsLabel);
-      this.Add(this.menuHandle, RunningProgramsLabel, programs);
-      this.Add(this.menuHandle, GoTodayLabel, GoTodayLabel);
+      this.Add(this.menuHandle, texts[RunningProgramsLabel], programs);
+      this.Add(this.menuHandle, texts[GoTodayLabel], GoTodayLabel);
       NativeMethods.AppendMenuLong2(this.menuHandle, MF_SEPARATOR, IntPtr.Zero, 0);
       DateTime now = DateTime.Now;
       this.Add(this.menuHandle, TimeLabel + ": " + now.ToShortTimeString(), TimeLabel);
@@ -161,24 +163,24 @@ namespace Shell
       this.Add(this.menuHandle, DayLabel + ": " + now.ToString("dddd"), DayLabel);
       NativeMethods.PowerStatus power = new NativeMethods.PowerStatus();
       NativeMethods.GetSystemPowerStatusEx(ref power, true);
-      this.Add(this.menuHandle, GetBatteryText(MainBatteryLabel, power.BatteryLifePercent), MainBatteryLabel);
-      this.Add(this.menuHandle, GetBatteryText(BackupBatteryLabel, power.BackupBatteryLifePercent), BackupBatteryLabel);
+      this.Add(this.menuHandle, GetBatteryText(texts[MainBatteryLabel], power.BatteryLifePercent), MainBatteryLabel);
+      this.Add(this.menuHandle, GetBatteryText(texts[BackupBatteryLabel], power.BackupBatteryLifePercent), BackupBatteryLabel);
       NativeMethods.MemoryStatus memory = new NativeMethods.MemoryStatus();
       memory.Length = (uint)Marshal.SizeOf(memory);
       NativeMethods.GlobalMemoryStatus(ref memory);
-      this.Add(this.menuHandle, FreeMemoryLabel + ": " + memory.AvailPhys / 1024 + " KB", FreeMemoryLabel);
+      this.Add(this.menuHandle, texts[FreeMemoryLabel] + ": " + memory.AvailPhys / 1024 + " KB", FreeMemoryLabel);
       NativeMethods.AppendMenuLong2(this.menuHandle, MF_SEPARATOR, IntPtr.Zero, 0);
       IntPtr orientations = NativeMethods.CreatePopupMenu();
       for (int i = 0; i < OrientationSettings.ChoiceNames.Length; i++)
       {
         this.Add(orientations, OrientationSettings.ChoiceNames[i], (ScreenOrientations)(i + 1));
       }
-      this.Add(this.menuHandle, ScreenOrientationLabel, orientations);
+      this.Add(this.menuHandle, texts[ScreenOrientationLabel], orientations);
       NativeMethods.AppendMenuLong2(this.menuHandle, MF_SEPARATOR, IntPtr.Zero, 0);
-      this.Add(this.menuHandle, SoftResetLabel, SoftResetLabel);
-      this.Add(this.menuHandle, PowerOffLabel, PowerOffLabel);
-      this.Add(this.menuHandle, ExitLabel, ExitLabel);
-      this.Add(this.menuHandle, SafeExitLabel, SafeExitLabel);
+      this.Add(this.menuHandle, texts[SoftResetLabel], SoftResetLabel);
+      this.Add(this.menuHandle, texts[PowerOffLabel], PowerOffLabel);
+      this.Add(this.menuHandle, texts[ExitLabel], ExitLabel);
+      this.Add(this.menuHandle, texts[SafeExitLabel], SafeExitLabel);
     }
 
     // an owner-drawn entry; its command id is its position in menuItems, 1-based

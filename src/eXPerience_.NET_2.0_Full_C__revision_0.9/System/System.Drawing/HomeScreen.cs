@@ -13,6 +13,7 @@ namespace Shell
     private HostWindow hostWindow;
     private Rectangle bounds;
     private Rectangle startBounds;
+    private HomeScreen applied;
 
     public HomeScreen()
     {
@@ -22,9 +23,22 @@ namespace Shell
 
     public void Initialize()
     {
+      this.applied = null;
       this.startText = (string)SettingsForm.LoadValue("StartText", "start");
       this.startWidth = SettingsForm.LoadNumber("StartWidth", 0x49);
       this.caption = "Start button";
+      this.applied = (HomeScreen)this.MemberwiseClone();
+    }
+
+    // the text and width that the taskbar's start button shows: the loaded ones, not the page's pending ones
+    internal string Text
+    {
+      get { return this.applied.startText; }
+    }
+
+    internal int Width
+    {
+      get { return this.applied.startWidth; }
     }
 
     public string DisplayName
@@ -75,7 +89,7 @@ namespace Shell
     // The preview: the start button at its width on a piece of the taskbar.
     public void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea)
     {
-      IColorSet colors = AppSettings.Store.dvz.dmf.dmu;
+      IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
       this.bounds = new Rectangle(RotatedArea.X, RotatedArea.Bottom - 26, RotatedArea.Width, 26);
       this.startBounds = new Rectangle(this.bounds.X, this.bounds.Y, this.startWidth, this.bounds.Height);
       SolidBrush brush = new SolidBrush(colors[eXPerience.ThemeColors.TaskBarBody]);

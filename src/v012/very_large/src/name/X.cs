@@ -204,7 +204,7 @@ namespace Shell
         }
 
         #endregion Constructors
-    
+
         #region Methods
 
         private void je()
@@ -251,8 +251,8 @@ namespace Shell
 
         public void ClientPanel_ColorScheme_Loaded()
         {
-            this._textColor = AppSettings.Store.dvz.dmf.dmu[eXPerience.ThemeColors.DialogBodyText];
-            this._backgroundBrush.Color = AppSettings.Store.dvz.dmf.dmu[eXPerience.ThemeColors.DialogBackground];
+            this._textColor = AppSettings.Store.Settings.dmf.dmu[eXPerience.ThemeColors.DialogBodyText];
+            this._backgroundBrush.Color = AppSettings.Store.Settings.dmf.dmu[eXPerience.ThemeColors.DialogBackground];
             this.Invalidate();
         }
 
@@ -360,7 +360,7 @@ namespace Shell
         }
 
         #endregion Nested types
-    
+
         #region Methods
 
         private void jr()
@@ -424,15 +424,15 @@ namespace Shell
         private static readonly ThemedItem _instance = new ThemedItem();
 
         #endregion Constructors
-    
+
         #region Layout
 
         private void kf()
         {
-            _bounds = new Rectangle(0, 0, AppSettings.ScreenWidth, 36);
-            _textBounds = new Rectangle(4, 18, _bounds.Width - 8, 16);
-            _title = "Theme";
-            _shown = true;
+            this._bounds = new Rectangle(0, 0, AppSettings.ScreenWidth, 36);
+            this._textBounds = new Rectangle(4, 18, this._bounds.Width - 8, 16);
+            this._title = "Theme";
+            this._shown = true;
         }
 
         #endregion Layout
@@ -441,55 +441,55 @@ namespace Shell
 
         public Rectangle Bounds
         {
-            get { return _bounds; }
+            get { return this._bounds; }
         }
 
         public IShellHost Host
         {
-            get { return _host; }
-            set { _host = value; }
+            get { return this._host; }
+            set { this._host = value; }
         }
 
         public void Invalidate()
         {
-            if (_host != null)
+            if (this._host != null)
             {
-                _host.HandleUpdate(this);
+                this._host.HandleUpdate(this);
             }
         }
 
         // shows the name of the new theme
         public void ClientPanel_ColorScheme_Loaded()
         {
-            _text = AppSettings.Store.dvz.dmf.dmu.Title;
+            this._text = AppSettings.Store.Settings.dmf.dmu.Title;
             Invalidate();
         }
 
         // the title on the theme's title color, the text under it while shown; a tap shows or hides the text
         public bool TryRaiseEvent(Control item, eXPerience.EventType eventType, object eventObject)
         {
-            IColorSet colors = AppSettings.Store.dvz.dmf.dmu;
+            IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
             switch (eventType)
             {
                 case eXPerience.EventType.ClientPanelAfterPaint:
                     Graphics graphics = (Graphics)eventObject;
                     SolidBrush brush = new SolidBrush(colors[eXPerience.ThemeColors.DialogSelectedTitle1]);
-                    graphics.FillRectangle(brush, _bounds.X, _bounds.Y, _bounds.Width, 16);
+                    graphics.FillRectangle(brush, this._bounds.X, this._bounds.Y, this._bounds.Width, 16);
                     brush.Color = colors[eXPerience.ThemeColors.DialogSelectedTitleText];
-                    graphics.DrawString(_title, AppSettings.SmallBoldFont, brush, _bounds.X + 4, _bounds.Y + 2);
-                    if (_shown)
+                    graphics.DrawString(this._title, AppSettings.SmallBoldFont, brush, this._bounds.X + 4, this._bounds.Y + 2);
+                    if (this._shown)
                     {
-                        graphics.DrawString(_text, AppSettings.SmallFont, AppSettings.BlackBrush, _textBounds.X, _textBounds.Y);
+                        graphics.DrawString(this._text, AppSettings.SmallFont, AppSettings.BlackBrush, this._textBounds.X, this._textBounds.Y);
                     }
                     brush.Dispose();
                     return true;
                 case eXPerience.EventType.ClientPanelMouseDown:
                     MouseEventArgs down = (MouseEventArgs)eventObject;
-                    if (!_bounds.Contains(down.X, down.Y))
+                    if (!this._bounds.Contains(down.X, down.Y))
                     {
                         return false;
                     }
-                    _shown = !_shown;
+                    this._shown = !this._shown;
                     Invalidate();
                     return true;
             }
@@ -540,14 +540,14 @@ namespace Shell
         }
 
         #endregion Constructors
-    
+
         #region Layout
 
         private void kn()
         {
-            _bounds = new Rectangle(0, 0, AppSettings.ScreenWidth, 20);
-            _textBounds = new Rectangle(6, 3, _bounds.Width - 12, 14);
-            _font = AppSettings.SmallBoldFont;
+            this._bounds = new Rectangle(0, 0, AppSettings.ScreenWidth, 20);
+            this._textBounds = new Rectangle(6, 3, this._bounds.Width - 12, 14);
+            this._font = AppSettings.SmallBoldFont;
         }
 
         #endregion Layout
@@ -556,20 +556,20 @@ namespace Shell
 
         public Rectangle Bounds
         {
-            get { return _bounds; }
+            get { return this._bounds; }
         }
 
         public IShellHost Host
         {
-            get { return _host; }
-            set { _host = value; }
+            get { return this._host; }
+            set { this._host = value; }
         }
 
         public void Invalidate()
         {
-            if (_host != null)
+            if (this._host != null)
             {
-                _host.HandleUpdate(this);
+                this._host.HandleUpdate(this);
             }
         }
 
@@ -581,16 +581,16 @@ namespace Shell
         // the theme's name on the start menu's top color; a label leaves taps to others
         public bool TryRaiseEvent(Control item, eXPerience.EventType eventType, object eventObject)
         {
-            if (!_visible || eventType != eXPerience.EventType.ClientPanelAfterPaint)
+            if (!this._visible || eventType != eXPerience.EventType.ClientPanelAfterPaint)
             {
                 return false;
             }
-            IColorSet colors = AppSettings.Store.dvz.dmf.dmu;
+            IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
             Graphics graphics = (Graphics)eventObject;
             SolidBrush brush = new SolidBrush(colors[eXPerience.ThemeColors.StartPopupTop1]);
-            graphics.FillRectangle(brush, _bounds);
+            graphics.FillRectangle(brush, this._bounds);
             brush.Color = colors[eXPerience.ThemeColors.StartPopupTextGroup1];
-            graphics.DrawString(colors.Title, _font, brush, _textBounds.X, _textBounds.Y);
+            graphics.DrawString(colors.Title, this._font, brush, this._textBounds.X, this._textBounds.Y);
             brush.Dispose();
             return true;
         }
@@ -736,13 +736,13 @@ namespace Shell
         }
 
         #endregion Constructors
-    
+
         #region Layout
 
         private void lp()
         {
-            _bounds = new Rectangle(0, 0, AppSettings.ScreenWidth, 18);
-            _textBounds = new Rectangle(8, 2, _bounds.Width - 16, 14);
+            this._bounds = new Rectangle(0, 0, AppSettings.ScreenWidth, 18);
+            this._textBounds = new Rectangle(8, 2, this._bounds.Width - 16, 14);
         }
 
         #endregion Layout
@@ -751,20 +751,20 @@ namespace Shell
 
         public Rectangle Bounds
         {
-            get { return _bounds; }
+            get { return this._bounds; }
         }
 
         public IShellHost Host
         {
-            get { return _host; }
-            set { _host = value; }
+            get { return this._host; }
+            set { this._host = value; }
         }
 
         public void Invalidate()
         {
-            if (_host != null)
+            if (this._host != null)
             {
-                _host.HandleUpdate(this);
+                this._host.HandleUpdate(this);
             }
         }
 
@@ -776,24 +776,24 @@ namespace Shell
         // the text in the start menu's right column colors; a tap on it opens its target (the tag)
         public bool TryRaiseEvent(Control item, eXPerience.EventType eventType, object eventObject)
         {
-            IColorSet colors = AppSettings.Store.dvz.dmf.dmu;
+            IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
             switch (eventType)
             {
                 case eXPerience.EventType.ClientPanelAfterPaint:
                     Graphics graphics = (Graphics)eventObject;
                     SolidBrush brush = new SolidBrush(colors[eXPerience.ThemeColors.StartPopupRight]);
-                    graphics.FillRectangle(brush, _bounds);
+                    graphics.FillRectangle(brush, this._bounds);
                     brush.Color = colors[eXPerience.ThemeColors.StartPopupTextGroup3];
-                    graphics.DrawString(_text, AppSettings.SmallFont, brush, _textBounds.X, _textBounds.Y);
+                    graphics.DrawString(this._text, AppSettings.SmallFont, brush, this._textBounds.X, this._textBounds.Y);
                     brush.Dispose();
                     return true;
                 case eXPerience.EventType.MouseUp:
                     MouseEventArgs up = (MouseEventArgs)eventObject;
-                    if (!_bounds.Contains(up.X, up.Y))
+                    if (!this._bounds.Contains(up.X, up.Y))
                     {
                         return false;
                     }
-                    new ExecutableInfo(_tag, "", eXPerience.ExecutableTypes.File).Execute();
+                    new ExecutableInfo(this._tag, "", eXPerience.ExecutableTypes.File).Execute();
                     return true;
             }
             return false;
@@ -835,7 +835,7 @@ namespace Shell
         }
 
         #endregion Constructors
-    
+
         #region Methods
 
         private void lw(object sender, EventArgs e)
@@ -1013,6 +1013,7 @@ namespace Shell
         internal bool IsPressed
         {
             get { return this._mouseDown; }
+            set { this._mouseDown = value; }
         }
 
         #endregion Properties
@@ -1078,13 +1079,13 @@ namespace Shell
         }
 
         #endregion Constructors
-    
+
         #region Layout
 
         private void no()
         {
-            _bounds = new Rectangle(0, 0, AppSettings.ScreenWidth, 32);
-            _textBounds = new Rectangle(6, 2, _bounds.Width - 12, 28);
+            this._bounds = new Rectangle(0, 0, AppSettings.ScreenWidth, 32);
+            this._textBounds = new Rectangle(6, 2, this._bounds.Width - 12, 28);
         }
 
         #endregion Layout
@@ -1093,20 +1094,20 @@ namespace Shell
 
         public Rectangle Bounds
         {
-            get { return _bounds; }
+            get { return this._bounds; }
         }
 
         public IShellHost Host
         {
-            get { return _host; }
-            set { _host = value; }
+            get { return this._host; }
+            set { this._host = value; }
         }
 
         public void Invalidate()
         {
-            if (_host != null)
+            if (this._host != null)
             {
-                _host.HandleUpdate(this);
+                this._host.HandleUpdate(this);
             }
         }
 
@@ -1122,20 +1123,20 @@ namespace Shell
             {
                 case eXPerience.EventType.ClientPanelAfterPaint:
                     Graphics graphics = (Graphics)eventObject;
-                    SolidBrush brush = new SolidBrush(AppSettings.Store.dvz.dmf.dmu[eXPerience.ThemeColors.StartPopupLeft]);
-                    graphics.FillRectangle(brush, _bounds);
-                    brush.Color = AppSettings.Store.dvz.dmf.dmu[eXPerience.ThemeColors.StartPopupTextGroup2];
-                    graphics.DrawString(_text, AppSettings.SmallBoldFont, brush, _textBounds.X, _textBounds.Y);
-                    graphics.DrawString(_info, AppSettings.SmallFont, brush, _textBounds.X, _textBounds.Y + _textBounds.Height / 2);
+                    SolidBrush brush = new SolidBrush(AppSettings.Store.Settings.dmf.dmu[eXPerience.ThemeColors.StartPopupLeft]);
+                    graphics.FillRectangle(brush, this._bounds);
+                    brush.Color = AppSettings.Store.Settings.dmf.dmu[eXPerience.ThemeColors.StartPopupTextGroup2];
+                    graphics.DrawString(this._text, AppSettings.SmallBoldFont, brush, this._textBounds.X, this._textBounds.Y);
+                    graphics.DrawString(this._info, AppSettings.SmallFont, brush, this._textBounds.X, this._textBounds.Y + this._textBounds.Height / 2);
                     brush.Dispose();
                     return true;
                 case eXPerience.EventType.MouseUp:
                     MouseEventArgs up = (MouseEventArgs)eventObject;
-                    if (!_bounds.Contains(up.X, up.Y))
+                    if (!this._bounds.Contains(up.X, up.Y))
                     {
                         return false;
                     }
-                    new ExecutableInfo(_command, _tag, eXPerience.ExecutableTypes.File).Execute();
+                    new ExecutableInfo(this._command, this._tag, eXPerience.ExecutableTypes.File).Execute();
                     return true;
             }
             return false;
@@ -1512,7 +1513,7 @@ namespace Shell
 
         #region Properties
 
-        internal Control Taskbar
+        internal TaskbarForm Taskbar
         {
             get { return this._taskbarForm; }
         }
@@ -1745,7 +1746,7 @@ namespace Shell
         }
 
         #endregion TaskbarWindow class
-    
+
         #region Methods
 
         // each enabled item of the device's Today item list, in its order, in a PluginHost that GlobalState puts on the desktop
@@ -2250,12 +2251,12 @@ namespace Shell
 
         private void va()
         {
-            String[] texts = new String[] { ShellMenu.ExitLabel, "Turn Off", "My Documents", "My Device", "Control Panel", "Help", "Find", "Run...", "All Programs" };
+            String[] texts = new String[] { ShellMenu.ExitLabel, "Turn Off", "My Documents", "My Device", "Control Panel", "Help", "Find", "Run", "All Programs" };
             ImageButton[] buttons = new ImageButton[texts.Length];
             for (int i = 0; i < texts.Length; i++)
             {
                 buttons[i] = new ImageButton();
-                buttons[i].Text = texts[i];
+                buttons[i].Tag = texts[i];
             }
             this._button1 = buttons[0];
             this._button2 = buttons[1];
@@ -2269,10 +2270,17 @@ namespace Shell
             this._titleLabel = new Label();
             base.Visible = false;
             this._visibleChanged = new RefreshHandler(this.vr);
+            this._visibleChanged += new RefreshHandler(this.ShowStartButton);
             AppSettings.Store.Controls.Add(this);
         }
 
-        // owner name, links (fast links default to the taskbar's), layout, theme colours
+        // the taskbar's start button shows pressed while the menu is open
+        private void ShowStartButton()
+        {
+            AppSettings.Store.Forms.Taskbar.ShowPressed(base.Visible);
+        }
+
+        // owner name, links (fast links default to the taskbar's), the buttons' texts (Texts page), layout, theme colours
         private void vr()
         {
             int s = Math.Max(1, Math.Min(AppSettings.ScreenWidth, AppSettings.ScreenHeight) / 240);
@@ -2295,6 +2303,10 @@ namespace Shell
             this._item5 = items[4];
             this._item6 = items[5];
             this._item7 = items[6];
+            foreach (ImageButton button in new ImageButton[] { this._button1, this._button2, this._button3, this._button4, this._button5, this._button6, this._button7, this._button8, this._extraButton })
+            {
+                button.Text = AppSettings.Store.Settings.Texts[(String)button.Tag];
+            }
             for (int i = 0; i < buttons.Length; i++)
             {
                 buttons[i].Bounds = new Rectangle(left, top + 2 * s + i * row + Math.Min(2, Math.Max(0, i - 1)) * gap, width - left, row);
@@ -2305,7 +2317,7 @@ namespace Shell
             this._extraButton.Bounds = new Rectangle(0, top + 7 * row + 2 * gap, left, row);
             this._button1.Bounds = new Rectangle(width - 112 * s, this.Height - (BottomHeight - 6) * s, 52 * s, 22 * s);
             this._button2.Bounds = new Rectangle(width - 58 * s, this._button1.Top, 54 * s, 22 * s);
-            this._colors = AppSettings.Store.dvz.dmf.dmu;
+            this._colors = AppSettings.Store.Settings.dmf.dmu;
             this._currentTab = eXPerience.TabID.StartButton;
             this._hostWindow.Invalidate();
         }
@@ -2688,7 +2700,7 @@ namespace Shell
             IntPtr menu = NativeMethods.CreatePopupMenu();
             for (int i = 0; i < texts.Length; i++)
             {
-                NativeMethods.AppendMenu(menu, 0, (IntPtr)(int)(eXPerience.TabID.PowerOff + i), texts[i]);
+                NativeMethods.AppendMenu(menu, 0, (IntPtr)(int)(eXPerience.TabID.PowerOff + i), AppSettings.Store.Settings.Texts[texts[i]]);
             }
             int pick = this.TrackMenu(menu, this._button2);
             if (pick == (int)eXPerience.TabID.PowerOff)

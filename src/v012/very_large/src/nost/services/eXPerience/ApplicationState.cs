@@ -43,7 +43,7 @@ namespace Shell
         }
 
         #endregion ToString
-    
+
         #region Name
 
         protected internal string dcx
@@ -555,7 +555,7 @@ namespace Shell
         }
 
         #endregion ToString
-    
+
         #region Colors
 
         // the names of the colors, in the order of their RGB triples in the hex string

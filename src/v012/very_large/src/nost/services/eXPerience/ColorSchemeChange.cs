@@ -123,7 +123,7 @@ namespace Shell
             msg.Result = (IntPtr)1;
         }
 
-        // message 1025: settings, theme and every module reloaded; the new taskbar takes the new colours too
+        // message 1025: settings, theme, every module and the desktop icons reloaded; the new taskbar takes the new colours too
         internal void hu()
         {
             AppSettings.LoadSettings();
@@ -132,6 +132,7 @@ namespace Shell
             {
                 module.Initialize();
             }
+            GlobalSettings.InitializeStatics();
             AppSettings.Store.HandleUpdate(this);
         }
 
