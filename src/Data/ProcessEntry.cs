@@ -4,7 +4,7 @@ namespace Shell
 {
 	internal partial class ProcessEntry: ByteBuffer
 	{
-		public ProcessEntry():base(192)
+		public ProcessEntry():base(564)
 		{
 			dup = (ushort)dul.Length;
 		}

@@ -43,9 +43,9 @@ namespace Shell
 			int found = NativeMethods.Process32First(snapshot, entry);
 			while (found != 0)
 			{
-				// PROCESSENTRY32 offsets: id 8, threads 20, exe name 36, memory base 184
-				string name = Encoding.Unicode.GetString(entry, 36, 148);
-				list.Add(new ProcessInfo(BitConverter.ToInt32(entry, 8), name.Substring(0, name.IndexOf('\0')), BitConverter.ToInt32(entry, 20), BitConverter.ToInt32(entry, 184)));
+				// PROCESSENTRY32 offsets: id 8, threads 20, exe name 36 (260 characters), memory base 556
+				string name = Encoding.Unicode.GetString(entry, 36, 520);
+				list.Add(new ProcessInfo(BitConverter.ToInt32(entry, 8), name.Substring(0, name.IndexOf('\0')), BitConverter.ToInt32(entry, 20), BitConverter.ToInt32(entry, 556)));
 				found = NativeMethods.Process32Next(snapshot, entry);
 			}
 			NativeMethods.CloseToolhelp32Snapshot(snapshot);

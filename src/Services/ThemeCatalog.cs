@@ -128,6 +128,7 @@ namespace Shell
 					key.SetValue("Theme", this.colorKey);
 					key.Close();
 					this.savedColorKey = this.colorKey;
+					this.savedColors = this.colors;
 				}
 				break;
 			}

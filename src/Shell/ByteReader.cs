@@ -25,7 +25,7 @@ namespace Shell
 			byte cb = 0x0;
 			char c = '\0';
 
-			while ((i<=aBytes.Length) || ( i < aStartIndex + aMaxLength ))
+			while ((i<=aBytes.Length) && ( i < aStartIndex + aMaxLength ))
 			{
 				if ( i < aBytes.Length )
 				{
@@ -42,7 +42,7 @@ namespace Shell
 				i++;
 			}
 
-			string rab = aSB.ToString(0, Math.Max(0, aSB.Length-1) );
+			string rab = aSB.ToString().TrimEnd( '\0' );
 
 			return rab;
 		}

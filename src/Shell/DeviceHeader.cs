@@ -50,7 +50,7 @@ namespace Shell
 			TypeCode =			ByteReader.ReadUInt32( aData, TIME_WRI_H  );
 			State =		(int)	ByteReader.ReadUInt32( aData, FILE_SIZE_H );
 			Reserved =			ByteReader.ReadUInt32( aData, FILE_SIZE_L );
-			Description =			ByteReader.ReadString( aData, NAMESTR, 260 );
+			Description =			System.Text.Encoding.Unicode.GetString( aData, NAMESTR, OID_L - NAMESTR ).Split( '\0' )[ 0 ];
 			Extra =						ByteReader.ReadUInt32( aData, OID_L		);
 			Timestamp =					ByteReader.ReadUInt32( aData, KEYINDEX );
 		}

@@ -544,7 +544,7 @@ namespace Shell
 		public static extern IntPtr GetForegroundWindow();
 
 		[DllImport("coredll.dll")]
-		public static extern long GetLastError();
+		public static extern uint GetLastError();
 
 		[DllImport("coredll")]
 		public static extern void GetLocalTime(ref SystemTime lpSystemTime);
@@ -721,7 +721,7 @@ namespace Shell
 
 		[DllImport("coredll.dll")]
 		public static extern bool ShowWindow(
-			IntPtr hwnd, long nCmdShow);
+			IntPtr hwnd, int nCmdShow);
 
 		[DllImport("aygshell.dll")]
 		public static extern uint SHRecognizeGesture(

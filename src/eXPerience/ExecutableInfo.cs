@@ -222,7 +222,10 @@ namespace Shell
 				}
 				return;
 			}
-			NativeMethods.CreateProcess(image, arguments, IntPtr.Zero, IntPtr.Zero, 0, 0, IntPtr.Zero, IntPtr.Zero, null, new NativeMethods.ProcessInformation());
+			NativeMethods.ProcessInformation process = new NativeMethods.ProcessInformation();
+			NativeMethods.CreateProcess(image, arguments, IntPtr.Zero, IntPtr.Zero, 0, 0, IntPtr.Zero, IntPtr.Zero, null, process);
+			NativeMethods.CloseHandle(process.ProcessHandle);
+			NativeMethods.CloseHandle(process.ThreadHandle);
 		}
 		// the program (quoted when it has spaces), then the arguments
 		internal static string SplitCommandLine(string line, out string arguments)

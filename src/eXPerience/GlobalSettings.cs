@@ -85,6 +85,7 @@ namespace Shell
 			key.Close();
 			GlobalSettings.sizeSetting = 32;
 			GlobalSettings.defaultBounds = new Rectangle(0, 0, settings.itemWidth, settings.itemHeight);
+			GlobalSettings.defaultBrush.Dispose();
 			GlobalSettings.defaultBrush = new SolidBrush(settings.textColor);
 			settings.isLoaded = true;
 		}

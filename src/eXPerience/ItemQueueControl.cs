@@ -55,10 +55,13 @@ namespace Shell
 		{
 			if (eventType == EventType.ClientPanelAfterPaint)
 			{
-				((Graphics)eventObject).DrawString((this.currentIndex + 1) + " " + ((IShellItem)this.pending.Peek()).DisplayName, AppSettings.SmallFont, AppSettings.BlackBrush, this.clientBounds.X, this.clientBounds.Y);
+				if (this.pending.Count > 0)
+				{
+					((Graphics)eventObject).DrawString((this.currentIndex + 1) + " " + ((IShellItem)this.pending.Peek()).DisplayName, AppSettings.SmallFont, AppSettings.BlackBrush, this.clientBounds.X, this.clientBounds.Y);
+				}
 				return true;
 			}
-			if (eventType != EventType.ClientPanelMouseDown || !this.bounds.Contains(((MouseEventArgs)eventObject).X, ((MouseEventArgs)eventObject).Y))
+			if (eventType != EventType.ClientPanelMouseDown || this.pending.Count == 0 || !this.bounds.Contains(((MouseEventArgs)eventObject).X, ((MouseEventArgs)eventObject).Y))
 			{
 				return false;
 			}

@@ -30,6 +30,8 @@ namespace Shell
 					IntPtr hrgn2 = NativeMethods.CreateRectRgn(regionInfo.Bounds.Left, regionInfo.Bounds.Top, regionInfo.Bounds.Right, regionInfo.Bounds.Bottom);
 					IntPtr brush = NativeMethods.CreateSolidBrush(AppSettings.ToColorRef(this.owner.BackColor));
 					NativeMethods.FillRgn(hrgn, hrgn2, brush);
+					NativeMethods.DeleteObject(hrgn2);
+					NativeMethods.DeleteObject(brush);
 					return;
 				}
 				default:
@@ -75,6 +77,10 @@ namespace Shell
 				this.leftControl.BackColor = value;
 				this.rootControl.BackColor = value;
 				this.rightControl.BackColor = value;
+				if (this.backBrush != null)
+				{
+					this.backBrush.Dispose();
+				}
 				this.backBrush = new SolidBrush(value);
 			}
 		}
@@ -138,6 +144,8 @@ namespace Shell
 		{
 			if (this.isInitialized)
 			{
+				NativeMethods.StopTodaySubClassing(base.Handle);
+				NativeMethods.DestroyWindow(this.pluginWindow);
 				NativeMethods.FreeLibrary(this.libraryHandle);
 				this.libraryHandle = IntPtr.Zero;
 				this.isLoaded = false;

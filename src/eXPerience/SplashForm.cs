@@ -19,6 +19,10 @@ namespace Shell
 		}
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				this.titleLabel.Font.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 

@@ -88,7 +88,7 @@ namespace Shell
 			switch (AppSettings.Store.Settings.TaskBar.Anchor)
 			{
 			case TaskBarAnchor.Top:
-				this.DrawHorizontalBar(graphics, base.ClientRectangle.Top, base.Bottom);
+				this.DrawHorizontalBar(graphics, base.ClientRectangle.Top, base.ClientRectangle.Bottom);
 				this.DrawSideBorders(graphics, base.ClientRectangle.Top, base.ClientRectangle.Bottom);
 				break;
 			case TaskBarAnchor.Bottom:
@@ -397,6 +397,10 @@ namespace Shell
 		}
 		protected override void OnInvalidated(InvalidateEventArgs e)
 		{
+			if (this.cachedImage != null)
+			{
+				this.cachedImage.Dispose();
+			}
 			this.cachedImage = null;
 			base.OnInvalidated(e);
 		}

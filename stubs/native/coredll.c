@@ -107,10 +107,10 @@ int SetForegroundWindow(intptr_t hwnd)
 	return i >= 0;
 }
 
-int ShowWindow(intptr_t hwnd, long long cmd)
+int ShowWindow(intptr_t hwnd, int cmd)
 {
 	int i = window_index(hwnd);
-	ce("ShowWindow %s %lld", i >= 0 ? titles[i] : "(none)", cmd);
+	ce("ShowWindow %s %d", i >= 0 ? titles[i] : "(none)", cmd);
 	return i >= 0;
 }
 
@@ -136,10 +136,11 @@ int CreateProcess(const char *image, const char *args, void *pa, void *ta, int i
 	snprintf(path, sizeof path, "%s", image ? image : "");
 	for (i = 0; path[i]; i++) if (path[i] == '\\') path[i] = '/';
 	if (!path[0] || access(path, X_OK) != 0) return 1;
-	if (fork() == 0) {
+	if ((i = fork()) == 0) {
 		execl("/bin/sh", "sh", "-c", "exec \"$0\" $1", path, args ? args : "", (char *)NULL);
 		_exit(127);
 	}
+	if (pi) ((intptr_t *)pi)[0] = ((intptr_t *)pi)[1] = i; /* its process and thread handles: the process id */
 	return 1;
 }
 
@@ -345,6 +346,19 @@ int FillRgn(intptr_t hdc, intptr_t region, intptr_t brush)
 {
 	ce("FillRgn dc %#lx region %#lx brush %#lx", (long)hdc, (long)region, (long)brush);
 	return 1;
+}
+
+int DeleteObject(intptr_t object)
+{
+	ce("DeleteObject %#lx", (long)object);
+	return object != 0;
+}
+
+/* a Today item's window, made by its library */
+int DestroyWindow(intptr_t hwnd)
+{
+	ce("DestroyWindow %#lx", (long)hwnd);
+	return hwnd != 0;
 }
 
 /* ---- task manager ---- */

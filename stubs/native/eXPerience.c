@@ -58,6 +58,11 @@ void HookTodayItem(intptr_t desktop, intptr_t handler)
 	fprintf(stderr, "[ce] HookTodayItem %#lx -> messages to %#lx\n", (long)desktop, (long)handler);
 }
 
+void StopTodaySubClassing(intptr_t desktop)
+{
+	fprintf(stderr, "[ce] StopTodaySubClassing %#lx\n", (long)desktop);
+}
+
 void SetGlobalMessageHandler(intptr_t handler)
 {
 	fprintf(stderr, "[ce] SetGlobalMessageHandler %#lx\n", (long)handler);

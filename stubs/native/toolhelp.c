@@ -12,7 +12,7 @@ intptr_t CreateToolhelp32Snapshot(uint32_t flags, uint32_t pid)
 	return (intptr_t)opendir("/proc");
 }
 
-/* fills the 192-byte PROCESSENTRY32 (size 0, id 8, threads 20, name 36, base 184) from /proc/<pid>/stat */
+/* fills the 564-byte PROCESSENTRY32 (size 0, id 8, threads 20, name 36, base 556) from /proc/<pid>/stat */
 static int read_entry(int pid, unsigned char *pe)
 {
 	char path[64], line[1024], *name, *end;
@@ -28,15 +28,16 @@ static int read_entry(int pid, unsigned char *pe)
 	end = strrchr(line, ')');
 	*end = 0;
 	sscanf(end + 2, "%*s %*s %*s %*s %*s %*s %*s %*s %*s %*s %*s %*s %*s %*s %*s %*s %*s %d %*s %*s %*s %*s %*s %lu", &threads, &base);
-	memset(pe, 0, 192);
-	v[0] = 192; v[2] = pid; v[5] = threads; v[46] = (uint32_t)base;
-	for (i = 0; name[i] && i < 73; i++) pe[36 + 2 * i] = (unsigned char)name[i];
+	memset(pe, 0, 564);
+	v[0] = 564; v[2] = pid; v[5] = threads; v[139] = (uint32_t)base;
+	for (i = 0; name[i] && i < 259; i++) pe[36 + 2 * i] = (unsigned char)name[i];
 	return 1;
 }
 
 int Process32Next(intptr_t handle, unsigned char *pe)
 {
 	struct dirent *e;
+	if (*(uint32_t *)pe != 564) return 0; /* as on the device: an entry whose dwSize is not sizeof(PROCESSENTRY32) is refused */
 	while ((e = readdir((DIR *)handle)))
 		if (atoi(e->d_name) > 0 && read_entry(atoi(e->d_name), pe)) return 1;
 	return 0;

@@ -120,6 +120,7 @@ namespace Shell.Tests
 			{
 				TaskbarControl.Instance.Visible = true;
 				TaskbarControl.Instance.Visible = false;
+				Assert.Equal("Programs", new ThemeSettings()["All Programs"]);
 				Assert.Equal("Programs", ((System.Windows.Forms.Control)typeof(TaskbarControl).GetField("_extraButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(TaskbarControl.Instance)).Text);
 				Environment.SetEnvironmentVariable("CE_MENU_PICK", (WindowInfo.GetTopLevelWindows().Length + 1).ToString());
 				this.fixture.Shell.Forms.ShowMenu(20, 300);

@@ -31,10 +31,10 @@ namespace Shell.Tests
 		[DllImport("libc")]
 		private static extern int dup2(int fd, int fd2);
 
-		private delegate void Action();
+		internal delegate void Action();
 
 		// what the stand-ins print (stderr) while action runs
-		private static string Printed(Action action)
+		internal static string Printed(Action action)
 		{
 			string path = Path.GetTempFileName();
 			int saved = dup(2);

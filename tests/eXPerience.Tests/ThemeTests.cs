@@ -37,6 +37,7 @@ namespace Shell.Tests
 			catalog.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(SettingsForm.Instance.comboBox5, EventType.SelectedIndexChanged, index);
 			Assert.Same(applied, catalog.dmu);
 			catalog.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(SettingsForm.Instance, EventType.OnDialogClose, DialogResult.OK);
+			Assert.Equal(catalog.GetColorSchemeControlKey(), catalog.dmu.Title);
 			Microsoft.WindowsCE.Forms.Message message = Microsoft.WindowsCE.Forms.Message.Create(AppSettings.Store.MessageHandle, 1025, IntPtr.Zero, IntPtr.Zero);
 			Microsoft.WindowsCE.Forms.MessageWindow.SendMessage(ref message);
 			Application.DoEvents();

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -109,6 +110,16 @@ namespace Shell.Tests
 			Today("", "GlobalVisibility", (int)GlobalState.GlobalVisibilities.Hide);
 			GlobalState.Instance.OnRefreshTick(null, EventArgs.Empty);
 			Assert.False(hosts[1].Visible);
+
+			// the background (1125) deletes the region and brush it made; unloading ends the item's window and hook before its library
+			IntPtr info = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(NativeMethods.WindowRegionInfo)));
+			Marshal.StructureToPtr(new NativeMethods.WindowRegionInfo(), info, false);
+			Microsoft.WindowsCE.Forms.Message message = Microsoft.WindowsCE.Forms.Message.Create(hosts[1].MessageHandle, 1125, IntPtr.Zero, info);
+			string printed = TaskbarTests.Printed(delegate { Microsoft.WindowsCE.Forms.MessageWindow.SendMessage(ref message); });
+			Marshal.FreeHGlobal(info);
+			Assert.Matches(@"region (\S+) brush (\S+)\n\[ce\] DeleteObject \1\n\[ce\] DeleteObject \2\n", printed);
+			printed = TaskbarTests.Printed(GlobalState.Instance.Clear);
+			Assert.Matches(@"StopTodaySubClassing \S+\n\[ce\] DestroyWindow 0x9\w+\n\[ce\] FreeLibrary ", printed);
 		}
 
 		[Fact]

@@ -38,6 +38,7 @@ namespace Shell
       this.InitializeStep7();
       this.InitializeStep8();
       this.InitializeStep9();
+      this.applied = (ThemeSettings)this.MemberwiseClone();
     }
 
     // The text of index (Text01..Text18) goes into its field (value01..value18); text is the label it stands for.

@@ -63,15 +63,18 @@ namespace Shell
 
             // BackColor
             Color backColor;
+            SolidBrush brush = new SolidBrush(Color.Empty);
             if (_mouseDown)
             {
                 backColor = AppSettings.Store.dvz.dmf.dmu[eXPerience.ThemeColors.ButtonText];
-                graphics.FillRectangle(new SolidBrush(backColor), 0, 0, base.ClientSize.Width, base.ClientSize.Height);
+                brush.Color = backColor;
+                graphics.FillRectangle(brush, 0, 0, base.ClientSize.Width, base.ClientSize.Height);
             }
             else
             {
                 backColor = AppSettings.Store.dvz.dmf.dmu[eXPerience.ThemeColors.ButtonBackground];
-                graphics.FillRectangle(new SolidBrush(backColor), 0, 0, base.ClientSize.Width, base.ClientSize.Height);
+                brush.Color = backColor;
+                graphics.FillRectangle(brush, 0, 0, base.ClientSize.Width, base.ClientSize.Height);
             }
 
             // Text
@@ -86,17 +89,20 @@ namespace Shell
                 {
                     Color backColor2;
                     backColor2 = AppSettings.Store.dvz.dmf.dmu[eXPerience.ThemeColors.ButtonBackground];
-                    graphics.DrawString(base.Text, this.Font, new SolidBrush(backColor2), x1, y1);
+                    brush.Color = backColor2;
+                    graphics.DrawString(base.Text, this.Font, brush, x1, y1);
                 }
                 else if (_enabled)
                 {
                     Color foreColor;
                     foreColor = AppSettings.Store.dvz.dmf.dmu[eXPerience.ThemeColors.ButtonText];
-                    graphics.DrawString(base.Text, this.Font, new SolidBrush(foreColor), x1, y1);
+                    brush.Color = foreColor;
+                    graphics.DrawString(base.Text, this.Font, brush, x1, y1);
                 }
                 else
                 {
-                    graphics.DrawString(base.Text, this.Font, new SolidBrush(_textColorWhenDisabled), x1, y1);
+                    brush.Color = _textColorWhenDisabled;
+                    graphics.DrawString(base.Text, this.Font, brush, x1, y1);
                 }
             }
 
@@ -125,6 +131,9 @@ namespace Shell
             e.Graphics.DrawImage(bitmap, e.ClipRectangle, e.ClipRectangle, System.Drawing.GraphicsUnit.Pixel);
 
             graphics.Dispose();
+            bitmap.Dispose();
+            brush.Dispose();
+            pen.Dispose();
 
             base.OnPaint(e);
         }
@@ -955,9 +964,10 @@ namespace Shell
             Bitmap bitmap = new Bitmap(base.ClientSize.Width, base.ClientSize.Height);
             Graphics graphics = Graphics.FromImage(bitmap);
 
+            SolidBrush brush = new SolidBrush(this.BackColor);
             if (this.BackColor != Color.Empty)
             {
-                graphics.FillRectangle(new SolidBrush(this.BackColor), 0, 0, base.ClientSize.Width, base.ClientSize.Height);
+                graphics.FillRectangle(brush, 0, 0, base.ClientSize.Width, base.ClientSize.Height);
             }
 
             if (this._mouseDown && this._downImage != null)
@@ -970,12 +980,15 @@ namespace Shell
             }
             if (base.Text.Length > 0)
             {
-                graphics.DrawString(base.Text, this.Font, new SolidBrush(this.ForeColor), this._textX, this._textY);
+                brush.Color = this.ForeColor;
+                graphics.DrawString(base.Text, this.Font, brush, this._textX, this._textY);
             }
 
             if (this._showBorder && this._borderColor != Color.Empty)
             {
-                graphics.DrawRectangle(new Pen(this._borderColor), 0, 0, base.ClientSize.Width - 1, base.ClientSize.Height - 1);
+                Pen pen = new Pen(this._borderColor);
+                graphics.DrawRectangle(pen, 0, 0, base.ClientSize.Width - 1, base.ClientSize.Height - 1);
+                pen.Dispose();
             }
 
             e.Graphics.DrawImage(bitmap, e.ClipRectangle, e.ClipRectangle, System.Drawing.GraphicsUnit.Pixel);
@@ -1000,6 +1013,8 @@ namespace Shell
             }
 
             graphics.Dispose();
+            bitmap.Dispose();
+            brush.Dispose();
 
             if (this._displayAndInvokeDefaultAppToolbar)
             {
@@ -1762,6 +1777,10 @@ namespace Shell
                 Microsoft.Win32.RegistryKey key = list.OpenSubKey(name);
                 items.Add(new TodayListItem(key, name));
                 key.Close();
+            }
+            if (list != null)
+            {
+                list.Close();
             }
             items.Sort();
             this._todayItems = (TodayListItem[])items.ToArray(typeof(TodayListItem));
@@ -2734,6 +2753,7 @@ namespace Shell
             if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape)
             {
                 AppSettings.Store.Controls.Remove(box);
+                AppSettings.Store.BeginInvoke(new MethodInvoker(box.Dispose)); // released once this key is handled
             }
             if (e.KeyCode != Keys.Enter)
             {
