@@ -132,15 +132,16 @@ int CreateProcess(const char *image, const char *args, void *pa, void *ta, int i
 {
 	char path[512];
 	int i;
+	pid_t child;
 	ce("CreateProcess %s%s%s", image ? image : "", args && *args ? " " : "", args ? args : "");
 	snprintf(path, sizeof path, "%s", image ? image : "");
 	for (i = 0; path[i]; i++) if (path[i] == '\\') path[i] = '/';
 	if (!path[0] || access(path, X_OK) != 0) return 1;
-	if ((i = fork()) == 0) {
+	if ((child = fork()) == 0) {
 		execl("/bin/sh", "sh", "-c", "exec \"$0\" $1", path, args ? args : "", (char *)NULL);
 		_exit(127);
 	}
-	if (pi) ((intptr_t *)pi)[0] = ((intptr_t *)pi)[1] = i; /* its process and thread handles: the process id */
+	if (pi) ((intptr_t *)pi)[0] = ((intptr_t *)pi)[1] = child; /* its process and thread handles: the process id */
 	return 1;
 }
 

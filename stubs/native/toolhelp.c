@@ -12,6 +12,8 @@ intptr_t CreateToolhelp32Snapshot(uint32_t flags, uint32_t pid)
 	return (intptr_t)opendir("/proc");
 }
 
+#define ENTRY_SIZE 564 /* sizeof(PROCESSENTRY32) */
+
 /* fills the 564-byte PROCESSENTRY32 (size 0, id 8, threads 20, name 36, base 556) from /proc/<pid>/stat */
 static int read_entry(int pid, unsigned char *pe)
 {
@@ -28,8 +30,8 @@ static int read_entry(int pid, unsigned char *pe)
 	end = strrchr(line, ')');
 	*end = 0;
 	sscanf(end + 2, "%*s %*s %*s %*s %*s %*s %*s %*s %*s %*s %*s %*s %*s %*s %*s %*s %*s %d %*s %*s %*s %*s %*s %lu", &threads, &base);
-	memset(pe, 0, 564);
-	v[0] = 564; v[2] = pid; v[5] = threads; v[139] = (uint32_t)base;
+	memset(pe, 0, ENTRY_SIZE);
+	v[0] = ENTRY_SIZE; v[2] = pid; v[5] = threads; v[139] = (uint32_t)base;
 	for (i = 0; name[i] && i < 259; i++) pe[36 + 2 * i] = (unsigned char)name[i];
 	return 1;
 }
@@ -37,7 +39,7 @@ static int read_entry(int pid, unsigned char *pe)
 int Process32Next(intptr_t handle, unsigned char *pe)
 {
 	struct dirent *e;
-	if (*(uint32_t *)pe != 564) return 0; /* as on the device: an entry whose dwSize is not sizeof(PROCESSENTRY32) is refused */
+	if (*(uint32_t *)pe != ENTRY_SIZE) return 0; /* as on the device: an entry whose dwSize is wrong is refused */
 	while ((e = readdir((DIR *)handle)))
 		if (atoi(e->d_name) > 0 && read_entry(atoi(e->d_name), pe)) return 1;
 	return 0;
