@@ -6,13 +6,13 @@ namespace Shell
 	{
 		public ProcessEntry():base(564)
 		{
-			dup = (ushort)dul.Length;
+			Size = (ushort)Bytes.Length;
 		}
-		private ushort dup
+		private ushort Size
 		{
 			set { BitConverter.GetBytes(value).CopyTo(this.buffer, 0); }
 		}
-		internal byte[] dul
+		internal byte[] Bytes
 		{
 			get { return this.buffer; }
 		}

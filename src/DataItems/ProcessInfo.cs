@@ -38,7 +38,7 @@ namespace Shell
 		internal static ProcessInfo[] GetProcesses()
 		{
 			ArrayList list = new ArrayList();
-			byte[] entry = new ProcessEntry().dul;
+			byte[] entry = new ProcessEntry().Bytes;
 			IntPtr snapshot = NativeMethods.CreateToolhelp32Snapshot(TH32CS_SNAPPROCESS | TH32CS_SNAPNOHEAPS, 0);
 			int found = NativeMethods.Process32First(snapshot, entry);
 			while (found != 0)

@@ -48,7 +48,7 @@ namespace Shell
 			public string text;
 		}
 
-		private System.DateTime lastRefresh = RefreshClock.dtj;
+		private System.DateTime lastRefresh = RefreshClock.Time;
 		
 		private class ShellMessageWindow : MessageWindow
 		{
@@ -64,7 +64,7 @@ namespace Shell
 				switch(msg.Msg)
 				{
 					case 1025:  // WM_USER + 1
-						WindowMessageHook.ddn.hu();
+						WindowMessageHook.Instance.Reload();
 						break;
 					default:
 						break;
@@ -83,14 +83,9 @@ namespace Shell
 			get { return this.splash.Settings; }
 		}
 
-		internal SplashHost Forms
+		internal SplashHost Desktop
 		{
 			get { return this.splash; }
-		}
-
-		internal StartupController dvz
-		{
-			get { return this.splash.Settings; }
 		}
 
 		[STAThread]
@@ -157,9 +152,9 @@ namespace Shell
 			}
 		}
 
-		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+		public void Repaint(object sender)
 		{
-			this.splash.ExNETController_EventHandler_OnTaskBarThemeItemChanged(sender);
+			this.splash.Repaint(sender);
 		}
 
 		public void HandleUpdate(object sender)

@@ -53,7 +53,7 @@ namespace Shell
 		{
 			get { return "Taskbar"; }
 		}
-		public string GetColorSchemeControlKey()
+		public string GetModuleKey()
 		{
 			return "TaskBar";
 		}
@@ -61,7 +61,7 @@ namespace Shell
 		{
 			this.Initialize();
 		}
-		public void ExpDialogMod_EventHandler_OnSetFontSchemeStyle(Control sender, EventType eventType, object eventObject)
+		public void HandleSettingsEvent(Control sender, EventType eventType, object eventObject)
 		{
 			SettingsForm form = SettingsForm.Instance;
 			switch (eventType)
@@ -107,10 +107,10 @@ namespace Shell
 		}
 		public void Release()
 		{
-			this.host.dua = null;
+			this.host.CachedImage = null;
 		}
 		// The preview: a small screen with the bar at its anchor, its start button and clock.
-		public void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea)
+		public void PaintContent(Graphics g, Rectangle RotatedArea)
 		{
 			int height = RotatedArea.Height - 8;
 			int width = height * AppSettings.ScreenWidth / AppSettings.ScreenHeight;
@@ -133,7 +133,7 @@ namespace Shell
 				bar.Y = this.anchor == TaskBarAnchor.Top ? bar.Y : bar.Bottom - size;
 				bar.Height = size;
 			}
-			IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
+			IColorSet colors = AppSettings.Store.Settings.ColorThemes.AppliedColors;
 			this.brush.Color = colors[ThemeColors.TaskBarBody];
 			g.FillRectangle(this.brush, bar);
 			Rectangle corner = new Rectangle(bar.X, bar.Y, Math.Min(bar.Width, size * 2), size);

@@ -3,6 +3,6 @@ namespace Shell
 {
 	internal interface IPaintable
 	{
-		void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea);
+		void PaintContent(Graphics g, Rectangle RotatedArea);
 	}
 }

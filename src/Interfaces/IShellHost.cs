@@ -2,7 +2,7 @@ namespace Shell
 {
 	public interface IShellHost
 	{
-		void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender);
+		void Repaint(object sender);
 		void HandleUpdate(object sender);
 
 	}

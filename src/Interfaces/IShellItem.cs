@@ -6,9 +6,9 @@ namespace Shell
 	internal interface IShellItem
 	{
 		string DisplayName {get;}
-		string GetColorSchemeControlKey();
+		string GetModuleKey();
 		void Reset();
-		void ExpDialogMod_EventHandler_OnSetFontSchemeStyle(System.Windows.Forms.Control sender, EventType eventType, object eventObject);
+		void HandleSettingsEvent(System.Windows.Forms.Control sender, EventType eventType, object eventObject);
 		void Initialize();
 		void Release();
 	}

@@ -9,7 +9,7 @@ namespace Shell
 		Rectangle Bounds { get; }
 		IShellHost Host { get; set; }
 		void Invalidate();
-		void ClientPanel_ColorScheme_Loaded();
+		void ApplyThemeColors();
 		bool TryRaiseEvent(Control item, EventType eventType, object eventObject);
 	}
 

@@ -1,8 +1,8 @@
 namespace Shell
 {
-	public delegate void ItemChangedHandler(object sender, ee e);
+	public delegate void ItemChangedHandler(object sender, ItemChangedEventArgs e);
 
-	public class ee : System.EventArgs
+	public class ItemChangedEventArgs : System.EventArgs
 	{
 	}
 }

@@ -1,8 +1,8 @@
 namespace Shell
 {
-	public delegate void ItemEventHandler(object sender, ed e);
+	public delegate void ItemEventHandler(object sender, ItemEventArgs e);
 
-	public class ed : System.EventArgs
+	public class ItemEventArgs : System.EventArgs
 	{
 	}
 }

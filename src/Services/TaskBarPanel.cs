@@ -61,7 +61,7 @@ namespace Shell
 			}
 		}
 
-		public void ClientPanel_ColorScheme_Loaded()
+		public void ApplyThemeColors()
 		{
 			this.Invalidate();
 		}
@@ -72,7 +72,7 @@ namespace Shell
 			switch (eventType)
 			{
 			case EventType.ClientPanelAfterPaint:
-				this.Paint_Dialog_Plugin_OwnerDraw((Graphics)eventObject, this.bounds);
+				this.PaintContent((Graphics)eventObject, this.bounds);
 				return true;
 			case EventType.ClientPanelMouseDown:
 				MouseEventArgs down = (MouseEventArgs)eventObject;
@@ -87,7 +87,7 @@ namespace Shell
 			return false;
 		}
 
-		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+		public void Repaint(object sender)
 		{
 			this.Invalidate();
 		}
@@ -98,9 +98,9 @@ namespace Shell
 		}
 
 		// the bar's body with the start button at its left, in the active theme
-		public void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea)
+		public void PaintContent(Graphics g, Rectangle RotatedArea)
 		{
-			IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
+			IColorSet colors = AppSettings.Store.Settings.ColorThemes.AppliedColors;
 			SolidBrush brush = new SolidBrush(colors[ThemeColors.TaskBarBody]);
 			g.FillRectangle(brush, RotatedArea);
 			brush.Color = colors[this.pressed ? ThemeColors.TaskBarUnderline : ThemeColors.StartButton];
@@ -159,7 +159,7 @@ namespace Shell
 			}
 		}
 
-		public void ClientPanel_ColorScheme_Loaded()
+		public void ApplyThemeColors()
 		{
 			this.Invalidate();
 		}
@@ -170,7 +170,7 @@ namespace Shell
 			switch (eventType)
 			{
 			case EventType.ClientPanelAfterPaint:
-				this.Paint_Dialog_Plugin_OwnerDraw((Graphics)eventObject, this.bounds);
+				this.PaintContent((Graphics)eventObject, this.bounds);
 				return true;
 			case EventType.ClientPanelMouseDown:
 				MouseEventArgs down = (MouseEventArgs)eventObject;
@@ -185,7 +185,7 @@ namespace Shell
 			return false;
 		}
 
-		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+		public void Repaint(object sender)
 		{
 			this.Invalidate();
 		}
@@ -196,9 +196,9 @@ namespace Shell
 		}
 
 		// the entry's text (key) in the start menu colors of the active theme
-		public void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea)
+		public void PaintContent(Graphics g, Rectangle RotatedArea)
 		{
-			IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
+			IColorSet colors = AppSettings.Store.Settings.ColorThemes.AppliedColors;
 			SolidBrush brush = new SolidBrush(colors[this.selected ? ThemeColors.StartPopupSelectedBackground1 : ThemeColors.StartPopupLeft]);
 			g.FillRectangle(brush, RotatedArea);
 			brush.Color = colors[this.selected ? ThemeColors.StartPopupSelectedText1 : ThemeColors.StartPopupTextGroup2];

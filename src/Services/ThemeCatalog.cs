@@ -48,7 +48,7 @@ namespace Shell
 		private Hashtable settingsTable;
 	
 		// the applied theme; the one chosen on the page (colors) only shows in the preview until saved
-		internal IColorSet dmu
+		internal IColorSet AppliedColors
 		{
 			get { return this.savedColors; }
 		}
@@ -58,7 +58,7 @@ namespace Shell
 			get { return "Color Themes"; }
 		}
 
-		public string GetColorSchemeControlKey()
+		public string GetModuleKey()
 		{
 			return this.colorKey;
 		}
@@ -95,7 +95,7 @@ namespace Shell
 			{
 				this.host = new HostWindow(SettingsForm.Instance.rootControl, this);
 			}
-			this.host.dua = null;
+			this.host.CachedImage = null;
 		}
 
 		public void Reset()
@@ -106,10 +106,10 @@ namespace Shell
 
 		public void Release()
 		{
-			this.host.dua = null;
+			this.host.CachedImage = null;
 		}
 
-		public void ExpDialogMod_EventHandler_OnSetFontSchemeStyle(Control sender, EventType eventType, object eventObject)
+		public void HandleSettingsEvent(Control sender, EventType eventType, object eventObject)
 		{
 			switch (eventType)
 			{
@@ -156,7 +156,7 @@ namespace Shell
 		}
 
 		// the preview: a title bar over the dialog background, the taskbar with its start button and tray below
-		public void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea)
+		public void PaintContent(Graphics g, Rectangle RotatedArea)
 		{
 			if (this.brush == null)
 			{

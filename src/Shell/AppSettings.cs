@@ -178,24 +178,24 @@ namespace Shell
       return bounds.Contains(x, y);
     }
 
-    // the x (cef) and y (ceg) that centre the text
-    internal static int cef(Graphics graphics, int width, string text, Font font)
+    // the x and y that centre the text
+    internal static int CenterTextX(Graphics graphics, int width, string text, Font font)
     {
       return (width - (int)graphics.MeasureString(text, font).Width) / 2;
     }
 
-    internal static int ceg(Graphics graphics, int height, string text, Font font)
+    internal static int CenterTextY(Graphics graphics, int height, string text, Font font)
     {
       return (height - (int)graphics.MeasureString(text, font).Height) / 2;
     }
 
-    internal static IntPtr cef(Control control)
+    internal static IntPtr GetHandle(Control control)
     {
       return control.Handle;
     }
 
     // draws the icon (size x size) at x, y, through its mask
-    internal static void cef(IntPtr icon, IntPtr hDC, int x, int y, int size)
+    internal static void DrawIcon(IntPtr icon, IntPtr hDC, int x, int y, int size)
     {
       NativeMethods.DrawIconEx(hDC, x, y, icon, size, size, 0, IntPtr.Zero, 3);
     }

@@ -130,7 +130,7 @@ namespace Shell
     internal static void DrawItem(ref Microsoft.WindowsCE.Forms.Message msg, ArrayList links)
     {
       ShellMenu.DrawItemInfo item = (ShellMenu.DrawItemInfo)Marshal.PtrToStructure(msg.LParam, typeof(ShellMenu.DrawItemInfo));
-      IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
+      IColorSet colors = AppSettings.Store.Settings.ColorThemes.AppliedColors;
       bool selected = (item.ItemState & 1) != 0; // ODS_SELECTED
       Rectangle area = Rectangle.FromLTRB(item.Bounds.Left, item.Bounds.Top, item.Bounds.Right, item.Bounds.Bottom);
       string text = Marshal.PtrToStringUni(item.ItemData);
@@ -149,7 +149,7 @@ namespace Shell
         left += iconSize.Width + Margin;
       }
       brush.Color = colors[selected ? ThemeColors.StartPopupSelectedText1 : ThemeColors.StartPopupTextGroup2];
-      graphics.DrawString(text, AppSettings.MediumFont, brush, left, area.Top + AppSettings.ceg(graphics, area.Height, text, AppSettings.MediumFont));
+      graphics.DrawString(text, AppSettings.MediumFont, brush, left, area.Top + AppSettings.CenterTextY(graphics, area.Height, text, AppSettings.MediumFont));
       brush.Dispose();
       graphics.Dispose();
       msg.Result = (IntPtr)1;

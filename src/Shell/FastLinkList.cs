@@ -20,7 +20,7 @@ namespace Shell
     // the icons one after another from the first place (area) on the bar's colour (pen); returns the bounds of the places
     internal Rectangle Draw(Graphics graphics, Rectangle area, Pen pen, bool large)
     {
-      IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
+      IColorSet colors = AppSettings.Store.Settings.ColorThemes.AppliedColors;
       int size = Math.Min(area.Width, area.Height);
       int step = size + (large ? 4 : 2);
       int count = Math.Min(this.fastLinks.Count, VisibleCount);
@@ -35,7 +35,7 @@ namespace Shell
         if (i == count - 1 && this.fastLinks.Count > count)
         {
           brush.Color = colors[ThemeColors.StartButtonText];
-          graphics.DrawString("\u00bb", AppSettings.SmallBoldFont, brush, place.X + AppSettings.cef(graphics, size, "\u00bb", AppSettings.SmallBoldFont), place.Y + AppSettings.ceg(graphics, size, "\u00bb", AppSettings.SmallBoldFont));
+          graphics.DrawString("\u00bb", AppSettings.SmallBoldFont, brush, place.X + AppSettings.CenterTextX(graphics, size, "\u00bb", AppSettings.SmallBoldFont), place.Y + AppSettings.CenterTextY(graphics, size, "\u00bb", AppSettings.SmallBoldFont));
           break;
         }
         ExecutableInfo link = (ExecutableInfo)this.fastLinks[i];

@@ -46,7 +46,7 @@ namespace Shell
       get { return this.caption; }
     }
 
-    public string GetColorSchemeControlKey()
+    public string GetModuleKey()
     {
       return "StartButton";
     }
@@ -56,7 +56,7 @@ namespace Shell
       this.Initialize();
     }
 
-    public void ExpDialogMod_EventHandler_OnSetFontSchemeStyle(Control sender, eXPerience.EventType eventType, object eventObject)
+    public void HandleSettingsEvent(Control sender, eXPerience.EventType eventType, object eventObject)
     {
       SettingsForm form = SettingsForm.Instance;
       switch (eventType)
@@ -83,13 +83,13 @@ namespace Shell
 
     public void Release()
     {
-      this.hostWindow.dua = null;
+      this.hostWindow.CachedImage = null;
     }
 
     // The preview: the start button at its width on a piece of the taskbar.
-    public void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea)
+    public void PaintContent(Graphics g, Rectangle RotatedArea)
     {
-      IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
+      IColorSet colors = AppSettings.Store.Settings.ColorThemes.AppliedColors;
       this.bounds = new Rectangle(RotatedArea.X, RotatedArea.Bottom - 26, RotatedArea.Width, 26);
       this.startBounds = new Rectangle(this.bounds.X, this.bounds.Y, this.startWidth, this.bounds.Height);
       SolidBrush brush = new SolidBrush(colors[eXPerience.ThemeColors.TaskBarBody]);

@@ -2,20 +2,20 @@ using System.Drawing;
 
 namespace Shell
 {
-	// an owner-drawn part (IPaintable) of a control, painted into an image kept (dua) until the part changes
+	// an owner-drawn part (IPaintable) of a control, painted into an image kept until the part changes
 	internal class HostWindow
 	{
-		private BaseControl2 owner;
+		private OwnerDrawnControl owner;
 		private IPaintable painter;
 		private Image image = null;
 
-		public HostWindow(BaseControl2 owner, IPaintable painter)
+		public HostWindow(OwnerDrawnControl owner, IPaintable painter)
 		{
 			this.owner = owner;
 			this.painter = painter;
 		}
 
-		internal Image dua
+		internal Image CachedImage
 		{
 			get { return this.image; }
 			set
@@ -34,9 +34,9 @@ namespace Shell
 			{
 				Bitmap bitmap = new Bitmap(area.Width, area.Height);
 				Graphics graphics = Graphics.FromImage(bitmap);
-				this.painter.Paint_Dialog_Plugin_OwnerDraw(graphics, new Rectangle(0, 0, area.Width, area.Height));
+				this.painter.PaintContent(graphics, new Rectangle(0, 0, area.Width, area.Height));
 				graphics.Dispose();
-				this.dua = bitmap;
+				this.CachedImage = bitmap;
 			}
 			g.DrawImage(this.image, area.X, area.Y);
 		}
@@ -44,7 +44,7 @@ namespace Shell
 		// the part has changed: drops the kept image and repaints the control
 		internal void Invalidate()
 		{
-			this.dua = null;
+			this.CachedImage = null;
 			this.owner.Invalidate();
 		}
 	}

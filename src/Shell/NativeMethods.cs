@@ -100,21 +100,21 @@ namespace Shell
 		public const uint CodeTwoFiftySix = 256;
 
 		public const int SixValue = 6;
-		public const int SixteenValue = 16;
-		public const int FortyThreeValue = 43;
+		public const int CloseMessage = 16;
+		public const int DrawItemMessage = 43;
 		public const int TwoSeventyNine = 279;
 		public const int TwentyValue = 20;
 		public const uint Flags513 = 513;
 		public const uint Flags514 = 514;
-		public const int FortyFour = 44;
+		public const int MeasureItemMessage = 44;
 		public const uint MaskFifteenU = 15;
 
 		public const int ControlCodeA = 1024;
 		public const int ControlCodeB = 1266;
 		public const int ControlCodeC = 1267;
-		public const int ControlCodeD = 1124;
-		public const int ControlCodeE = 1125;
-		public const int ControlCodeF = 1025;
+		public const int TodayItemHeightMessage = 1124;
+		public const int TodayItemBackgroundMessage = 1125;
+		public const int RefreshMessage = 1025;
 		public const int TwentySix = 26;
 
 
@@ -285,9 +285,9 @@ namespace Shell
 		[StructLayout (LayoutKind.Sequential)] 
 		public struct WindowRegionInfo 
 		{
-			public IntPtr Owner;
+			public IntPtr Hdc;
 			public NativeMethods.NativeRect Bounds;
-			public IntPtr Context; 
+			public IntPtr ItemData; 
 		}
 
 

@@ -30,7 +30,7 @@ namespace Shell
     }
 
     // reading the time starts the clock
-    internal static DateTime dtj
+    internal static DateTime Time
     {
       get
       {
@@ -43,7 +43,7 @@ namespace Shell
     private static void OnTick(object sender, EventArgs e)
     {
       timer.Interval = 1000;
-      if (AppSettings.Store.Forms != null && AppSettings.Store.Forms.Taskbar != null)
+      if (AppSettings.Store.Desktop != null && AppSettings.Store.Desktop.Taskbar != null)
       {
         ClockStep clock = AppSettings.Store.Settings.Clock;
         timer.Interval = clock.Step * 1000;
@@ -53,7 +53,7 @@ namespace Shell
         }
         previousTime = lastTime;
         lastTime = CurrentTime;
-        AppSettings.Store.Forms.Taskbar.Invalidate();
+        AppSettings.Store.Desktop.Taskbar.Invalidate();
       }
     }
   }

@@ -8,9 +8,9 @@ namespace Shell
 {
     #region Form classes
 
-    public class BaseControl2 : Control
+    public class OwnerDrawnControl : Control
     {
-        public BaseControl2()
+        public OwnerDrawnControl()
             : base()
         {
         }
@@ -18,7 +18,7 @@ namespace Shell
         protected override void OnPaintBackground(PaintEventArgs e) { }
     }
 
-    public class ThemedButton : BaseControl2
+    public class ThemedButton : OwnerDrawnControl
     {
         #region Fields
 
@@ -66,13 +66,13 @@ namespace Shell
             SolidBrush brush = new SolidBrush(Color.Empty);
             if (_mouseDown)
             {
-                backColor = AppSettings.Store.dvz.dmf.dmu[eXPerience.ThemeColors.ButtonText];
+                backColor = AppSettings.Store.Settings.ColorThemes.AppliedColors[eXPerience.ThemeColors.ButtonText];
                 brush.Color = backColor;
                 graphics.FillRectangle(brush, 0, 0, base.ClientSize.Width, base.ClientSize.Height);
             }
             else
             {
-                backColor = AppSettings.Store.dvz.dmf.dmu[eXPerience.ThemeColors.ButtonBackground];
+                backColor = AppSettings.Store.Settings.ColorThemes.AppliedColors[eXPerience.ThemeColors.ButtonBackground];
                 brush.Color = backColor;
                 graphics.FillRectangle(brush, 0, 0, base.ClientSize.Width, base.ClientSize.Height);
             }
@@ -80,29 +80,29 @@ namespace Shell
             // Text
             if (base.Text.Length > 0)
             {
-                Int32 x1 = AppSettings.cef(graphics, base.ClientSize.Width, base.Text, this.Font);
-                Int32 y1 = AppSettings.ceg(graphics, base.ClientSize.Height, base.Text, this.Font);
+                Int32 textX = AppSettings.CenterTextX(graphics, base.ClientSize.Width, base.Text, this.Font);
+                Int32 textY = AppSettings.CenterTextY(graphics, base.ClientSize.Height, base.Text, this.Font);
 
-                y1--;
+                textY--;
 
                 if (_mouseDown)
                 {
                     Color backColor2;
-                    backColor2 = AppSettings.Store.dvz.dmf.dmu[eXPerience.ThemeColors.ButtonBackground];
+                    backColor2 = AppSettings.Store.Settings.ColorThemes.AppliedColors[eXPerience.ThemeColors.ButtonBackground];
                     brush.Color = backColor2;
-                    graphics.DrawString(base.Text, this.Font, brush, x1, y1);
+                    graphics.DrawString(base.Text, this.Font, brush, textX, textY);
                 }
                 else if (_enabled)
                 {
                     Color foreColor;
-                    foreColor = AppSettings.Store.dvz.dmf.dmu[eXPerience.ThemeColors.ButtonText];
+                    foreColor = AppSettings.Store.Settings.ColorThemes.AppliedColors[eXPerience.ThemeColors.ButtonText];
                     brush.Color = foreColor;
-                    graphics.DrawString(base.Text, this.Font, brush, x1, y1);
+                    graphics.DrawString(base.Text, this.Font, brush, textX, textY);
                 }
                 else
                 {
                     brush.Color = _textColorWhenDisabled;
-                    graphics.DrawString(base.Text, this.Font, brush, x1, y1);
+                    graphics.DrawString(base.Text, this.Font, brush, textX, textY);
                 }
             }
 
@@ -110,11 +110,11 @@ namespace Shell
             Pen pen;
             if (_mouseDown)
             {
-                pen = new Pen(AppSettings.Store.dvz.dmf.dmu[eXPerience.ThemeColors.ButtonBackground]);
+                pen = new Pen(AppSettings.Store.Settings.ColorThemes.AppliedColors[eXPerience.ThemeColors.ButtonBackground]);
             }
             else if (_enabled)
             {
-                pen = new Pen(AppSettings.Store.dvz.dmf.dmu[eXPerience.ThemeColors.ButtonText]);
+                pen = new Pen(AppSettings.Store.Settings.ColorThemes.AppliedColors[eXPerience.ThemeColors.ButtonText]);
             }
             else
             {
@@ -208,20 +208,20 @@ namespace Shell
 
         public TrackBarControl()
         {
-            this.je();
-            this.jf();
+            this.LayoutBounds();
+            this.LayoutTextBounds();
         }
 
         #endregion Constructors
 
         #region Methods
 
-        private void je()
+        private void LayoutBounds()
         {
             this._bounds = new Rectangle(this._columnLeft1, this._rowTop1, this._columnLeft8 + this._cellWidth - this._columnLeft1, this._rowTop6 + this._cellHeight - this._rowTop1);
         }
 
-        private void jf()
+        private void LayoutTextBounds()
         {
             this._textBounds = new Rectangle(this._bounds.Left, this._bounds.Top - 20, this._bounds.Width, 16);
         }
@@ -258,10 +258,10 @@ namespace Shell
             }
         }
 
-        public void ClientPanel_ColorScheme_Loaded()
+        public void ApplyThemeColors()
         {
-            this._textColor = AppSettings.Store.Settings.dmf.dmu[eXPerience.ThemeColors.DialogBodyText];
-            this._backgroundBrush.Color = AppSettings.Store.Settings.dmf.dmu[eXPerience.ThemeColors.DialogBackground];
+            this._textColor = AppSettings.Store.Settings.ColorThemes.AppliedColors[eXPerience.ThemeColors.DialogBodyText];
+            this._backgroundBrush.Color = AppSettings.Store.Settings.ColorThemes.AppliedColors[eXPerience.ThemeColors.DialogBackground];
             this.Invalidate();
         }
 
@@ -313,8 +313,8 @@ namespace Shell
 
         public ComboBoxPanel()
         {
-            this.jr();
-            this.js();
+            this.CreateChildren();
+            this.ArrangeChildren();
         }
 
         #endregion Constructors
@@ -372,7 +372,7 @@ namespace Shell
 
         #region Methods
 
-        private void jr()
+        private void CreateChildren()
         {
             this._comboBox = new ComboBox();
             this._textBox = new TextBox();
@@ -383,7 +383,7 @@ namespace Shell
         }
 
         // The text box lies over the combo box but for its arrow (editable style); a chosen item goes into it.
-        private void js()
+        private void ArrangeChildren()
         {
             base.Height = this._comboBox.Height;
             this._comboBox.Dock = DockStyle.Top;
@@ -427,7 +427,7 @@ namespace Shell
 
         public ThemedItem()
         {
-            this.kf();
+            this.Initialize();
         }
 
         private static readonly ThemedItem _instance = new ThemedItem();
@@ -436,7 +436,7 @@ namespace Shell
 
         #region Layout
 
-        private void kf()
+        private void Initialize()
         {
             this._bounds = new Rectangle(0, 0, AppSettings.ScreenWidth, 36);
             this._textBounds = new Rectangle(4, 18, this._bounds.Width - 8, 16);
@@ -468,16 +468,16 @@ namespace Shell
         }
 
         // shows the name of the new theme
-        public void ClientPanel_ColorScheme_Loaded()
+        public void ApplyThemeColors()
         {
-            this._text = AppSettings.Store.Settings.dmf.dmu.Title;
+            this._text = AppSettings.Store.Settings.ColorThemes.AppliedColors.Title;
             Invalidate();
         }
 
         // the title on the theme's title color, the text under it while shown; a tap shows or hides the text
         public bool TryRaiseEvent(Control item, eXPerience.EventType eventType, object eventObject)
         {
-            IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
+            IColorSet colors = AppSettings.Store.Settings.ColorThemes.AppliedColors;
             switch (eventType)
             {
                 case eXPerience.EventType.ClientPanelAfterPaint:
@@ -545,14 +545,14 @@ namespace Shell
 
         public ThemedLabel()
         {
-            this.kn();
+            this.Initialize();
         }
 
         #endregion Constructors
 
         #region Layout
 
-        private void kn()
+        private void Initialize()
         {
             this._bounds = new Rectangle(0, 0, AppSettings.ScreenWidth, 20);
             this._textBounds = new Rectangle(6, 3, this._bounds.Width - 12, 14);
@@ -582,7 +582,7 @@ namespace Shell
             }
         }
 
-        public void ClientPanel_ColorScheme_Loaded()
+        public void ApplyThemeColors()
         {
             Invalidate();
         }
@@ -594,7 +594,7 @@ namespace Shell
             {
                 return false;
             }
-            IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
+            IColorSet colors = AppSettings.Store.Settings.ColorThemes.AppliedColors;
             Graphics graphics = (Graphics)eventObject;
             SolidBrush brush = new SolidBrush(colors[eXPerience.ThemeColors.StartPopupTop1]);
             graphics.FillRectangle(brush, this._bounds);
@@ -617,7 +617,7 @@ namespace Shell
 
         private Image _smallIcon = null;
         private IntPtr _largeIcon = IntPtr.Zero;
-        private String _tag;
+        private String _arguments;
         private String _text;
         private Rectangle _rectangle = Rectangle.Empty;
         private String _exec;
@@ -629,7 +629,7 @@ namespace Shell
 
         ~ShellItem()
         {
-            lh();
+            ReleaseIcons();
         }
 
         #endregion Finalizer
@@ -640,10 +640,10 @@ namespace Shell
         {
         }
 
-        public ShellItem(String exec, String tag, eXPerience.ExecutableTypes type, Rectangle rectangle)
+        public ShellItem(String exec, String arguments, eXPerience.ExecutableTypes type, Rectangle rectangle)
         {
             this._exec = exec;
-            this._tag = tag;
+            this._arguments = arguments;
             this._type = type;
             this._rectangle = rectangle;
             this._text = AppSettings.GetDisplayName(exec);
@@ -653,7 +653,7 @@ namespace Shell
 
         #region Properties
 
-        internal Rectangle dek
+        internal Rectangle Bounds
         {
             get
             {
@@ -661,7 +661,7 @@ namespace Shell
             }
         }
 
-        internal String der
+        internal String Target
         {
             get
             {
@@ -694,13 +694,13 @@ namespace Shell
 
         #region Methods
 
-        internal void li()
+        internal void Launch()
         {
             TaskbarControl.Instance.Visible = false;
-            new ExecutableInfo(this._exec, this._tag, this._type).Execute();
+            new ExecutableInfo(this._exec, this._arguments, this._type).Execute();
         }
 
-        private void lh()
+        private void ReleaseIcons()
         {
             if (this._smallIcon != null)
             {
@@ -727,7 +727,7 @@ namespace Shell
         private Rectangle _textBounds;
 
         private string _text;
-        private string _tag;
+        private string _target;
 
         private IShellHost _host = null;
 
@@ -739,16 +739,16 @@ namespace Shell
             : base()
         {
             this._text = parameters[0].ToString();
-            this._tag = parameters[1].ToString();
+            this._target = parameters[1].ToString();
 
-            this.lp();
+            this.InitializeLayout();
         }
 
         #endregion Constructors
 
         #region Layout
 
-        private void lp()
+        private void InitializeLayout()
         {
             this._bounds = new Rectangle(0, 0, AppSettings.ScreenWidth, 18);
             this._textBounds = new Rectangle(8, 2, this._bounds.Width - 16, 14);
@@ -777,15 +777,15 @@ namespace Shell
             }
         }
 
-        public void ClientPanel_ColorScheme_Loaded()
+        public void ApplyThemeColors()
         {
             Invalidate();
         }
 
-        // the text in the start menu's right column colors; a tap on it opens its target (the tag)
+        // the text in the start menu's right column colors; a tap on it opens its target
         public bool TryRaiseEvent(Control item, eXPerience.EventType eventType, object eventObject)
         {
-            IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
+            IColorSet colors = AppSettings.Store.Settings.ColorThemes.AppliedColors;
             switch (eventType)
             {
                 case eXPerience.EventType.ClientPanelAfterPaint:
@@ -802,7 +802,7 @@ namespace Shell
                     {
                         return false;
                     }
-                    new ExecutableInfo(this._tag, "", eXPerience.ExecutableTypes.File).Execute();
+                    new ExecutableInfo(this._target, "", eXPerience.ExecutableTypes.File).Execute();
                     return true;
             }
             return false;
@@ -836,31 +836,31 @@ namespace Shell
             this._topLiner.Parent = this;
             this._textLabel.Parent = this._topLiner;
 
-            this.Resize += new EventHandler(lw);
+            this.Resize += new EventHandler(HandleResize);
 
             this._textLabel.Text = "";
 
-            this.lx();
+            this.ApplyStyle();
         }
 
         #endregion Constructors
 
         #region Methods
 
-        private void lw(object sender, EventArgs e)
+        private void HandleResize(object sender, EventArgs e)
         {
             this._topLiner.Bounds = new Rectangle(0, 0, base.Width, base.Height);
             this._textLabel.Bounds = new Rectangle(0, 1, base.Width, base.Height - 1);
         }
 
         // A section title: its text under a line, grey while not active.
-        private void lx()
+        private void ApplyStyle()
         {
             this._topLiner.BackColor = Color.Gray;
             this._textLabel.BackColor = this.BackColor;
             this._textLabel.ForeColor = this._active ? Color.Black : Color.Gray;
             base.Height = 18;
-            this.lw(this, EventArgs.Empty);
+            this.HandleResize(this, EventArgs.Empty);
         }
 
         protected override void OnTextChanged(EventArgs e)
@@ -883,7 +883,7 @@ namespace Shell
 
     #region ImageButton class
 
-    internal partial class ImageButton : BaseControl2
+    internal partial class ImageButton : OwnerDrawnControl
     {
         #region Fields
 
@@ -904,9 +904,9 @@ namespace Shell
         private Boolean _mouseUpChangesToUpImage = true;
         private IntPtr _icon = IntPtr.Zero;
         private Boolean _iconIsTransparent = false;
-        private int _iconXPosition = 0;
-        private int _iconYPosition = 0;
-        private Boolean _displayAndInvokeDefaultAppToolbar = true;
+        private int _iconHeight = 0;
+        private int _iconWidth = 0;
+        private Boolean _raisePaintEvent = true;
 
         #endregion Fields
 
@@ -972,11 +972,11 @@ namespace Shell
 
             if (this._mouseDown && this._downImage != null)
             {
-                this.mt(graphics, this._downImage);
+                this.DrawButtonImage(graphics, this._downImage);
             }
             else if (this._upImage != null)
             {
-                this.mt(graphics, this._upImage);
+                this.DrawButtonImage(graphics, this._upImage);
             }
             if (base.Text.Length > 0)
             {
@@ -997,17 +997,17 @@ namespace Shell
 
             if (this._icon != IntPtr.Zero)
             {
-                IntPtr handle = AppSettings.cef(this);
+                IntPtr handle = AppSettings.GetHandle(this);
                 IntPtr hDC = NativeMethods.GetDC(handle);
 
                 if (this._iconIsTransparent)
                 {
-                    AppSettings.cef(this._icon, hDC, 0, 0, 16);
+                    AppSettings.DrawIcon(this._icon, hDC, 0, 0, 16);
                 }
                 else
                 {
                     // DI_NORMAL
-                    NativeMethods.DrawIconEx(hDC, 0, 0, this._icon, _iconYPosition, _iconXPosition, 0, (IntPtr)0, 3);
+                    NativeMethods.DrawIconEx(hDC, 0, 0, this._icon, _iconWidth, _iconHeight, 0, (IntPtr)0, 3);
                 }
                 NativeMethods.ReleaseDC(handle, hDC);
             }
@@ -1016,7 +1016,7 @@ namespace Shell
             bitmap.Dispose();
             brush.Dispose();
 
-            if (this._displayAndInvokeDefaultAppToolbar)
+            if (this._raisePaintEvent)
             {
                 base.OnPaint(e);
             }
@@ -1035,7 +1035,7 @@ namespace Shell
 
         #region Methods
 
-        private void mt(Graphics graphics, Image image)
+        private void DrawButtonImage(Graphics graphics, Image image)
         {
             Rectangle area = new Rectangle(0, 0, image.Width, image.Height);
             switch (this._mode)
@@ -1072,7 +1072,7 @@ namespace Shell
         private Rectangle _textBounds;
 
         private string _text;
-        private string _tag;
+        private string _arguments;
         private string _info;
         private string _command;
 
@@ -1086,18 +1086,18 @@ namespace Shell
         public ThemedEntry(object[] parameters)
         {
             this._text = parameters[0].ToString();
-            this._tag = parameters[1].ToString();
+            this._arguments = parameters[1].ToString();
             this._info = parameters[2].ToString();
             this._command = parameters[3].ToString();
 
-            this.no();
+            this.InitializeLayout();
         }
 
         #endregion Constructors
 
         #region Layout
 
-        private void no()
+        private void InitializeLayout()
         {
             this._bounds = new Rectangle(0, 0, AppSettings.ScreenWidth, 32);
             this._textBounds = new Rectangle(6, 2, this._bounds.Width - 12, 28);
@@ -1126,21 +1126,21 @@ namespace Shell
             }
         }
 
-        public void ClientPanel_ColorScheme_Loaded()
+        public void ApplyThemeColors()
         {
             Invalidate();
         }
 
-        // the text over its info line in the start menu's left colors; a tap runs its command with the tag
+        // the text over its info line in the start menu's left colors; a tap runs its command with its arguments
         public bool TryRaiseEvent(Control item, eXPerience.EventType eventType, object eventObject)
         {
             switch (eventType)
             {
                 case eXPerience.EventType.ClientPanelAfterPaint:
                     Graphics graphics = (Graphics)eventObject;
-                    SolidBrush brush = new SolidBrush(AppSettings.Store.Settings.dmf.dmu[eXPerience.ThemeColors.StartPopupLeft]);
+                    SolidBrush brush = new SolidBrush(AppSettings.Store.Settings.ColorThemes.AppliedColors[eXPerience.ThemeColors.StartPopupLeft]);
                     graphics.FillRectangle(brush, this._bounds);
-                    brush.Color = AppSettings.Store.Settings.dmf.dmu[eXPerience.ThemeColors.StartPopupTextGroup2];
+                    brush.Color = AppSettings.Store.Settings.ColorThemes.AppliedColors[eXPerience.ThemeColors.StartPopupTextGroup2];
                     graphics.DrawString(this._text, AppSettings.SmallBoldFont, brush, this._textBounds.X, this._textBounds.Y);
                     graphics.DrawString(this._info, AppSettings.SmallFont, brush, this._textBounds.X, this._textBounds.Y + this._textBounds.Height / 2);
                     brush.Dispose();
@@ -1151,7 +1151,7 @@ namespace Shell
                     {
                         return false;
                     }
-                    new ExecutableInfo(this._command, this._tag, eXPerience.ExecutableTypes.File).Execute();
+                    new ExecutableInfo(this._command, this._arguments, eXPerience.ExecutableTypes.File).Execute();
                     return true;
             }
             return false;
@@ -1161,7 +1161,7 @@ namespace Shell
 
         #region IShellHost
 
-        public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+        public void Repaint(object sender)
         {
             Invalidate();
         }
@@ -1178,7 +1178,7 @@ namespace Shell
 
     #region ProgressIndicator class
 
-    internal partial class ProgressIndicator : BaseControl2
+    internal partial class ProgressIndicator : OwnerDrawnControl
     {
         #region Fields
 
@@ -1194,11 +1194,11 @@ namespace Shell
         private Point _thirdSideBegin;
         private Point _thirdSideEndLow;
         private Point _thirdSideEndHigh;
-        private Point[] _theTriangle;
+        private Point[] _framePoints;
 
         private Int32 _maxValue = 100;
         private Int32 _currentValue = 0;
-        private Int32 _height = 0;
+        private Int32 _barHeight = 0;
 
         #endregion Fields
 
@@ -1206,11 +1206,11 @@ namespace Shell
 
         public ProgressIndicator()
         {
-            this.dgb = Color.Empty;
-            this.dgc = Color.Empty;
-            this.om();
-            this.oo();
-            this.Resize += new EventHandler(ol);
+            this.FrameColor = Color.Empty;
+            this.BarColor = Color.Empty;
+            this.LayoutFrame();
+            this.LayoutBar();
+            this.Resize += new EventHandler(HandleResize);
         }
 
         #endregion Constructors
@@ -1227,8 +1227,8 @@ namespace Shell
 
             Bitmap bitmap = new Bitmap(base.Width, base.Height);
             Graphics graphics = Graphics.FromImage(bitmap);
-            graphics.DrawPolygon(this._thinLinePen, this._theTriangle); // draw triangle with thin pen
-            graphics.FillRectangle(this._fillBrush, 1, (base.ClientSize.Height - this._height) / 2, (int)progressWidth, this._height);
+            graphics.DrawPolygon(this._thinLinePen, this._framePoints); // draw triangle with thin pen
+            graphics.FillRectangle(this._fillBrush, 1, (base.ClientSize.Height - this._barHeight) / 2, (int)progressWidth, this._barHeight);
 
             e.Graphics.DrawImage(bitmap, e.ClipRectangle, e.ClipRectangle, System.Drawing.GraphicsUnit.Pixel);
 
@@ -1250,7 +1250,7 @@ namespace Shell
         }
 
         // the frame colour (Empty: gray)
-        private Color dgb
+        private Color FrameColor
         {
             set
             {
@@ -1261,7 +1261,7 @@ namespace Shell
         }
 
         // the bar colour (Empty: the XP blue)
-        private Color dgc
+        private Color BarColor
         {
             set
             {
@@ -1274,7 +1274,7 @@ namespace Shell
         #region Layout
 
         // the frame: a rectangle with cut corners around the client area
-        private void om()
+        private void LayoutFrame()
         {
             Int32 right = Math.Max(base.ClientSize.Width - 1, 2);
             Int32 bottom = Math.Max(base.ClientSize.Height - 1, 2);
@@ -1286,19 +1286,19 @@ namespace Shell
             this._thirdSideBegin = new Point(right, bottom - 1);
             this._thirdSideEndHigh = new Point(right - 1, bottom);
             this._thirdSideEndLow = new Point(1, bottom);
-            this._theTriangle = new Point[] { this._firstSideCornerLow, this._firstSideCornerHigh, this._secondSideBegin, this._secondSideEndHigh, this._secondSideEndLow, this._thirdSideBegin, this._thirdSideEndHigh, this._thirdSideEndLow };
+            this._framePoints = new Point[] { this._firstSideCornerLow, this._firstSideCornerHigh, this._secondSideBegin, this._secondSideEndHigh, this._secondSideEndLow, this._thirdSideBegin, this._thirdSideEndHigh, this._thirdSideEndLow };
         }
 
         // the bar: two pixels inside the frame
-        private void oo()
+        private void LayoutBar()
         {
-            this._height = Math.Max(base.ClientSize.Height - 4, 0);
+            this._barHeight = Math.Max(base.ClientSize.Height - 4, 0);
         }
 
-        private void ol(object sender, EventArgs e)
+        private void HandleResize(object sender, EventArgs e)
         {
-            this.om();
-            this.oo();
+            this.LayoutFrame();
+            this.LayoutBar();
             base.Invalidate();
         }
 
@@ -1347,7 +1347,7 @@ namespace Shell
 
         private NotifierWindow _notifierWindow;
         private ArrayList _listeners;
-        private ef _source;
+        private NotificationSource _source;
         private IntPtr _handle = IntPtr.Zero;
 
         #endregion Fields
@@ -1356,8 +1356,8 @@ namespace Shell
 
         private ShellNotifier()
         {
-            this.pp();
-            this.pq();
+            this.CreateNotifierWindow();
+            this.CreateListeners();
         }
 
         private static readonly ShellNotifier _instance = new ShellNotifier();
@@ -1368,7 +1368,7 @@ namespace Shell
 
         ~ShellNotifier()
         {
-            this.ps();
+            this.Release();
         }
 
         #endregion Finalizer
@@ -1389,10 +1389,10 @@ namespace Shell
                 switch (msg.Msg)
                 {
                     case 44:
-                        this._parent.po(ref msg);
+                        this._parent.ForwardToListeners(ref msg);
                         break;
                     case 43:
-                        this._parent.pu(ref msg);
+                        this._parent.ForwardDrawItem(ref msg);
                         break;
                 }
 
@@ -1405,26 +1405,26 @@ namespace Shell
         #region Methods
 
         // the window the notifications come to
-        private void pp()
+        private void CreateNotifierWindow()
         {
             this._notifierWindow = new NotifierWindow(this);
             this._handle = this._notifierWindow.Hwnd;
         }
 
         // the windows it passes them on to
-        private void pq()
+        private void CreateListeners()
         {
             this._listeners = new ArrayList();
         }
 
-        private void ps()
+        private void Release()
         {
             this._listeners.Clear();
             this._handle = IntPtr.Zero;
         }
 
         // WM_MEASUREITEM and WM_DRAWITEM go on to each listening window
-        private void po(ref Microsoft.WindowsCE.Forms.Message msg)
+        private void ForwardToListeners(ref Microsoft.WindowsCE.Forms.Message msg)
         {
             foreach (IntPtr listener in this._listeners)
             {
@@ -1434,9 +1434,9 @@ namespace Shell
             }
         }
 
-        private void pu(ref Microsoft.WindowsCE.Forms.Message msg)
+        private void ForwardDrawItem(ref Microsoft.WindowsCE.Forms.Message msg)
         {
-            this.po(ref msg);
+            this.ForwardToListeners(ref msg);
         }
 
         #endregion Methods
@@ -1446,7 +1446,7 @@ namespace Shell
 
     #region SplashHost class
 
-    internal partial class SplashHost : BaseControl2, IShellHost
+    internal partial class SplashHost : OwnerDrawnControl, IShellHost
     {
         #region Fields
 
@@ -1482,7 +1482,7 @@ namespace Shell
         public SplashHost(ShellForm parent, SplashForm splashScreen)
         {
             this._parent = parent;
-            this.qv(splashScreen);
+            this.Initialize(splashScreen);
         }
 
         #endregion Constructors
@@ -1491,7 +1491,7 @@ namespace Shell
 
         ~SplashHost()
         {
-            this.rb();
+            this.DisposeBackground();
             if (this._upImage != null)
             {
                 this._upImage.Dispose();
@@ -1518,10 +1518,10 @@ namespace Shell
         {
             if (this._items.Count == 0)
             {
-                this.qx(e);
+                this.PaintDesktop(e);
                 return;
             }
-            this.ra(e);
+            this.PaintIcons(e);
         }
 
         #endregion Events
@@ -1542,7 +1542,7 @@ namespace Shell
 
         #region Methods
 
-        private void qv(SplashForm splashScreen)
+        private void Initialize(SplashForm splashScreen)
         {
             this.Bounds = this._parent.ClientRectangle;
             this._parent.Controls.Add(this);
@@ -1550,7 +1550,7 @@ namespace Shell
             this._taskbarHost = new TaskbarHost();
         }
 
-        private void rb()
+        private void DisposeBackground()
         {
             if (this._backgroundImage != null)
             {
@@ -1563,7 +1563,7 @@ namespace Shell
         #region IShellHost members
 
         // a new taskbar takes the theme's colours
-        public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+        public void Repaint(object sender)
         {
             this.HandleUpdate(sender);
         }
@@ -1588,23 +1588,23 @@ namespace Shell
         #region Desktop icons
 
         // the plain desktop; the icons are drawn once GlobalSettings lists any
-        private void qx(PaintEventArgs e)
+        private void PaintDesktop(PaintEventArgs e)
         {
             if (this._items.Count == 0)
             {
                 this._items = GlobalSettings.Items;
                 if (this._items.Count > 0)
                 {
-                    this.ra(e);
+                    this.PaintIcons(e);
                     return;
                 }
             }
             e.Graphics.Clear(this.BackColor);
         }
 
-        private void ra(PaintEventArgs e)
+        private void PaintIcons(PaintEventArgs e)
         {
-            this.qx(e);
+            this.PaintDesktop(e);
             Rectangle area = this.IconArea();
             for (int i = 0; i < this._items.Count; i++)
             {
@@ -1719,7 +1719,7 @@ namespace Shell
         {
             this._itemCount = 17;
             this._itemCount++;
-            this.sq();
+            this.LoadItems();
         }
 
         #endregion Constructors
@@ -1728,7 +1728,7 @@ namespace Shell
 
         ~TaskbarHost()
         {
-            this.ss();
+            this.UnloadItems();
         }
 
         #endregion Finalizer
@@ -1749,10 +1749,10 @@ namespace Shell
                 switch (msg.Msg)
                 {
                     case 44:
-                        this._parent.su(ref msg);
+                        this._parent.MeasureItem(ref msg);
                         break;
                     case 43:
-                        this._parent.sw(ref msg);
+                        this._parent.DrawItem(ref msg);
                         break;
                 }
 
@@ -1765,7 +1765,7 @@ namespace Shell
         #region Methods
 
         // each enabled item of the device's Today item list, in its order, in a PluginHost that GlobalState puts on the desktop
-        private void sq()
+        private void LoadItems()
         {
             this._taskbarWindow = new TaskbarWindow(this);
             NativeMethods.SetGlobalMessageHandler(this._taskbarWindow.Hwnd);
@@ -1800,7 +1800,7 @@ namespace Shell
             this._started = true;
         }
 
-        private void ss()
+        private void UnloadItems()
         {
             if (this._started)
             {
@@ -1814,7 +1814,7 @@ namespace Shell
         }
 
         // WM_MEASUREITEM: the item itemID gets its host's width and height
-        private void su(ref Microsoft.WindowsCE.Forms.Message msg)
+        private void MeasureItem(ref Microsoft.WindowsCE.Forms.Message msg)
         {
             PluginHost host = this._plugins[System.Runtime.InteropServices.Marshal.ReadInt32(msg.LParam, 8)];
             System.Runtime.InteropServices.Marshal.WriteInt32(msg.LParam, 12, host.Width);
@@ -1823,7 +1823,7 @@ namespace Shell
         }
 
         // WM_DRAWITEM: its host fills the item's background (1125; hDC, rcItem, itemData are a WindowRegionInfo)
-        private void sw(ref Microsoft.WindowsCE.Forms.Message msg)
+        private void DrawItem(ref Microsoft.WindowsCE.Forms.Message msg)
         {
             PluginHost host = this._plugins[System.Runtime.InteropServices.Marshal.ReadInt32(msg.LParam, 8)];
             IntPtr region = new IntPtr(msg.LParam.ToInt64() + 20 + (IntPtr.Size == 8 ? 4 : 0) + IntPtr.Size);
@@ -1839,19 +1839,19 @@ namespace Shell
 
     #region TaskbarControl class
 
-    internal partial class TaskbarControl : BaseControl2, IPaintable
+    internal partial class TaskbarControl : OwnerDrawnControl, IPaintable
     {
         #region Fields
 
         private HostWindow _hostWindow;
-        private ImageButton _button1;
-        private ImageButton _button2;
-        private ImageButton _button3;
-        private ImageButton _button4;
-        private ImageButton _button5;
-        private ImageButton _button6;
-        private ImageButton _button7;
-        private ImageButton _button8;
+        private ImageButton _exitButton;
+        private ImageButton _turnOffButton;
+        private ImageButton _myDocumentsButton;
+        private ImageButton _myDeviceButton;
+        private ImageButton _controlPanelButton;
+        private ImageButton _helpButton;
+        private ImageButton _findButton;
+        private ImageButton _runButton;
         private Label _titleLabel;
         private Rectangle _titleBounds;
         private ShellItem _item1;
@@ -1868,16 +1868,16 @@ namespace Shell
         private RefreshHandler _visibleChanged;
         private SolidBrush _textBrush = new SolidBrush(Color.Black);
         private Pen _linePen = new Pen(Color.Black);
-        private Boolean _pendingAction1 = false;
-        private Boolean _pendingAction2 = false;
-        private Boolean _pendingAction3 = false;
-        private Boolean _pendingAction4 = false;
-        private Boolean _pendingAction5 = false;
-        private Boolean _pendingAction6 = false;
-        private Boolean _pendingAction7 = false;
-        private Boolean _pendingAction8 = false;
-        private Boolean _pendingAction9 = false;
-        private Boolean _pendingAction10 = false;
+        private Boolean _allProgramsPressed = false;
+        private Boolean _myDocumentsPressed = false;
+        private Boolean _myDevicePressed = false;
+        private Boolean _controlPanelPressed = false;
+        private Boolean _helpPressed = false;
+        private Boolean _findPressed = false;
+        private Boolean _runPressed = false;
+        private Boolean _exitPressed = false;
+        private Boolean _turnOffPressed = false;
+        private Boolean _userNamePressed = false;
         private Boolean _item1Pressed = false;
         private Boolean _item2Pressed = false;
         private Boolean _item3Pressed = false;
@@ -1898,9 +1898,9 @@ namespace Shell
         {
             this._hostWindow = new HostWindow(this, this);
             this._tabManager = new TabManager();
-            AppSettings.Store.KeyDown += new KeyEventHandler(this._tabManager.wn);
-            this.va();
-            this.vr();
+            AppSettings.Store.KeyDown += new KeyEventHandler(this._tabManager.HandleKeyDown);
+            this.CreateButtons();
+            this.LoadEntries();
         }
 
         #endregion Constructors
@@ -1909,7 +1909,7 @@ namespace Shell
 
         ~TaskbarControl()
         {
-            this.vg();
+            this.DisposePenAndBrush();
         }
 
         #endregion Finalizer
@@ -1941,55 +1941,55 @@ namespace Shell
             if (this._repaintPressed)
             {
                 this._repaintPressed = false;
-                this.vj(e.Graphics);
+                this.DrawPressedLinks(e.Graphics);
                 return;
             }
             if (this._repaintOverlay)
             {
-                this.uw(e.Graphics);
+                this.RedrawMenu(e.Graphics);
                 return;
             }
 
             Bitmap bitmap = null;
             Graphics graphics = null;
 
-            if (this._hostWindow.dua == null)
+            if (this._hostWindow.CachedImage == null)
             {
                 bitmap = new Bitmap(base.ClientSize.Width, base.ClientSize.Height);
                 graphics = Graphics.FromImage(bitmap);
 
-                this.ux(graphics);
-                this.vt(graphics, false);
-                this.uy(graphics);
-                this.uz(graphics);
-                this.vv(graphics);
-                this.vu(graphics);
-                this.vt(graphics);
-                this.vw(graphics);
-                this.vx(graphics);
+                this.DrawTopBand(graphics);
+                this.DrawUserName(graphics, false);
+                this.DrawLeftColumn(graphics);
+                this.DrawRightColumn(graphics);
+                this.DrawLeftSeparators(graphics);
+                this.DrawRightSeparators(graphics);
+                this.DrawBottomBand(graphics);
+                this.DrawTopLiner(graphics);
+                this.DrawBorder(graphics);
 
-                this.ut(graphics, this._item1, false);
-                this.ut(graphics, this._item2, false);
-                this.ut(graphics, this._item3, false);
-                this.ut(graphics, this._item4, false);
-                this.ut(graphics, this._item5, false);
-                this.ut(graphics, this._item6, false);
-                this.ut(graphics, this._item7, false);
+                this.DrawLink(graphics, this._item1, false);
+                this.DrawLink(graphics, this._item2, false);
+                this.DrawLink(graphics, this._item3, false);
+                this.DrawLink(graphics, this._item4, false);
+                this.DrawLink(graphics, this._item5, false);
+                this.DrawLink(graphics, this._item6, false);
+                this.DrawLink(graphics, this._item7, false);
 
-                this.ut(graphics, false);
-                this.uu(graphics, false);
-                this.uv(graphics, false);
-                this.uw(graphics, false);
-                this.ux(graphics, false);
-                this.uy(graphics, false);
-                this.uz(graphics, false);
-                this.vu(graphics, false);
-                this.vv(graphics, false);
+                this.DrawAllProgramsButton(graphics, false);
+                this.DrawMyDocumentsButton(graphics, false);
+                this.DrawMyDeviceButton(graphics, false);
+                this.DrawControlPanelButton(graphics, false);
+                this.DrawHelpButton(graphics, false);
+                this.DrawFindButton(graphics, false);
+                this.DrawRunButton(graphics, false);
+                this.DrawExitButton(graphics, false);
+                this.DrawTurnOffButton(graphics, false);
 
-                this._hostWindow.dua = bitmap;
+                this._hostWindow.CachedImage = bitmap;
             }
 
-            e.Graphics.DrawImage(this._hostWindow.dua, e.ClipRectangle, e.ClipRectangle, System.Drawing.GraphicsUnit.Pixel);
+            e.Graphics.DrawImage(this._hostWindow.CachedImage, e.ClipRectangle, e.ClipRectangle, System.Drawing.GraphicsUnit.Pixel);
 
             if (graphics != null)
             {
@@ -2000,49 +2000,49 @@ namespace Shell
         protected override void OnMouseDown(MouseEventArgs e)
         {
             // pressed shell items are painted on the next refresh
-            if (AppSettings.HitTest(this._item1.dek, e.X, e.Y))
+            if (AppSettings.HitTest(this._item1.Bounds, e.X, e.Y))
             {
                 this._item1Pressed = true;
                 this._repaintPressed = true;
                 Refresh();
                 return;
             }
-            if (AppSettings.HitTest(this._item2.dek, e.X, e.Y))
+            if (AppSettings.HitTest(this._item2.Bounds, e.X, e.Y))
             {
                 this._item2Pressed = true;
                 this._repaintPressed = true;
                 Refresh();
                 return;
             }
-            if (AppSettings.HitTest(this._item3.dek, e.X, e.Y))
+            if (AppSettings.HitTest(this._item3.Bounds, e.X, e.Y))
             {
                 this._item3Pressed = true;
                 this._repaintPressed = true;
                 Refresh();
                 return;
             }
-            if (AppSettings.HitTest(this._item4.dek, e.X, e.Y))
+            if (AppSettings.HitTest(this._item4.Bounds, e.X, e.Y))
             {
                 this._item4Pressed = true;
                 this._repaintPressed = true;
                 Refresh();
                 return;
             }
-            if (AppSettings.HitTest(this._item5.dek, e.X, e.Y))
+            if (AppSettings.HitTest(this._item5.Bounds, e.X, e.Y))
             {
                 this._item5Pressed = true;
                 this._repaintPressed = true;
                 Refresh();
                 return;
             }
-            if (AppSettings.HitTest(this._item6.dek, e.X, e.Y))
+            if (AppSettings.HitTest(this._item6.Bounds, e.X, e.Y))
             {
                 this._item6Pressed = true;
                 this._repaintPressed = true;
                 Refresh();
                 return;
             }
-            if (AppSettings.HitTest(this._item7.dek, e.X, e.Y))
+            if (AppSettings.HitTest(this._item7.Bounds, e.X, e.Y))
             {
                 this._item7Pressed = true;
                 this._repaintPressed = true;
@@ -2053,52 +2053,52 @@ namespace Shell
             // buttons act right away
             if (AppSettings.HitTest(this._titleLabel.Bounds, e.X, e.Y))
             {
-                this.vy();
+                this.ShowSettings();
                 return;
             }
-            if (AppSettings.HitTest(this._button3.Bounds, e.X, e.Y))
+            if (AppSettings.HitTest(this._myDocumentsButton.Bounds, e.X, e.Y))
             {
-                this.vz();
+                this.PressMyDocuments();
                 return;
             }
-            if (AppSettings.HitTest(this._button4.Bounds, e.X, e.Y))
+            if (AppSettings.HitTest(this._myDeviceButton.Bounds, e.X, e.Y))
             {
-                this.wa();
+                this.PressMyDevice();
                 return;
             }
-            if (AppSettings.HitTest(this._button5.Bounds, e.X, e.Y))
+            if (AppSettings.HitTest(this._controlPanelButton.Bounds, e.X, e.Y))
             {
-                this.wb();
+                this.PressControlPanel();
                 return;
             }
-            if (AppSettings.HitTest(this._button6.Bounds, e.X, e.Y))
+            if (AppSettings.HitTest(this._helpButton.Bounds, e.X, e.Y))
             {
-                this.wc();
+                this.PressHelp();
                 return;
             }
-            if (AppSettings.HitTest(this._button7.Bounds, e.X, e.Y))
+            if (AppSettings.HitTest(this._findButton.Bounds, e.X, e.Y))
             {
-                this.wd();
+                this.PressFind();
                 return;
             }
-            if (AppSettings.HitTest(this._button8.Bounds, e.X, e.Y))
+            if (AppSettings.HitTest(this._runButton.Bounds, e.X, e.Y))
             {
-                this.we();
+                this.PressRun();
                 return;
             }
             if (AppSettings.HitTest(this._extraButton.Bounds, e.X, e.Y))
             {
-                this.wf();
+                this.PressAllPrograms();
                 return;
             }
-            if (AppSettings.HitTest(this._button1.Bounds, e.X, e.Y))
+            if (AppSettings.HitTest(this._exitButton.Bounds, e.X, e.Y))
             {
-                this.wg();
+                this.PressExit();
                 return;
             }
-            if (AppSettings.HitTest(this._button2.Bounds, e.X, e.Y))
+            if (AppSettings.HitTest(this._turnOffButton.Bounds, e.X, e.Y))
             {
-                this.wh();
+                this.PressTurnOff();
             }
         }
 
@@ -2107,89 +2107,89 @@ namespace Shell
             if (this._item1Pressed)
             {
                 this._item1Pressed = false;
-                this._item1.li();
+                this._item1.Launch();
             }
             else if (this._item2Pressed)
             {
                 this._item2Pressed = false;
-                this._item2.li();
+                this._item2.Launch();
             }
             else if (this._item3Pressed)
             {
                 this._item3Pressed = false;
-                this._item3.li();
+                this._item3.Launch();
             }
             else if (this._item4Pressed)
             {
                 this._item4Pressed = false;
-                this._item4.li();
+                this._item4.Launch();
             }
             else if (this._item5Pressed)
             {
                 this._item5Pressed = false;
-                this._item5.li();
-                this.vt(this._item5.der);
+                this._item5.Launch();
+                this.AddRecentLink(this._item5.Target);
             }
             else if (this._item6Pressed)
             {
                 this._item6Pressed = false;
-                this._item6.li();
-                this.vt(this._item6.der);
+                this._item6.Launch();
+                this.AddRecentLink(this._item6.Target);
             }
             else if (this._item7Pressed)
             {
                 this._item7Pressed = false;
-                this._item7.li();
-                this.vt(this._item7.der);
+                this._item7.Launch();
+                this.AddRecentLink(this._item7.Target);
             }
-            else if (this._pendingAction1)
+            else if (this._allProgramsPressed)
             {
-                this._pendingAction1 = false;
-                this.vn();
+                this._allProgramsPressed = false;
+                this.ShowAllPrograms();
             }
-            else if (this._pendingAction2)
+            else if (this._myDocumentsPressed)
             {
-                this._pendingAction2 = false;
-                this.vh();
+                this._myDocumentsPressed = false;
+                this.OpenMyDocuments();
             }
-            else if (this._pendingAction3)
+            else if (this._myDevicePressed)
             {
-                this._pendingAction3 = false;
-                this.vi();
+                this._myDevicePressed = false;
+                this.OpenMyDevice();
             }
-            else if (this._pendingAction4)
+            else if (this._controlPanelPressed)
             {
-                this.vp();
-                this._pendingAction4 = false;
+                this.OpenControlPanel();
+                this._controlPanelPressed = false;
             }
-            else if (this._pendingAction5)
+            else if (this._helpPressed)
             {
-                this._pendingAction5 = false;
-                this.vk();
+                this._helpPressed = false;
+                this.OpenHelp();
             }
-            else if (this._pendingAction6)
+            else if (this._findPressed)
             {
-                this._pendingAction6 = false;
-                this.vl();
+                this._findPressed = false;
+                this.OpenFind();
             }
-            else if (this._pendingAction7)
+            else if (this._runPressed)
             {
-                this._pendingAction7 = false;
-                this.vo();
+                this._runPressed = false;
+                this.ShowRun();
             }
-            else if (this._pendingAction8)
+            else if (this._exitPressed)
             {
-                this.vq();
-                this._pendingAction8 = false;
+                this.CloseShell();
+                this._exitPressed = false;
             }
-            else if (this._pendingAction9)
+            else if (this._turnOffPressed)
             {
-                this._pendingAction9 = false;
-                this.vm();
+                this._turnOffPressed = false;
+                this.ShowTurnOffMenu();
             }
-            else if (this._pendingAction10)
+            else if (this._userNamePressed)
             {
-                this._pendingAction10 = false;
+                this._userNamePressed = false;
             }
 
             base.Invalidate();
@@ -2240,7 +2240,7 @@ namespace Shell
         {
             get
             {
-                return new Rectangle[] { Rectangle.Empty, this._titleLabel.Bounds, this._item1.dek, this._item2.dek, this._item3.dek, this._item4.dek, this._item5.dek, this._item6.dek, this._item7.dek, this._extraButton.Bounds, this._button3.Bounds, this._button4.Bounds, this._button5.Bounds, this._button6.Bounds, this._button7.Bounds, this._button8.Bounds, Rectangle.Empty, this._button1.Bounds, this._button2.Bounds };
+                return new Rectangle[] { Rectangle.Empty, this._titleLabel.Bounds, this._item1.Bounds, this._item2.Bounds, this._item3.Bounds, this._item4.Bounds, this._item5.Bounds, this._item6.Bounds, this._item7.Bounds, this._extraButton.Bounds, this._myDocumentsButton.Bounds, this._myDeviceButton.Bounds, this._controlPanelButton.Bounds, this._helpButton.Bounds, this._findButton.Bounds, this._runButton.Bounds, Rectangle.Empty, this._exitButton.Bounds, this._turnOffButton.Bounds };
             }
         }
 
@@ -2268,7 +2268,7 @@ namespace Shell
             this.OnMouseUp(tap);
         }
 
-        private void va()
+        private void CreateButtons()
         {
             String[] texts = new String[] { ShellMenu.ExitLabel, "Turn Off", "My Documents", "My Device", "Control Panel", "Help", "Find", "Run", "All Programs" };
             ImageButton[] buttons = new ImageButton[texts.Length];
@@ -2277,18 +2277,18 @@ namespace Shell
                 buttons[i] = new ImageButton();
                 buttons[i].Tag = texts[i];
             }
-            this._button1 = buttons[0];
-            this._button2 = buttons[1];
-            this._button3 = buttons[2];
-            this._button4 = buttons[3];
-            this._button5 = buttons[4];
-            this._button6 = buttons[5];
-            this._button7 = buttons[6];
-            this._button8 = buttons[7];
+            this._exitButton = buttons[0];
+            this._turnOffButton = buttons[1];
+            this._myDocumentsButton = buttons[2];
+            this._myDeviceButton = buttons[3];
+            this._controlPanelButton = buttons[4];
+            this._helpButton = buttons[5];
+            this._findButton = buttons[6];
+            this._runButton = buttons[7];
             this._extraButton = buttons[8];
             this._titleLabel = new Label();
             base.Visible = false;
-            this._visibleChanged = new RefreshHandler(this.vr);
+            this._visibleChanged = new RefreshHandler(this.LoadEntries);
             this._visibleChanged += new RefreshHandler(this.ShowStartButton);
             AppSettings.Store.Controls.Add(this);
         }
@@ -2296,17 +2296,17 @@ namespace Shell
         // the taskbar's start button shows pressed while the menu is open
         private void ShowStartButton()
         {
-            AppSettings.Store.Forms.Taskbar.ShowPressed(base.Visible);
+            AppSettings.Store.Desktop.Taskbar.ShowPressed(base.Visible);
         }
 
         // owner name, links (fast links default to the taskbar's), the buttons' texts (Texts page), layout, theme colours
-        private void vr()
+        private void LoadEntries()
         {
             int s = Math.Max(1, Math.Min(AppSettings.ScreenWidth, AppSettings.ScreenHeight) / 240);
             int width = MenuWidth * s, row = RowHeight * s, gap = GapHeight * s, left = width * 11 / 20, top = (TopHeight + 2) * s;
             ArrayList fastLinks = AppSettings.Store.Settings.FastLinks.Links;
             ShellItem[] items = new ShellItem[7];
-            ImageButton[] buttons = new ImageButton[] { this._button3, this._button4, this._button5, this._button6, this._button7, this._button8 };
+            ImageButton[] buttons = new ImageButton[] { this._myDocumentsButton, this._myDeviceButton, this._controlPanelButton, this._helpButton, this._findButton, this._runButton };
             this._titleLabel.Text = (String)Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\ControlPanel\Owner", "Name", null) ?? "Owner";
             Microsoft.Win32.RegistryKey key = AppSettings.OpenSettingsKey();
             for (int i = 0; i < 7; i++)
@@ -2322,7 +2322,7 @@ namespace Shell
             this._item5 = items[4];
             this._item6 = items[5];
             this._item7 = items[6];
-            foreach (ImageButton button in new ImageButton[] { this._button1, this._button2, this._button3, this._button4, this._button5, this._button6, this._button7, this._button8, this._extraButton })
+            foreach (ImageButton button in new ImageButton[] { this._exitButton, this._turnOffButton, this._myDocumentsButton, this._myDeviceButton, this._controlPanelButton, this._helpButton, this._findButton, this._runButton, this._extraButton })
             {
                 button.Text = AppSettings.Store.Settings.Texts[(String)button.Tag];
             }
@@ -2334,14 +2334,14 @@ namespace Shell
             this._titleBounds = new Rectangle(0, 0, width, TopHeight * s);
             this._titleLabel.Bounds = new Rectangle(4 * s, 2 * s, width - 8 * s, (TopHeight - 4) * s);
             this._extraButton.Bounds = new Rectangle(0, top + 7 * row + 2 * gap, left, row);
-            this._button1.Bounds = new Rectangle(width - 112 * s, this.Height - (BottomHeight - 6) * s, 52 * s, 22 * s);
-            this._button2.Bounds = new Rectangle(width - 58 * s, this._button1.Top, 54 * s, 22 * s);
-            this._colors = AppSettings.Store.Settings.dmf.dmu;
+            this._exitButton.Bounds = new Rectangle(width - 112 * s, this.Height - (BottomHeight - 6) * s, 52 * s, 22 * s);
+            this._turnOffButton.Bounds = new Rectangle(width - 58 * s, this._exitButton.Top, 54 * s, 22 * s);
+            this._colors = AppSettings.Store.Settings.ColorThemes.AppliedColors;
             this._currentTab = eXPerience.TabID.StartButton;
             this._hostWindow.Invalidate();
         }
 
-        private void vg()
+        private void DisposePenAndBrush()
         {
             this._textBrush.Dispose();
             this._linePen.Dispose();
@@ -2351,7 +2351,7 @@ namespace Shell
 
         #region Painting
 
-        private void vj(Graphics g)
+        private void DrawPressedLinks(Graphics g)
         {
             Boolean[] pressed = new Boolean[] { this._item1Pressed, this._item2Pressed, this._item3Pressed, this._item4Pressed, this._item5Pressed, this._item6Pressed, this._item7Pressed };
             ShellItem[] items = new ShellItem[] { this._item1, this._item2, this._item3, this._item4, this._item5, this._item6, this._item7 };
@@ -2359,21 +2359,21 @@ namespace Shell
             {
                 if (pressed[i])
                 {
-                    this.ut(g, items[i], true);
+                    this.DrawLink(g, items[i], true);
                 }
             }
         }
 
         // the menu again, its highlighted entry changed (DrawEntry)
-        private void uw(Graphics g)
+        private void RedrawMenu(Graphics g)
         {
             this._repaintOverlay = false;
-            this._hostWindow.dua = null;
+            this._hostWindow.CachedImage = null;
             this.OnPaint(new PaintEventArgs(g, base.ClientRectangle));
         }
 
-        // the top band's 27 lines; the bottom band's 33 (vt)
-        private void ux(Graphics g)
+        // the top band's 27 lines; the bottom band's 33
+        private void DrawTopBand(Graphics g)
         {
             int s = this.Width / MenuWidth;
             for (int i = 0; i < 27; i++)
@@ -2383,7 +2383,7 @@ namespace Shell
             }
         }
 
-        private void vt(Graphics g)
+        private void DrawBottomBand(Graphics g)
         {
             int s = this.Width / MenuWidth;
             for (int i = 0; i < 33; i++)
@@ -2393,34 +2393,34 @@ namespace Shell
             }
         }
 
-        private void vw(Graphics g)
+        private void DrawTopLiner(Graphics g)
         {
             this._linePen.Color = this._colors[eXPerience.ThemeColors.StartPopupTopLiner];
             g.DrawLine(this._linePen, 0, this._titleBounds.Bottom - 1, this.Width, this._titleBounds.Bottom - 1);
         }
 
-        private void vx(Graphics g)
+        private void DrawBorder(Graphics g)
         {
             this._linePen.Color = this._colors[eXPerience.ThemeColors.DialogBorder];
             g.DrawRectangle(this._linePen, 0, 0, this.Width - 1, this.Height - 1);
         }
 
-        private void uy(Graphics g)
+        private void DrawLeftColumn(Graphics g)
         {
             this._textBrush.Color = this._colors[eXPerience.ThemeColors.StartPopupLeft];
-            g.FillRectangle(this._textBrush, 0, this._titleBounds.Bottom, this._button3.Left, this.Height);
+            g.FillRectangle(this._textBrush, 0, this._titleBounds.Bottom, this._myDocumentsButton.Left, this.Height);
         }
 
-        private void uz(Graphics g)
+        private void DrawRightColumn(Graphics g)
         {
             this._textBrush.Color = this._colors[eXPerience.ThemeColors.StartPopupRight];
-            g.FillRectangle(this._textBrush, this._button3.Left, this._titleBounds.Bottom, this.Width, this.Height);
+            g.FillRectangle(this._textBrush, this._myDocumentsButton.Left, this._titleBounds.Bottom, this.Width, this.Height);
             this._linePen.Color = this._colors[eXPerience.ThemeColors.StartPopupRightBorder];
-            g.DrawLine(this._linePen, this._button3.Left, this._titleBounds.Bottom, this._button3.Left, this.Height);
+            g.DrawLine(this._linePen, this._myDocumentsButton.Left, this._titleBounds.Bottom, this._myDocumentsButton.Left, this.Height);
         }
 
-        // separators: left column (vv), right column (vu)
-        private void vv(Graphics g)
+        // separators: left column, right column
+        private void DrawLeftSeparators(Graphics g)
         {
             int y = this._extraButton.Top - this._extraButton.Height / 8;
             this._linePen.Color = this._colors[eXPerience.ThemeColors.StartPopupLeftSeparator];
@@ -2429,24 +2429,24 @@ namespace Shell
             g.DrawLine(this._linePen, 4, y, this._extraButton.Right - 4, y);
         }
 
-        private void vu(Graphics g)
+        private void DrawRightSeparators(Graphics g)
         {
-            int y = this._button4.Bottom + this._button4.Height / 8;
+            int y = this._myDeviceButton.Bottom + this._myDeviceButton.Height / 8;
             this._linePen.Color = this._colors[eXPerience.ThemeColors.StartPopupRightSeparator];
-            g.DrawLine(this._linePen, this._button4.Left + 4, y, this._button4.Right - 4, y);
-            y = this._button5.Bottom + this._button5.Height / 8;
-            g.DrawLine(this._linePen, this._button5.Left + 4, y, this._button5.Right - 4, y);
+            g.DrawLine(this._linePen, this._myDeviceButton.Left + 4, y, this._myDeviceButton.Right - 4, y);
+            y = this._controlPanelButton.Bottom + this._controlPanelButton.Height / 8;
+            g.DrawLine(this._linePen, this._controlPanelButton.Left + 4, y, this._controlPanelButton.Right - 4, y);
         }
 
-        private void ut(Graphics g, ShellItem item, Boolean pressed)
+        private void DrawLink(Graphics g, ShellItem item, Boolean pressed)
         {
-            if (!item.dek.IsEmpty)
+            if (!item.Bounds.IsEmpty)
             {
-                this.DrawEntry(g, item.dek, item.Text, item.SmallIcon, 1, pressed, AppSettings.SmallFont);
+                this.DrawEntry(g, item.Bounds, item.Text, item.SmallIcon, 1, pressed, AppSettings.SmallFont);
             }
         }
 
-        private void ut(Graphics g, Boolean pressed)
+        private void DrawAllProgramsButton(Graphics g, Boolean pressed)
         {
             Rectangle bounds = this._extraButton.Bounds;
             int x = bounds.Right - bounds.Height, y = bounds.Top + bounds.Height / 2, d = bounds.Height / 4;
@@ -2454,44 +2454,44 @@ namespace Shell
             g.FillPolygon(this._textBrush, new Point[] { new Point(x, y - d), new Point(x, y + d), new Point(x + d, y) });
         }
 
-        private void uu(Graphics g, Boolean pressed)
+        private void DrawMyDocumentsButton(Graphics g, Boolean pressed)
         {
-            this.DrawButton(g, this._button3, 2, pressed);
+            this.DrawButton(g, this._myDocumentsButton, 2, pressed);
         }
 
-        private void uv(Graphics g, Boolean pressed)
+        private void DrawMyDeviceButton(Graphics g, Boolean pressed)
         {
-            this.DrawButton(g, this._button4, 2, pressed);
+            this.DrawButton(g, this._myDeviceButton, 2, pressed);
         }
 
-        private void uw(Graphics g, Boolean pressed)
+        private void DrawControlPanelButton(Graphics g, Boolean pressed)
         {
-            this.DrawButton(g, this._button5, 2, pressed);
+            this.DrawButton(g, this._controlPanelButton, 2, pressed);
         }
 
-        private void ux(Graphics g, Boolean pressed)
+        private void DrawHelpButton(Graphics g, Boolean pressed)
         {
-            this.DrawButton(g, this._button6, 2, pressed);
+            this.DrawButton(g, this._helpButton, 2, pressed);
         }
 
-        private void uy(Graphics g, Boolean pressed)
+        private void DrawFindButton(Graphics g, Boolean pressed)
         {
-            this.DrawButton(g, this._button7, 2, pressed);
+            this.DrawButton(g, this._findButton, 2, pressed);
         }
 
-        private void uz(Graphics g, Boolean pressed)
+        private void DrawRunButton(Graphics g, Boolean pressed)
         {
-            this.DrawButton(g, this._button8, 2, pressed);
+            this.DrawButton(g, this._runButton, 2, pressed);
         }
 
-        private void vu(Graphics g, Boolean pressed)
+        private void DrawExitButton(Graphics g, Boolean pressed)
         {
-            this.DrawButton(g, this._button1, 0, pressed);
+            this.DrawButton(g, this._exitButton, 0, pressed);
         }
 
-        private void vv(Graphics g, Boolean pressed)
+        private void DrawTurnOffButton(Graphics g, Boolean pressed)
         {
-            this.DrawButton(g, this._button2, 0, pressed);
+            this.DrawButton(g, this._turnOffButton, 0, pressed);
         }
 
         private void DrawButton(Graphics g, ImageButton button, int group, Boolean pressed)
@@ -2499,7 +2499,7 @@ namespace Shell
             this.DrawEntry(g, button.Bounds, button.Text, null, group, pressed, AppSettings.SmallFont);
         }
 
-        private void vt(Graphics g, Boolean selected)
+        private void DrawUserName(Graphics g, Boolean selected)
         {
             this.DrawEntry(g, this._titleLabel.Bounds, this._titleLabel.Text, null, 0, selected, AppSettings.MediumBoldFont);
         }
@@ -2524,12 +2524,12 @@ namespace Shell
             g.DrawString(text, font, this._textBrush, new RectangleF(x, bounds.Y + (bounds.Height - height) / 2, bounds.Right - x, height));
         }
 
-        public void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea)
+        public void PaintContent(Graphics g, Rectangle RotatedArea)
         {
             this.OnPaint(new PaintEventArgs(g, RotatedArea));
         }
 
-        // the arrow keys reach TabManager.wn instead of moving the focus
+        // the arrow keys reach TabManager.HandleKeyDown instead of moving the focus
         protected override Boolean IsInputKey(Keys keyData)
         {
             return true;
@@ -2539,72 +2539,72 @@ namespace Shell
 
         #region Taps
 
-        private void vy()
+        private void ShowSettings()
         {
-            this._pendingAction10 = true;
+            this._userNamePressed = true;
             this.Visible = false;
             SettingsForm.Instance.ShowScreen();
         }
 
         // buttons show pressed, then act in OnMouseUp
-        private void vz()
+        private void PressMyDocuments()
         {
-            this._pendingAction2 = true;
+            this._myDocumentsPressed = true;
             this.CurrentTab = eXPerience.TabID.MyDocuments;
         }
 
-        private void wa()
+        private void PressMyDevice()
         {
-            this._pendingAction3 = true;
+            this._myDevicePressed = true;
             this.CurrentTab = eXPerience.TabID.MyDevice;
         }
 
-        private void wb()
+        private void PressControlPanel()
         {
-            this._pendingAction4 = true;
+            this._controlPanelPressed = true;
             this.CurrentTab = eXPerience.TabID.ControlPanel;
         }
 
-        private void wc()
+        private void PressHelp()
         {
-            this._pendingAction5 = true;
+            this._helpPressed = true;
             this.CurrentTab = eXPerience.TabID.Help;
         }
 
-        private void wd()
+        private void PressFind()
         {
-            this._pendingAction6 = true;
+            this._findPressed = true;
             this.CurrentTab = eXPerience.TabID.Find;
         }
 
-        private void we()
+        private void PressRun()
         {
-            this._pendingAction7 = true;
+            this._runPressed = true;
             this.CurrentTab = eXPerience.TabID.Run;
         }
 
-        private void wf()
+        private void PressAllPrograms()
         {
-            this._pendingAction1 = true;
+            this._allProgramsPressed = true;
             this.CurrentTab = eXPerience.TabID.AllPrograms;
         }
 
-        private void wg()
+        private void PressExit()
         {
-            this._pendingAction8 = true;
+            this._exitPressed = true;
             this.CurrentTab = eXPerience.TabID.Exit;
         }
 
-        private void wh()
+        private void PressTurnOff()
         {
-            this._pendingAction9 = true;
+            this._turnOffPressed = true;
             this.CurrentTab = eXPerience.TabID.PowerOff;
         }
 
         // the target first among the recent links
-        private void vt(String target)
+        private void AddRecentLink(String target)
         {
-            ArrayList links = new ArrayList(new String[] { target, this._item5.der, this._item6.der, this._item7.der });
+            ArrayList links = new ArrayList(new String[] { target, this._item5.Target, this._item6.Target, this._item7.Target });
             int last = links.LastIndexOf(target);
             links.RemoveAt(last > 0 ? last : 3);
             Microsoft.Win32.RegistryKey key = AppSettings.OpenSettingsKey();
@@ -2613,11 +2613,11 @@ namespace Shell
                 key.SetValue("StartRecentLink" + (i + 1), links[i]);
             }
             key.Close();
-            this.vr();
+            this.LoadEntries();
         }
 
         // All Programs: pick one of the start menu folder's programs
-        private void vn()
+        private void ShowAllPrograms()
         {
             Microsoft.Win32.RegistryKey key = AppSettings.OpenSettingsKey();
             String folder = Path.Combine(AppSettings.WindowsPath, "Start Menu");
@@ -2634,7 +2634,7 @@ namespace Shell
             if (pick > 0)
             {
                 this.Open((String)programs[pick - 1], "", eXPerience.ExecutableTypes.File);
-                this.vt((String)programs[pick - 1]);
+                this.AddRecentLink((String)programs[pick - 1]);
             }
         }
 
@@ -2674,46 +2674,46 @@ namespace Shell
 
         private void Open(String target, String arguments, eXPerience.ExecutableTypes type)
         {
-            new ShellItem(target, arguments, type, Rectangle.Empty).li();
+            new ShellItem(target, arguments, type, Rectangle.Empty).Launch();
         }
 
-        private void vh()
+        private void OpenMyDocuments()
         {
             this.Open(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "", eXPerience.ExecutableTypes.Folder);
         }
 
-        private void vi()
+        private void OpenMyDevice()
         {
             this.Open(Path.DirectorySeparatorChar.ToString(), "", eXPerience.ExecutableTypes.Folder);
         }
 
-        private void vp()
+        private void OpenControlPanel()
         {
             this.Open(Path.Combine(AppSettings.WindowsPath, "ctlpnl.exe"), "", eXPerience.ExecutableTypes.File);
         }
 
-        private void vk()
+        private void OpenHelp()
         {
             this.Open(Path.Combine(AppSettings.WindowsPath, "peghelp.exe"), "", eXPerience.ExecutableTypes.File);
         }
 
-        private void vl()
+        private void OpenFind()
         {
             this.Open(Path.Combine(AppSettings.WindowsPath, "shfind.exe"), "", eXPerience.ExecutableTypes.File);
         }
 
-        private void vo()
+        private void ShowRun()
         {
             this.AskText(eXPerience.TabID.Run);
         }
 
-        private void vq()
+        private void CloseShell()
         {
             AppSettings.Store.Close();
         }
 
         // Turn Off
-        private void vm()
+        private void ShowTurnOffMenu()
         {
             String[] texts = new String[] { ShellMenu.PowerOffLabel, ShellMenu.SafeExitLabel, ShellMenu.SoftResetLabel, "Hard Reset" };
             IntPtr menu = NativeMethods.CreatePopupMenu();
@@ -2721,7 +2721,7 @@ namespace Shell
             {
                 NativeMethods.AppendMenu(menu, 0, (IntPtr)(int)(eXPerience.TabID.PowerOff + i), AppSettings.Store.Settings.Texts[texts[i]]);
             }
-            int pick = this.TrackMenu(menu, this._button2);
+            int pick = this.TrackMenu(menu, this._turnOffButton);
             if (pick == (int)eXPerience.TabID.PowerOff)
             {
                 ShellUtility.PowerOff();
@@ -2792,7 +2792,7 @@ namespace Shell
         public TabManager()
         {
             this._shortcuts = new ShortcutCollection();
-            this.wl();
+            this.CreateTabs();
             this._currentTab = this._shortcuts[eXPerience.TabID.StartButton];
         }
 
@@ -2867,7 +2867,7 @@ namespace Shell
         #region Methods
 
         // arrows move, Enter acts, Escape closes (Right on All Programs opens it)
-        internal void wn(object sender, KeyEventArgs e)
+        internal void HandleKeyDown(object sender, KeyEventArgs e)
         {
             TaskbarControl menu = TaskbarControl.Instance;
             if (!menu.Visible)
@@ -2918,7 +2918,7 @@ namespace Shell
             this._currentTab = next;
         }
 
-        private void wl()
+        private void CreateTabs()
         {
             for (eXPerience.TabID id = eXPerience.TabID.StartButton; id <= eXPerience.TabID.Cancel; id++)
             {
@@ -2938,7 +2938,7 @@ namespace Shell
     #region ef class
 
     // the source of the shell's notifications
-    internal class ef
+    internal class NotificationSource
     {
     }
 

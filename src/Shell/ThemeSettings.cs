@@ -117,7 +117,7 @@ namespace Shell
       get { return "Texts"; }
     }
 
-    public string GetColorSchemeControlKey()
+    public string GetModuleKey()
     {
       return "Texts";
     }
@@ -127,7 +127,7 @@ namespace Shell
       this.Initialize();
     }
 
-    public void ExpDialogMod_EventHandler_OnSetFontSchemeStyle(System.Windows.Forms.Control sender, eXPerience.EventType eventType, object eventObject)
+    public void HandleSettingsEvent(System.Windows.Forms.Control sender, eXPerience.EventType eventType, object eventObject)
     {
       SettingsForm form = SettingsForm.Instance;
       switch (eventType)

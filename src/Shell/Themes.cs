@@ -46,7 +46,7 @@ namespace Shell
 
         #region Name
 
-        protected internal string dcx
+        protected internal string Name
         {
             set { _name = value; }
         }
@@ -69,7 +69,7 @@ namespace Shell
 
         private const int ColorCount = (int)ThemeColors.StartPopupBottom33 + 1;
 
-        private Color[] _colors = new Color[ColorCount]; // computed by gh, gi or gj
+        private Color[] _colors = new Color[ColorCount]; // computed by ComputeBlueStyle, ComputeLightStyle or ComputeDarkStyle
 
         public Color this[ThemeColors clr]
         {
@@ -140,19 +140,19 @@ namespace Shell
         #region Styles
 
         // Blue's style
-        protected internal void gh()
+        protected internal void ComputeBlueStyle()
         {
             Compute(20, 35, 100, 85, true);
         }
 
         // the light schemes
-        protected internal void gi()
+        protected internal void ComputeLightStyle()
         {
             Compute(50, 20, 100, 70, false);
         }
 
         // the dark schemes
-        protected internal void gj()
+        protected internal void ComputeDarkStyle()
         {
             Compute(0, 45, 50, 75, false);
         }
@@ -250,7 +250,7 @@ namespace Shell
     {
         public BlueTheme()
         {
-            dcx = "Blue (default)";
+            Name = "Blue (default)";
 
             RedLevel = 37;
             GreenLevel = 92;
@@ -260,7 +260,7 @@ namespace Shell
             AccentGreen = 149;
             AccentBlue = 231;
 
-            gh();
+            ComputeBlueStyle();
 
             ColorOverrides[ThemeColors.StartPopupTopLiner] = Color.FromArgb(255, 134, 20);
             ColorOverrides[ThemeColors.StartPopupRight] = Color.FromArgb(211, 229, 251);
@@ -276,7 +276,7 @@ namespace Shell
     {
         public GrayTheme()
         {
-            dcx = "Gray";
+            Name = "Gray";
 
             RedLevel = 95;
             GreenLevel = 95;
@@ -286,7 +286,7 @@ namespace Shell
             AccentGreen = 150;
             AccentBlue = 150;
 
-            gj();
+            ComputeDarkStyle();
 
             ColorOverrides[ThemeColors.StartPopupRight] = Color.FromArgb(225, 225, 225);
         }
@@ -300,7 +300,7 @@ namespace Shell
     {
         public GreenTheme()
         {
-            dcx = "Green";
+            Name = "Green";
 
             RedLevel = 69;
             GreenLevel = 135;
@@ -310,7 +310,7 @@ namespace Shell
             AccentGreen = 191;
             AccentBlue = 89;
 
-            gj();
+            ComputeDarkStyle();
 
             ColorOverrides[ThemeColors.StartPopupRight] = Color.FromArgb(204, 233, 197);
         }
@@ -324,7 +324,7 @@ namespace Shell
     {
         public MaroonTheme()
         {
-            dcx = "Maroon";
+            Name = "Maroon";
 
             RedLevel = 134;
             GreenLevel = 74;
@@ -334,7 +334,7 @@ namespace Shell
             AccentGreen = 134;
             AccentBlue = 134;
 
-            gj();
+            ComputeDarkStyle();
 
             ColorOverrides[ThemeColors.StartPopupRight] = Color.FromArgb(254, 224, 224);
         }
@@ -348,7 +348,7 @@ namespace Shell
     {
         public OliveTheme()
         {
-            dcx = "Olive";
+            Name = "Olive";
 
             RedLevel = 168;
             GreenLevel = 182;
@@ -358,7 +358,7 @@ namespace Shell
             AccentGreen = 226;
             AccentBlue = 178;
 
-            gi();
+            ComputeLightStyle();
 
             ColorOverrides[ThemeColors.DialogTitleText] = Color.Gray;
 
@@ -374,7 +374,7 @@ namespace Shell
     {
         public OrangeTheme()
         {
-            dcx = "Orange";
+            Name = "Orange";
 
             RedLevel = 255;
             GreenLevel = 165;
@@ -384,7 +384,7 @@ namespace Shell
             AccentGreen = 210;
             AccentBlue = 128;
 
-            gi();
+            ComputeLightStyle();
 
             ColorOverrides[ThemeColors.DialogTitleText] = Color.Gray;
 
@@ -401,7 +401,7 @@ namespace Shell
     {
         public PinkTheme()
         {
-            dcx = "Pink";
+            Name = "Pink";
 
             RedLevel = 227;
             GreenLevel = 111;
@@ -411,7 +411,7 @@ namespace Shell
             AccentGreen = 173;
             AccentBlue = 201;
 
-            gi();
+            ComputeLightStyle();
 
             ColorOverrides[ThemeColors.DialogTitleText] = Color.Gray;
             ColorOverrides[ThemeColors.DialogSelectedTitleText] = Color.Black;
@@ -429,7 +429,7 @@ namespace Shell
     {
         public PurpleTheme()
         {
-            dcx = "Purple";
+            Name = "Purple";
 
             RedLevel = 128;
             GreenLevel = 0;
@@ -439,7 +439,7 @@ namespace Shell
             AccentGreen = 147;
             AccentBlue = 187;
 
-            gi();
+            ComputeLightStyle();
 
             ColorOverrides[ThemeColors.StartPopupRight] = Color.FromArgb(250, 210, 250);
         }
@@ -453,7 +453,7 @@ namespace Shell
     {
         public SilverTheme()
         {
-            dcx = "Silver";
+            Name = "Silver";
 
             RedLevel = 172;
             GreenLevel = 172;
@@ -463,7 +463,7 @@ namespace Shell
             AccentGreen = 210;
             AccentBlue = 210;
 
-            gj();
+            ComputeDarkStyle();
 
             ColorOverrides[ThemeColors.DialogTitleText] = Color.Gray;
 
@@ -480,7 +480,7 @@ namespace Shell
     {
         public YellowTheme()
         {
-            dcx = "Yellow";
+            Name = "Yellow";
 
             RedLevel = 218;
             GreenLevel = 210;
@@ -490,7 +490,7 @@ namespace Shell
             AccentGreen = 228;
             AccentBlue = 143;
 
-            gj();
+            ComputeDarkStyle();
 
             ColorOverrides[ThemeColors.DialogTitleText] = Color.Gray;
             ColorOverrides[ThemeColors.DialogSelectedTitleText] = Color.Black;
@@ -534,15 +534,15 @@ namespace Shell
             string delimStr = hexString as string;
             char[] delimiter = new char[] { ',' };
 
-            string[] completeRGBString = delimStr.Split(delimiter);
-            _rgbArray = new byte[completeRGBString.Length];
+            string[] hexParts = delimStr.Split(delimiter);
+            _rgbArray = new byte[hexParts.Length];
 
-            for (int i = 0; i < completeRGBString.Length; i++)
+            for (int i = 0; i < hexParts.Length; i++)
             {
-                _rgbArray[i] = Convert.ToByte(completeRGBString[i], 16);
+                _rgbArray[i] = Convert.ToByte(hexParts[i], 16);
             }
 
-            gx();
+            LoadParsedColors();
         }
 
         #endregion Constructors
@@ -571,7 +571,7 @@ namespace Shell
             SystemColorNames.InfoWindowColor, SystemColorNames.ButtonAlternateFaceColor, SystemColorNames.HotTrackingColor,
             SystemColorNames.SpareColor1, SystemColorNames.SpareColor2 };
 
-        private void gx()
+        private void LoadParsedColors()
         {
             _colorHash.Clear();
             for (int i = 0; i < ParsedCount; i++)
@@ -609,7 +609,7 @@ namespace Shell
 
         public void Reset()
         {
-            gx();
+            LoadParsedColors();
         }
 
         // copies these colors into target
@@ -723,7 +723,7 @@ namespace Shell
             Bitmap bitmap = new Bitmap(size, size);
             Graphics graphics = Graphics.FromImage(bitmap);
             IntPtr hDC = graphics.GetHdc();
-            AppSettings.cef(_largeIcon, hDC, 0, 0, size);
+            AppSettings.DrawIcon(_largeIcon, hDC, 0, 0, size);
             graphics.ReleaseHdc(hDC);
             graphics.Dispose();
             return bitmap;

@@ -19,7 +19,7 @@ namespace Shell
       get { return "Fast links"; }
     }
 
-    public string GetColorSchemeControlKey()
+    public string GetModuleKey()
     {
       return SystemBarToolbarName;
     }
@@ -29,7 +29,7 @@ namespace Shell
       this.Initialize();
     }
 
-    public void ExpDialogMod_EventHandler_OnSetFontSchemeStyle(Control sender, eXPerience.EventType eventType, object eventObject)
+    public void HandleSettingsEvent(Control sender, eXPerience.EventType eventType, object eventObject)
     {
       SettingsForm form = SettingsForm.Instance;
       switch (eventType)

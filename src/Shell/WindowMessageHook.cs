@@ -14,9 +14,9 @@ namespace Shell
         private IntPtr _notificationHandle = IntPtr.Zero;
         private IntPtr _cNotificationHandle = IntPtr.Zero;
 
-        private MessageRouter _msgWindow1;
+        private MessageRouter _messageRouter;
 
-        private ArrayList _controlArrayList;
+        private ArrayList _applets;
         private ArrayList _pendingArrayList;
 
         private int _count = 0;
@@ -27,7 +27,7 @@ namespace Shell
 
         private WindowMessageHook()
         {
-            hs();
+            ReadApplets();
         }
 
         private static readonly WindowMessageHook _instance = new WindowMessageHook();
@@ -50,10 +50,10 @@ namespace Shell
                 switch (msg.Msg)
                 {
                     case 44:
-                        this._parent.hr(ref msg);
+                        this._parent.OnMeasureItem(ref msg);
                         break;
                     case 43:
-                        this._parent.hx(ref msg);
+                        this._parent.OnDrawItem(ref msg);
                         break;
                 }
 
@@ -65,7 +65,7 @@ namespace Shell
 
         #region Properties
 
-        internal static WindowMessageHook ddn
+        internal static WindowMessageHook Instance
         {
             get { return _instance; }
         }
@@ -80,7 +80,7 @@ namespace Shell
         {
             get
             {
-                foreach (IconHolder applet in _controlArrayList)
+                foreach (IconHolder applet in _applets)
                 {
                     if (applet.Command == command)
                     {
@@ -96,35 +96,35 @@ namespace Shell
         #region Methods
 
         // the message window, and the control panel applets read through eXPerience.dll
-        private void hs()
+        private void ReadApplets()
         {
-            _msgWindow1 = new MessageRouter(this);
-            _controlArrayList = new ArrayList();
+            _messageRouter = new MessageRouter(this);
+            _applets = new ArrayList();
             while (NativeMethods.ReadControlPanelApplets())
             {
                 int index = NativeMethods.GetAppletIndex();
                 string command = Marshal.PtrToStringUni(NativeMethods.GetAppletCplFileName()) + "," + index;
-                _controlArrayList.Add(new IconHolder(NativeMethods.GetAppletIcon(index), Marshal.PtrToStringUni(NativeMethods.GetAppletName()), command, index));
+                _applets.Add(new IconHolder(NativeMethods.GetAppletIcon(index), Marshal.PtrToStringUni(NativeMethods.GetAppletName()), command, index));
             }
         }
 
         // WM_MEASUREITEM: an applet entry is as high as its icon and a margin
-        private void hr(ref Microsoft.WindowsCE.Forms.Message msg)
+        private void OnMeasureItem(ref Microsoft.WindowsCE.Forms.Message msg)
         {
             Marshal.WriteInt32(msg.LParam, 16, 20); // MEASUREITEMSTRUCT.itemHeight
             msg.Result = (IntPtr)1;
         }
 
         // WM_DRAWITEM: the icon of the applet whose index is the entry's item data
-        private void hx(ref Microsoft.WindowsCE.Forms.Message msg)
+        private void OnDrawItem(ref Microsoft.WindowsCE.Forms.Message msg)
         {
             ShellMenu.DrawItemInfo item = (ShellMenu.DrawItemInfo)Marshal.PtrToStructure(msg.LParam, typeof(ShellMenu.DrawItemInfo));
-            AppSettings.cef(((IconHolder)_controlArrayList[(int)item.ItemData]).Handle, item.Hdc, item.Bounds.Left + 2, item.Bounds.Top + 2, 16);
+            AppSettings.DrawIcon(((IconHolder)_applets[(int)item.ItemData]).Handle, item.Hdc, item.Bounds.Left + 2, item.Bounds.Top + 2, 16);
             msg.Result = (IntPtr)1;
         }
 
         // message 1025: settings, theme, every module and the desktop icons reloaded; the new taskbar takes the new colours too
-        internal void hu()
+        internal void Reload()
         {
             AppSettings.LoadSettings();
             AppSettings.LoadTheme();

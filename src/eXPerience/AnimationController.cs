@@ -10,12 +10,12 @@ namespace Shell
 		private HostWindow hostWindow;
 		private Rectangle bounds;
 		private int frameStep = 1;
-		private int frameIndex = 0;
+		private int previewPercent = 0;
 		private Image frameImage = null;
 		private bool isRunning = false;
 		private bool isReversed = false;
 		private Color fillColor = Color.White;
-		private ArrayList frames = new ArrayList();
+		private ArrayList choiceNames = new ArrayList();
 		private int selectedIndex = -1;
 		private Timer timer;
 		private ConfigPanel configPanel;
@@ -39,21 +39,21 @@ namespace Shell
 		}
 		private void InitializeAnimation()
 		{
-			this.frames.Add("None");
-			this.frames.Add("Slide");
-			this.frames.Add("Unfold");
+			this.choiceNames.Add("None");
+			this.choiceNames.Add("Slide");
+			this.choiceNames.Add("Unfold");
 		}
 		// The next frame of the preview: the menu opens, again and again.
 		private void OnAnimationTick(object sender, EventArgs e)
 		{
-			this.frameIndex = (this.frameIndex + this.frameStep) % 100;
+			this.previewPercent = (this.previewPercent + this.frameStep) % 100;
 			this.hostWindow.Invalidate();
 		}
 		public string DisplayName
 		{
 			get { return "Animation"; }
 		}
-		public string GetColorSchemeControlKey()
+		public string GetModuleKey()
 		{
 			return "Animation";
 		}
@@ -61,13 +61,13 @@ namespace Shell
 		{
 			this.Initialize();
 		}
-		public void ExpDialogMod_EventHandler_OnSetFontSchemeStyle(Control sender, EventType eventType, object eventObject)
+		public void HandleSettingsEvent(Control sender, EventType eventType, object eventObject)
 		{
 			SettingsForm form = SettingsForm.Instance;
 			switch (eventType)
 			{
 			case EventType.AfterDialogInit:
-				form.ShowChoice(form.iconLabel, "Menus open", form.comboBox2, this.frames.ToArray(), this.selectedIndex);
+				form.ShowChoice(form.iconLabel, "Menus open", form.comboBox2, this.choiceNames.ToArray(), this.selectedIndex);
 				form.ShowNumber(form.sizeLabel, "Speed", form.numericUpDown1, 1, 25, this.frameStep);
 				this.timer.Interval = 50;
 				this.timer.Enabled = true;
@@ -100,7 +100,7 @@ namespace Shell
 			Rectangle bounds = menu.Bounds;
 			Bitmap picture = new Bitmap(bounds.Width, bounds.Height);
 			Graphics graphics = Graphics.FromImage(picture);
-			((IPaintable)menu).Paint_Dialog_Plugin_OwnerDraw(graphics, menu.ClientRectangle);
+			((IPaintable)menu).PaintContent(graphics, menu.ClientRectangle);
 			graphics.Dispose();
 			picture.Dispose();
 			for (int percent = this.applied.frameStep; this.applied.selectedIndex > 0 && percent < 100; percent += this.applied.frameStep)
@@ -126,13 +126,13 @@ namespace Shell
 		public void Release()
 		{
 			this.timer.Enabled = false;
-			this.hostWindow.dua = null;
+			this.hostWindow.CachedImage = null;
 		}
 		// The preview: a menu opening from the bottom (Slide) or from its middle (Unfold), the frame of the moment.
-		public void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea)
+		public void PaintContent(Graphics g, Rectangle RotatedArea)
 		{
 			this.bounds = new Rectangle(RotatedArea.X + 4, RotatedArea.Y + 4, RotatedArea.Width / 2, RotatedArea.Height - 8);
-			g.DrawRectangle(AppSettings.BlackPen, AnimationController.Frame(this.bounds, this.selectedIndex, this.frameIndex));
+			g.DrawRectangle(AppSettings.BlackPen, AnimationController.Frame(this.bounds, this.selectedIndex, this.previewPercent));
 		}
 	}
 }

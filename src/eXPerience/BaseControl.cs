@@ -5,12 +5,12 @@ using System.Drawing;
 using System.Windows.Forms;
 namespace Shell
 {
-	internal abstract partial class BaseControl : BaseControl2, IImageProvider
+	internal abstract partial class BaseControl : OwnerDrawnControl, IImageProvider
 	{
 		protected static int defaultWidth = 0;
 		protected static int defaultHeight = 0;
-		protected BaseControl2 leftControl;
-		protected BaseControl2 rightControl;
+		protected OwnerDrawnControl leftControl;
+		protected OwnerDrawnControl rightControl;
 		protected bool isHovered = false;
 		protected bool isFocused = false;
 		protected HScrollBar horizontalScroll;
@@ -26,7 +26,7 @@ namespace Shell
 		protected Image shadowImage = null;
 		internal bool isLayoutPending = false;
 		internal bool isReady = false;
-		internal BaseControl2 rootControl;
+		internal OwnerDrawnControl rootControl;
 		private Image cachedImage = null;
 		private bool isDragging = false;
 		private Point dragStart = Point.Empty;
@@ -86,7 +86,7 @@ namespace Shell
 			base.BringToFront();
 			if (AppSettings.Store.Settings.TaskBar.AlwaysOnTop)
 			{
-				AppSettings.Store.Forms.Taskbar.BringToFront();
+				AppSettings.Store.Desktop.Taskbar.BringToFront();
 			}
 		}
 		protected override void OnPaint(PaintEventArgs e)
@@ -98,10 +98,10 @@ namespace Shell
 		}
 		private void InitializeBase()
 		{
-			this.leftControl = new BaseControl2();
-			this.rootControl = new BaseControl2();
-			this.rightControl = new BaseControl2();
-			foreach (BaseControl2 part in new BaseControl2[] { this.rootControl, this.leftControl, this.rightControl })
+			this.leftControl = new OwnerDrawnControl();
+			this.rootControl = new OwnerDrawnControl();
+			this.rightControl = new OwnerDrawnControl();
+			foreach (OwnerDrawnControl part in new OwnerDrawnControl[] { this.rootControl, this.leftControl, this.rightControl })
 			{
 				part.Paint += new PaintEventHandler(this.OnPartPaint);
 				part.BackColor = BaseControl.backgroundColor;
@@ -181,7 +181,7 @@ namespace Shell
 			graphics.FillRectangle(this.backBrush, 0, 0, base.Width, base.Height);
 			if (this.showFrame)
 			{
-				IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
+				IColorSet colors = AppSettings.Store.Settings.ColorThemes.AppliedColors;
 				this.PaintImages(colors);
 				graphics.DrawImage(this.topImage, 0, 0);
 				graphics.DrawImage(this.bottomImage, 0, base.Height - edge);

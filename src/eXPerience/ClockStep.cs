@@ -19,7 +19,7 @@ namespace Shell
 		{
 			get { return "Clock"; }
 		}
-		public string GetColorSchemeControlKey()
+		public string GetModuleKey()
 		{
 			return "Clock";
 		}
@@ -27,7 +27,7 @@ namespace Shell
 		{
 			this.Initialize();
 		}
-		public void ExpDialogMod_EventHandler_OnSetFontSchemeStyle(Control sender, EventType eventType, object eventObject)
+		public void HandleSettingsEvent(Control sender, EventType eventType, object eventObject)
 		{
 			SettingsForm form = SettingsForm.Instance;
 			switch (eventType)

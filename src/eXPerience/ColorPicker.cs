@@ -10,12 +10,12 @@ namespace Shell
 		private IShellHost host = null;
 		private string text = string.Empty;
 		private TimerSchedule schedule;
-		private int column1 = 5;
-		private int column2 = 57;
-		private int column3 = 121;
-		private int defaultColumn1 = 5;
-		private int defaultColumn2 = 57;
-		private int defaultColumn3 = 121;
+		private int redColumn = 5;
+		private int greenColumn = 57;
+		private int blueColumn = 121;
+		private int defaultRedColumn = 5;
+		private int defaultGreenColumn = 57;
+		private int defaultBlueColumn = 121;
 		public ColorPicker()
 		{
 			this.InitializeColors();
@@ -43,7 +43,7 @@ namespace Shell
 				this.host.HandleUpdate(this);
 			}
 		}
-		public void ClientPanel_ColorScheme_Loaded()
+		public void ApplyThemeColors()
 		{
 			this.Invalidate();
 		}
@@ -51,7 +51,7 @@ namespace Shell
 		public bool TryRaiseEvent(Control item, EventType eventType, object eventObject)
 		{
 			ThemeColors picked = (ThemeColors)System.Enum.Parse(typeof(ThemeColors), this.text, false);
-			IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
+			IColorSet colors = AppSettings.Store.Settings.ColorThemes.AppliedColors;
 			int[] levels = new int[] { colors[picked].R, colors[picked].G, colors[picked].B };
 			switch (eventType)
 			{
@@ -61,9 +61,9 @@ namespace Shell
 				g.FillRectangle(brush, this.clientBounds.X, this.clientBounds.Y, 16, 16);
 				g.DrawString(this.text, AppSettings.SmallBoldFont, AppSettings.BlackBrush, this.clientBounds.X + 20, this.clientBounds.Y + 2);
 				int y = this.clientBounds.Y + 22;
-				g.DrawString("R " + levels[0], AppSettings.SmallFont, AppSettings.BlackBrush, this.clientBounds.X + this.column1, y);
-				g.DrawString("G " + levels[1], AppSettings.SmallFont, AppSettings.BlackBrush, this.clientBounds.X + this.column2, y);
-				g.DrawString("B " + levels[2], AppSettings.SmallFont, AppSettings.BlackBrush, this.clientBounds.X + this.column3, y);
+				g.DrawString("R " + levels[0], AppSettings.SmallFont, AppSettings.BlackBrush, this.clientBounds.X + this.redColumn, y);
+				g.DrawString("G " + levels[1], AppSettings.SmallFont, AppSettings.BlackBrush, this.clientBounds.X + this.greenColumn, y);
+				g.DrawString("B " + levels[2], AppSettings.SmallFont, AppSettings.BlackBrush, this.clientBounds.X + this.blueColumn, y);
 				brush.Dispose();
 				return true;
 			case EventType.ClientPanelMouseDown:
@@ -73,7 +73,7 @@ namespace Shell
 					return false;
 				}
 				int x = e.X - this.clientBounds.X;
-				int column = x < this.column2 ? 0 : x < this.column3 ? 1 : 2;
+				int column = x < this.greenColumn ? 0 : x < this.blueColumn ? 1 : 2;
 				levels[column] = (levels[column] + 32) % 256;
 				colors[picked] = Color.FromArgb(levels[0], levels[1], levels[2]);
 				this.Invalidate();
@@ -81,7 +81,7 @@ namespace Shell
 			}
 			return false;
 		}
-		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+		public void Repaint(object sender)
 		{
 			this.Invalidate();
 		}

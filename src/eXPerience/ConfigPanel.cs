@@ -9,18 +9,18 @@ namespace Shell
 		private Rectangle clientBounds;
 		private IShellHost host = null;
 		private ReloadSchedule schedule;
-		private int offset1;
-		private int offset2;
-		private int offset3;
-		private int offset4;
-		private int offset5;
-		private int offset6;
-		private int offset7;
-		private int offset8;
-		private int offset9;
-		private int offset10;
-		private int offset11;
-		private int offset12;
+		private int atStartupY;
+		private int yearlyY;
+		private int monthlyY;
+		private int weeklyY;
+		private int dailyY;
+		private int hourlyY;
+		private int minuteY;
+		private int customY;
+		private int dailyForDateY;
+		private int hourlyForDateY;
+		private int minuteForDateY;
+		private int customForDateY;
 		public ConfigPanel()
 		{
 			this.InitializeBounds();
@@ -34,18 +34,18 @@ namespace Shell
 		private void InitializeConfig()
 		{
 			this.schedule = new ReloadSchedule();
-			this.offset1 = this.clientBounds.Y;
-			this.offset2 = this.offset1 + 14;
-			this.offset3 = this.offset2 + 14;
-			this.offset4 = this.offset3 + 14;
-			this.offset5 = this.offset4 + 14;
-			this.offset6 = this.offset5 + 14;
-			this.offset7 = this.offset6 + 14;
-			this.offset8 = this.offset7 + 14;
-			this.offset9 = this.offset8 + 14;
-			this.offset10 = this.offset9 + 14;
-			this.offset11 = this.offset10 + 14;
-			this.offset12 = this.offset11 + 14;
+			this.atStartupY = this.clientBounds.Y;
+			this.yearlyY = this.atStartupY + 14;
+			this.monthlyY = this.yearlyY + 14;
+			this.weeklyY = this.monthlyY + 14;
+			this.dailyY = this.weeklyY + 14;
+			this.hourlyY = this.dailyY + 14;
+			this.minuteY = this.hourlyY + 14;
+			this.customY = this.minuteY + 14;
+			this.dailyForDateY = this.customY + 14;
+			this.hourlyForDateY = this.dailyForDateY + 14;
+			this.minuteForDateY = this.hourlyForDateY + 14;
+			this.customForDateY = this.minuteForDateY + 14;
 		}
 		public Rectangle Bounds
 		{
@@ -63,7 +63,7 @@ namespace Shell
 				this.host.HandleUpdate(this);
 			}
 		}
-		public void ClientPanel_ColorScheme_Loaded()
+		public void ApplyThemeColors()
 		{
 			this.Invalidate();
 		}
@@ -71,7 +71,7 @@ namespace Shell
 		{
 			if (eventType == EventType.ClientPanelAfterPaint)
 			{
-				int[] rows = new int[] { this.offset1, this.offset2, this.offset3, this.offset4, this.offset5, this.offset6, this.offset7, this.offset8, this.offset9, this.offset10, this.offset11, this.offset12 };
+				int[] rows = new int[] { this.atStartupY, this.yearlyY, this.monthlyY, this.weeklyY, this.dailyY, this.hourlyY, this.minuteY, this.customY, this.dailyForDateY, this.hourlyForDateY, this.minuteForDateY, this.customForDateY };
 				for (int i = 0; i < rows.Length; i++)
 				{
 					((Graphics)eventObject).DrawString(((ReloadSchedule.ReloadIntervals)i).ToString(), AppSettings.SmallFont, (int)this.schedule.Interval == i ? AppSettings.HighlightBrush : AppSettings.BlackBrush, this.clientBounds.X, rows[i]);
@@ -83,7 +83,7 @@ namespace Shell
 			{
 				return false;
 			}
-			this.schedule.Interval = (ReloadSchedule.ReloadIntervals)((e.Y - this.offset1) / (this.offset2 - this.offset1));
+			this.schedule.Interval = (ReloadSchedule.ReloadIntervals)((e.Y - this.atStartupY) / (this.yearlyY - this.atStartupY));
 			this.Invalidate();
 			return true;
 		}

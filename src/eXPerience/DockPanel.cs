@@ -25,7 +25,7 @@ namespace Shell
 		{
 			get { return "Desktop icons"; }
 		}
-		public string GetColorSchemeControlKey()
+		public string GetModuleKey()
 		{
 			return "Dock";
 		}
@@ -33,7 +33,7 @@ namespace Shell
 		{
 			this.Initialize();
 		}
-		public void ExpDialogMod_EventHandler_OnSetFontSchemeStyle(Control sender, EventType eventType, object eventObject)
+		public void HandleSettingsEvent(Control sender, EventType eventType, object eventObject)
 		{
 			SettingsForm form = SettingsForm.Instance;
 			switch (eventType)
@@ -67,10 +67,10 @@ namespace Shell
 		}
 		public void Release()
 		{
-			this.hostWindow.dua = null;
+			this.hostWindow.CachedImage = null;
 		}
 		// The preview: the desktop at half size with two rows of icons placed at the margins.
-		public void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea)
+		public void PaintContent(Graphics g, Rectangle RotatedArea)
 		{
 			SolidBrush brush = new SolidBrush(Color.SteelBlue);
 			g.FillRectangle(brush, RotatedArea);

@@ -70,14 +70,14 @@ namespace Shell
 		{
 			if (this.hostWindow != null)
 			{
-				this.hostWindow.dua = null;
+				this.hostWindow.CachedImage = null;
 			}
 			if (this.host != null)
 			{
 				this.host.HandleUpdate(this);
 			}
 		}
-		public void ClientPanel_ColorScheme_Loaded()
+		public void ApplyThemeColors()
 		{
 			this.Invalidate();
 		}
@@ -87,7 +87,7 @@ namespace Shell
 			{
 				if (this.hostWindow == null)
 				{
-					this.hostWindow = new HostWindow((BaseControl2)item, this);
+					this.hostWindow = new HostWindow((OwnerDrawnControl)item, this);
 				}
 				this.hostWindow.Draw((Graphics)eventObject, this.bounds);
 				return true;
@@ -106,7 +106,7 @@ namespace Shell
 			this.Invalidate();
 			return inside;
 		}
-		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+		public void Repaint(object sender)
 		{
 			this.Invalidate();
 		}
@@ -114,7 +114,7 @@ namespace Shell
 		{
 			this.Invalidate();
 		}
-		public void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea)
+		public void PaintContent(Graphics g, Rectangle RotatedArea)
 		{
 			if (this.isPressed)
 			{

@@ -80,8 +80,8 @@ namespace Shell
 		// the desktop less the taskbar (when shown)
 		internal static Rectangle GetWorkArea()
 		{
-			Control bar = AppSettings.Store.Forms.Taskbar;
-			Rectangle area = AppSettings.Store.Forms.ClientRectangle;
+			Control bar = AppSettings.Store.Desktop.Taskbar;
+			Rectangle area = AppSettings.Store.Desktop.ClientRectangle;
 			if (!bar.Visible)
 			{
 				return area;
@@ -110,7 +110,7 @@ namespace Shell
 			this.backColor = Color.FromArgb((int)key.GetValue("BackColor", Color.White.ToArgb()));
 			this.textColor = Color.FromArgb((int)key.GetValue("TextColor", Color.Black.ToArgb()));
 			this.borderStyle = (PluginBorderStyles)(int)key.GetValue("BorderStyle", 0);
-			SplashHost desktop = AppSettings.Store.Forms;
+			SplashHost desktop = AppSettings.Store.Desktop;
 			Rectangle area = GlobalState.GetWorkArea();
 			int top = area.Top;
 			foreach (string name in this.order)

@@ -66,7 +66,7 @@ namespace Shell
 				this.host.HandleUpdate(this);
 			}
 		}
-		public void ClientPanel_ColorScheme_Loaded()
+		public void ApplyThemeColors()
 		{
 			this.Invalidate();
 		}
@@ -98,7 +98,7 @@ namespace Shell
 			this.Invalidate();
 			return true;
 		}
-		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+		public void Repaint(object sender)
 		{
 			this.Invalidate();
 		}

@@ -47,7 +47,7 @@ namespace Shell
 				this.host.HandleUpdate(this);
 			}
 		}
-		public void ClientPanel_ColorScheme_Loaded()
+		public void ApplyThemeColors()
 		{
 			this.Invalidate();
 		}
@@ -70,9 +70,9 @@ namespace Shell
 			this.Invalidate();
 			return true;
 		}
-		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+		public void Repaint(object sender)
 		{
-			this.ClientPanel_ColorScheme_Loaded();
+			this.ApplyThemeColors();
 		}
 		public void HandleUpdate(object sender)
 		{

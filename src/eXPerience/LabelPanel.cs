@@ -53,9 +53,9 @@ namespace Shell
 				this.host.HandleUpdate(this);
 			}
 		}
-		public void ClientPanel_ColorScheme_Loaded()
+		public void ApplyThemeColors()
 		{
-			this.textColor = AppSettings.Store.Settings.dmf.dmu[ThemeColors.DialogBodyText];
+			this.textColor = AppSettings.Store.Settings.ColorThemes.AppliedColors[ThemeColors.DialogBodyText];
 			this.Invalidate();
 		}
 		public bool TryRaiseEvent(Control item, EventType eventType, object eventObject)
@@ -69,9 +69,9 @@ namespace Shell
 			brush.Dispose();
 			return true;
 		}
-		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+		public void Repaint(object sender)
 		{
-			this.ClientPanel_ColorScheme_Loaded();
+			this.ApplyThemeColors();
 		}
 		public void HandleUpdate(object sender)
 		{

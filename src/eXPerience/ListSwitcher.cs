@@ -36,7 +36,7 @@ namespace Shell
 		}
 		private void InitializeBounds()
 		{
-			Rectangle taskbar = AppSettings.Store.Forms.Taskbar.Bounds;
+			Rectangle taskbar = AppSettings.Store.Desktop.Taskbar.Bounds;
 			int width = AppSettings.ScreenWidth;
 			int height = AppSettings.ScreenHeight;
 			if (taskbar.Width == width)
@@ -89,7 +89,7 @@ namespace Shell
 				this.host.HandleUpdate(this);
 			}
 		}
-		public void ClientPanel_ColorScheme_Loaded()
+		public void ApplyThemeColors()
 		{
 			this.Invalidate();
 		}

@@ -4,14 +4,14 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 namespace Shell
 {
-	internal partial class MainTabs : BaseControl2, IShellHost
+	internal partial class MainTabs : OwnerDrawnControl, IShellHost
 	{
 		private static readonly MainTabs instance = new MainTabs();
-		private ImageButton tabButton1;
-		private ImageButton tabButton2;
-		private ImageButton tabButton3;
-		private ImageButton tabButton4;
-		private ImageButton tabButton5;
+		private ImageButton exitButton;
+		private ImageButton powerOffButton;
+		private ImageButton safeExitButton;
+		private ImageButton softResetButton;
+		private ImageButton hardResetButton;
 		private bool pressed1 = false;
 		private bool pressed2 = false;
 		private bool pressed3 = false;
@@ -36,7 +36,7 @@ namespace Shell
 			this.InitializeTabs();
 			this.InitializeButtons();
 		}
-		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+		public void Repaint(object sender)
 		{
 			this.buffer = null;
 			base.Invalidate();
@@ -45,7 +45,7 @@ namespace Shell
 		{
 			this.InitializeTabs();
 			this.InitializeButtons();
-			this.ExNETController_EventHandler_OnTaskBarThemeItemChanged(sender);
+			this.Repaint(sender);
 		}
 		// the exit row's panel: title, choices, Cancel
 		private void InitializeTabs()
@@ -68,11 +68,11 @@ namespace Shell
 				buttons[i].Text = labels[i];
 				buttons[i].Bounds = new Rectangle(i * width, this.contentBounds.Y, width, this.contentBounds.Height);
 			}
-			this.tabButton1 = buttons[0];
-			this.tabButton2 = buttons[1];
-			this.tabButton3 = buttons[2];
-			this.tabButton4 = buttons[3];
-			this.tabButton5 = buttons[4];
+			this.exitButton = buttons[0];
+			this.powerOffButton = buttons[1];
+			this.safeExitButton = buttons[2];
+			this.softResetButton = buttons[3];
+			this.hardResetButton = buttons[4];
 		}
 	}
 }

@@ -18,7 +18,7 @@ namespace Shell
 			get { return ShellMenu.ScreenOrientationLabel; }
 		}
 
-		public string GetColorSchemeControlKey()
+		public string GetModuleKey()
 		{
 			return RegistryValue;
 		}
@@ -28,7 +28,7 @@ namespace Shell
 			this.Initialize();
 		}
 
-		public void ExpDialogMod_EventHandler_OnSetFontSchemeStyle(Control sender, EventType eventType, object eventObject)
+		public void HandleSettingsEvent(Control sender, EventType eventType, object eventObject)
 		{
 			SettingsForm form = SettingsForm.Instance;
 			switch (eventType)

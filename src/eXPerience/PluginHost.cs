@@ -26,11 +26,11 @@ namespace Shell
 				case 1125:
 				{
 					NativeMethods.WindowRegionInfo regionInfo = (NativeMethods.WindowRegionInfo)Marshal.PtrToStructure(msg.LParam, typeof(NativeMethods.WindowRegionInfo));
-					IntPtr hrgn = regionInfo.Owner;
-					IntPtr hrgn2 = NativeMethods.CreateRectRgn(regionInfo.Bounds.Left, regionInfo.Bounds.Top, regionInfo.Bounds.Right, regionInfo.Bounds.Bottom);
+					IntPtr hdc = regionInfo.Hdc;
+					IntPtr region = NativeMethods.CreateRectRgn(regionInfo.Bounds.Left, regionInfo.Bounds.Top, regionInfo.Bounds.Right, regionInfo.Bounds.Bottom);
 					IntPtr brush = NativeMethods.CreateSolidBrush(AppSettings.ToColorRef(this.owner.BackColor));
-					NativeMethods.FillRgn(hrgn, hrgn2, brush);
-					NativeMethods.DeleteObject(hrgn2);
+					NativeMethods.FillRgn(hdc, region, brush);
+					NativeMethods.DeleteObject(region);
 					NativeMethods.DeleteObject(brush);
 					return;
 				}

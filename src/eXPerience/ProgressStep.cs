@@ -12,7 +12,7 @@ namespace Shell
 		{
 			get { return "Startup"; }
 		}
-		public string GetColorSchemeControlKey()
+		public string GetModuleKey()
 		{
 			return "Startup";
 		}
@@ -20,7 +20,7 @@ namespace Shell
 		{
 			this.Initialize();
 		}
-		public void ExpDialogMod_EventHandler_OnSetFontSchemeStyle(Control sender, EventType eventType, object eventObject)
+		public void HandleSettingsEvent(Control sender, EventType eventType, object eventObject)
 		{
 			switch (eventType)
 			{

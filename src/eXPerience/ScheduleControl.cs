@@ -10,15 +10,15 @@ namespace Shell
 		private Rectangle clientBounds;
 		private IShellHost host = null;
 		private DateSchedule schedule;
-		private int offset1;
-		private int offset2;
-		private int offset3;
-		private int offset4;
-		private int offset5;
-		private int offset6;
-		private int offset7;
-		private int offset8;
-		private int offset9;
+		private int sundayX;
+		private int mondayX;
+		private int tuesdayX;
+		private int wednesdayX;
+		private int thursdayX;
+		private int fridayX;
+		private int saturdayX;
+		private int daysY;
+		private int dateY;
 		public ScheduleControl()
 		{
 			this.InitializeSchedule();
@@ -33,15 +33,15 @@ namespace Shell
 		private void InitializeTimes()
 		{
 			int width = this.clientBounds.Width / 7;
-			this.offset1 = this.clientBounds.X;
-			this.offset2 = this.offset1 + width;
-			this.offset3 = this.offset2 + width;
-			this.offset4 = this.offset3 + width;
-			this.offset5 = this.offset4 + width;
-			this.offset6 = this.offset5 + width;
-			this.offset7 = this.offset6 + width;
-			this.offset8 = this.clientBounds.Y;
-			this.offset9 = this.offset8 + 22;
+			this.sundayX = this.clientBounds.X;
+			this.mondayX = this.sundayX + width;
+			this.tuesdayX = this.mondayX + width;
+			this.wednesdayX = this.tuesdayX + width;
+			this.thursdayX = this.wednesdayX + width;
+			this.fridayX = this.thursdayX + width;
+			this.saturdayX = this.fridayX + width;
+			this.daysY = this.clientBounds.Y;
+			this.dateY = this.daysY + 22;
 			this.schedule.NextRun = DateTime.Today;
 		}
 		public Rectangle Bounds
@@ -60,22 +60,22 @@ namespace Shell
 				this.host.HandleUpdate(this);
 			}
 		}
-		public void ClientPanel_ColorScheme_Loaded()
+		public void ApplyThemeColors()
 		{
 			this.Invalidate();
 		}
 		public bool TryRaiseEvent(Control item, EventType eventType, object eventObject)
 		{
-			int[] days = new int[] { this.offset1, this.offset2, this.offset3, this.offset4, this.offset5, this.offset6, this.offset7 };
+			int[] days = new int[] { this.sundayX, this.mondayX, this.tuesdayX, this.wednesdayX, this.thursdayX, this.fridayX, this.saturdayX };
 			DateTime next = this.schedule.NextRun;
 			if (eventType == EventType.ClientPanelAfterPaint)
 			{
 				Graphics g = (Graphics)eventObject;
 				for (int i = 0; i < days.Length; i++)
 				{
-					g.DrawString(((DayOfWeek)i).ToString().Substring(0, 3), AppSettings.SmallFont, (int)next.DayOfWeek == i ? AppSettings.HighlightBrush : AppSettings.BlackBrush, days[i], this.offset8);
+					g.DrawString(((DayOfWeek)i).ToString().Substring(0, 3), AppSettings.SmallFont, (int)next.DayOfWeek == i ? AppSettings.HighlightBrush : AppSettings.BlackBrush, days[i], this.daysY);
 				}
-				g.DrawString(next.ToString(), AppSettings.SmallFont, AppSettings.BlackBrush, this.offset1, this.offset9);
+				g.DrawString(next.ToString(), AppSettings.SmallFont, AppSettings.BlackBrush, this.sundayX, this.dateY);
 				return true;
 			}
 			MouseEventArgs e = eventObject as MouseEventArgs;
@@ -83,13 +83,13 @@ namespace Shell
 			{
 				return false;
 			}
-			this.schedule.NextRun = next.AddDays(Math.Min((e.X - this.offset1) / (this.offset2 - this.offset1), 6) - (int)next.DayOfWeek);
+			this.schedule.NextRun = next.AddDays(Math.Min((e.X - this.sundayX) / (this.mondayX - this.sundayX), 6) - (int)next.DayOfWeek);
 			this.Invalidate();
 			return true;
 		}
-		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+		public void Repaint(object sender)
 		{
-			this.ClientPanel_ColorScheme_Loaded();
+			this.ApplyThemeColors();
 		}
 		public void HandleUpdate(object sender)
 		{

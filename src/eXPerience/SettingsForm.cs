@@ -200,7 +200,7 @@ namespace Shell
 		{
 			this.rootControl.Invalidate();
 		}
-		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+		public void Repaint(object sender)
 		{
 			this.rootControl.Invalidate();
 		}
@@ -279,7 +279,7 @@ namespace Shell
 		private void OpenScreen()
 		{
 			Rectangle area = new Rectangle(0, 0, AppSettings.ScreenWidth, AppSettings.ScreenHeight);
-			Rectangle bar = AppSettings.Store.Forms.Taskbar.Bounds;
+			Rectangle bar = AppSettings.Store.Desktop.Taskbar.Bounds;
 			if (bar.Width == area.Width)
 			{
 				area.Height -= bar.Height;
@@ -311,7 +311,7 @@ namespace Shell
 		{
 			if (this.currentItem != null)
 			{
-				this.currentItem.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(this, EventType.AfterDialogClose, result);
+				this.currentItem.HandleSettingsEvent(this, EventType.AfterDialogClose, result);
 				this.currentItem = null;
 			}
 		}
@@ -330,7 +330,7 @@ namespace Shell
 			}
 			this.titleLabel.Text = this.currentItem.DisplayName;
 			this.titleLabel.Visible = true;
-			this.currentItem.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(this, EventType.AfterDialogInit, null);
+			this.currentItem.HandleSettingsEvent(this, EventType.AfterDialogInit, null);
 			this.isLoading = false;
 			this.LayoutScreen();
 		}
@@ -346,7 +346,7 @@ namespace Shell
 			{
 				value = (int)(decimal)value;
 			}
-			this.currentItem.ExpDialogMod_EventHandler_OnSetFontSchemeStyle((Control)sender, (EventType)Enum.Parse(typeof(EventType), name + "Changed"), value);
+			this.currentItem.HandleSettingsEvent((Control)sender, (EventType)Enum.Parse(typeof(EventType), name + "Changed"), value);
 			this.IsModified = true;
 		}
 		private void OnButtonUp(object sender, MouseEventArgs e)
@@ -355,7 +355,7 @@ namespace Shell
 			{
 				foreach (IShellItem module in this.pages)
 				{
-					module.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(this, EventType.OnDialogClose, DialogResult.OK);
+					module.HandleSettingsEvent(this, EventType.OnDialogClose, DialogResult.OK);
 				}
 				this.CloseScreen(DialogResult.OK);
 				Microsoft.WindowsCE.Forms.Message message = Microsoft.WindowsCE.Forms.Message.Create(AppSettings.Store.MessageHandle, 1025, IntPtr.Zero, IntPtr.Zero);
@@ -457,7 +457,7 @@ namespace Shell
 			this.backgroundImage = new Bitmap(area.Width, area.Height);
 			Graphics graphics = Graphics.FromImage(this.backgroundImage);
 			graphics.Clear(Color.White);
-			preview.Paint_Dialog_Plugin_OwnerDraw(graphics, new Rectangle(0, 0, area.Width, area.Height));
+			preview.PaintContent(graphics, new Rectangle(0, 0, area.Width, area.Height));
 			graphics.Dispose();
 			e.Graphics.DrawImage(this.backgroundImage, area.X, area.Y);
 		}

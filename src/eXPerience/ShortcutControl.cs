@@ -60,10 +60,10 @@ namespace Shell
 				this.host.HandleUpdate(this);
 			}
 		}
-		public void ClientPanel_ColorScheme_Loaded()
+		public void ApplyThemeColors()
 		{
-			this.textColor = AppSettings.Store.Settings.dmf.dmu[ThemeColors.DialogBodyText];
-			this.backColor = AppSettings.Store.Settings.dmf.dmu[ThemeColors.DialogBackground];
+			this.textColor = AppSettings.Store.Settings.ColorThemes.AppliedColors[ThemeColors.DialogBodyText];
+			this.backColor = AppSettings.Store.Settings.ColorThemes.AppliedColors[ThemeColors.DialogBackground];
 			this.Invalidate();
 		}
 		public bool TryRaiseEvent(Control item, EventType eventType, object eventObject)
@@ -108,9 +108,9 @@ namespace Shell
 			}
 			return false;
 		}
-		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+		public void Repaint(object sender)
 		{
-			this.ClientPanel_ColorScheme_Loaded();
+			this.ApplyThemeColors();
 		}
 		public void HandleUpdate(object sender)
 		{

@@ -54,7 +54,7 @@ namespace Shell
 		{
 			get { return this.toolbar; }
 		}
-		internal ThemeCatalog dmf
+		internal ThemeCatalog ColorThemes
 		{
 			get { return this.themeCatalog; }
 		}
@@ -122,16 +122,16 @@ namespace Shell
 				this.host.HandleUpdate(this);
 			}
 		}
-		public void ClientPanel_ColorScheme_Loaded()
+		public void ApplyThemeColors()
 		{
 			this.Invalidate();
 		}
 		public bool TryRaiseEvent(Control item, EventType eventType, object eventObject)
 		{
-			this.currentItem.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(item, eventType, eventObject);
+			this.currentItem.HandleSettingsEvent(item, eventType, eventObject);
 			return true;
 		}
-		public void ExNETController_EventHandler_OnTaskBarThemeItemChanged(object sender)
+		public void Repaint(object sender)
 		{
 			this.HandleUpdate(sender);
 		}

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 namespace Shell
 {
-	internal partial class TaskbarForm : BaseControl2, IImageProvider
+	internal partial class TaskbarForm : OwnerDrawnControl, IImageProvider
 	{
 		private sealed class MessageHandler : MessageWindow
 		{
@@ -20,10 +20,10 @@ namespace Shell
 				switch (msg.Msg)
 				{
 				case 43:
-					this.owner.DrawSideBorders(ref msg);
+					this.owner.DrawMenuItem(ref msg);
 					break;
 				case 44:
-					this.owner.DrawHorizontalBar(ref msg);
+					this.owner.MeasureMenuItem(ref msg);
 					break;
 				}
 				base.WndProc(ref msg);
@@ -37,7 +37,7 @@ namespace Shell
 		private Rectangle desktopButtonArea;
 		private Rectangle linksBounds;
 		private TaskbarLayout layout;
-		private bool repaintBackground = false;
+		private bool repaintDesktopButton = false;
 		private bool isDesktopPressed = false;
 		private bool pressPending = false;
 		private bool acceptsInput = true;
@@ -67,10 +67,10 @@ namespace Shell
 		}
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			if (this.repaintBackground)
+			if (this.repaintDesktopButton)
 			{
-				this.repaintBackground = false;
-				this.DrawBackground(e.Graphics);
+				this.repaintDesktopButton = false;
+				this.DrawDesktopButtonPressed(e.Graphics);
 				return;
 			}
 			if (this.useCustomImage)
@@ -100,7 +100,7 @@ namespace Shell
 				this.DrawSideBorders(graphics, this.linksArea.Top, base.ClientRectangle.Bottom);
 				break;
 			case TaskBarAnchor.Right:
-				this.InitializeLayout(graphics);
+				this.DrawRightEdge(graphics);
 				this.DrawSideBorders(graphics, this.linksArea.Top, base.ClientRectangle.Bottom);
 				break;
 			}
@@ -116,52 +116,52 @@ namespace Shell
 				}
 			}
 			this.layout.Draw(graphics);
-			this.DrawItems(graphics, false);
+			this.DrawDesktopButton(graphics, false);
 			Rectangle rectangle = Rectangle.Empty;
 			int height;
-			int num;
-			int num4;
+			int left;
+			int top;
 			int size;
-			int num2;
-			int d2;
-			int size2;
-			int num3;
+			int margin;
+			int verticalLeft;
+			int verticalSize;
+			int verticalTop;
 			switch (AppSettings.Store.Settings.TaskBar.Anchor)
 			{
 			case TaskBarAnchor.Top:
 			case TaskBarAnchor.Bottom:
 				height = this.barArea.Height;
-				num = 2;
-				num4 = 4;
+				left = 2;
+				top = 4;
 				size = 16;
-				num2 = 2;
+				margin = 2;
 				if (AppSettings.UseSmallIcons && AppSettings.VgaMode == VGAModes.Standard)
 				{
-					num *= 2;
-					num4 *= 2;
+					left *= 2;
+					top *= 2;
 					size *= 2;
-					num2 *= 2;
+					margin *= 2;
 				}
-				rectangle = new Rectangle(this.linksArea.Left + num, this.linksArea.Top + num4, size, height - num2 - num2);
+				rectangle = new Rectangle(this.linksArea.Left + left, this.linksArea.Top + top, size, height - margin - margin);
 				break;
 			case TaskBarAnchor.Left:
 			case TaskBarAnchor.Right:
-				d2 = 1;
-				size2 = 16;
-				num3 = 4;
+				verticalLeft = 1;
+				verticalSize = 16;
+				verticalTop = 4;
 				if (AppSettings.UseSmallIcons)
 				{
-					d2 *= 2;
-					size2 *= 2;
-					num3 *= 2;
+					verticalLeft *= 2;
+					verticalSize *= 2;
+					verticalTop *= 2;
 				}
-				rectangle = new Rectangle(this.linksArea.Left + d2, this.linksArea.Top + num3, this.linksArea.Width, size2);
+				rectangle = new Rectangle(this.linksArea.Left + verticalLeft, this.linksArea.Top + verticalTop, this.linksArea.Width, verticalSize);
 				break;
 			}
 			FastLinkList fastLinkList = new FastLinkList(AppSettings.Store.Settings.FastLinks.Links);
 			AppSettings.EmptyPen.Color = this.colors[ThemeColors.TaskBarBody];
 			this.linksBounds = fastLinkList.Draw(graphics, rectangle, AppSettings.EmptyPen, AppSettings.UseSmallIcons && AppSettings.VgaMode == VGAModes.Standard);
-			this.DrawOverlay(graphics, false);
+			this.DrawTray(graphics, false);
 			e.Graphics.DrawImage(bitmap, e.ClipRectangle, e.ClipRectangle, GraphicsUnit.Pixel);
 			this.cachedImage = bitmap;
 			graphics.Dispose();
@@ -182,7 +182,7 @@ namespace Shell
 			}
 			if (AppSettings.HitTest(this.desktopButtonArea, e.X, e.Y))
 			{
-				this.repaintBackground = true;
+				this.repaintDesktopButton = true;
 				this.isDesktopPressed = true;
 				Refresh();
 				this.BeginPress();
@@ -193,7 +193,7 @@ namespace Shell
 				this.Slide(false);
 				return;
 			}
-			if (this.DrawSideBorders(e.X, e.Y))
+			if (this.HandleLinksClick(e.X, e.Y))
 			{
 				this.Slide(false);
 				return;
@@ -330,7 +330,7 @@ namespace Shell
 		private void InitializeComponents()
 		{
 			TaskBarSettings settings = AppSettings.Store.Settings.TaskBar;
-			this.colors = AppSettings.Store.Settings.dmf.dmu;
+			this.colors = AppSettings.Store.Settings.ColorThemes.AppliedColors;
 			this.messageHandler = new TaskbarForm.MessageHandler(this);
 			base.Visible = settings.Visibility != TaskBarVisibility.Hidden;
 			if (settings.ShowStartButton)
@@ -378,7 +378,7 @@ namespace Shell
 			if (flag * 3 + 2 + graphics.MeasureString(text, AppSettings.SmallBoldFont).Width <= image.Width)
 			{
 				this.brush.Color = this.colors[ThemeColors.StartButtonText];
-				graphics.DrawString(text, AppSettings.SmallBoldFont, this.brush, flag * 3 + 2, AppSettings.ceg(graphics, height, text, AppSettings.SmallBoldFont));
+				graphics.DrawString(text, AppSettings.SmallBoldFont, this.brush, flag * 3 + 2, AppSettings.CenterTextY(graphics, height, text, AppSettings.SmallBoldFont));
 			}
 			graphics.Dispose();
 		}
@@ -420,9 +420,9 @@ namespace Shell
 			}
 		}
 		// the desktop button pressed: only it is drawn again, sunk
-		private void DrawBackground(Graphics graphics)
+		private void DrawDesktopButtonPressed(Graphics graphics)
 		{
-			this.DrawItems(graphics, true);
+			this.DrawDesktopButton(graphics, true);
 		}
 		private void DrawCustomImage(Graphics graphics)
 		{
@@ -446,7 +446,7 @@ namespace Shell
 			this.DrawVerticalBar(graphics, base.Width - 1, -1);
 		}
 		// the bar at the right edge
-		private void InitializeLayout(Graphics graphics)
+		private void DrawRightEdge(Graphics graphics)
 		{
 			this.DrawVerticalBar(graphics, 0, 1);
 		}
@@ -477,7 +477,7 @@ namespace Shell
 			graphics.DrawLine(this.pen, inset, this.linksArea.Bottom - 1, base.Width - inset, this.linksArea.Bottom - 1);
 		}
 		// the desktop button: a small screen, sunk while pressed
-		private void DrawItems(Graphics graphics, bool pressed)
+		private void DrawDesktopButton(Graphics graphics, bool pressed)
 		{
 			int scale = AppSettings.UseSmallIcons ? 2 : 1;
 			Rectangle area = this.desktopButtonArea;
@@ -491,14 +491,14 @@ namespace Shell
 			this.brush.Color = this.colors[ThemeColors.StartButton];
 			graphics.FillRectangle(this.brush, screen.X + scale, screen.Y + scale, screen.Width - 2 * scale, screen.Height - 4 * scale);
 		}
-		private void DrawOverlay(Graphics graphics, bool selected)
+		private void DrawTray(Graphics graphics, bool selected)
 		{
 			if (this.trayImage == null)
 			{
 				return;
 			}
 			graphics.DrawImage(this.trayImage, this.trayBounds.X, this.trayBounds.Y);
-			string time = AppSettings.Store.Settings.Clock.Format(RefreshClock.dtj);
+			string time = AppSettings.Store.Settings.Clock.Format(RefreshClock.Time);
 			Font font = AppSettings.SmallFont;
 			this.brush.Color = this.colors[ThemeColors.SystemBarClock];
 			if (selected)
@@ -507,7 +507,7 @@ namespace Shell
 				graphics.FillRectangle(this.brush, Rectangle.Inflate(this.trayBounds, -3, -3));
 				this.brush.Color = this.colors[ThemeColors.SystemBarClockSelectedText];
 			}
-			graphics.DrawString(time, font, this.brush, this.trayBounds.X + AppSettings.cef(graphics, this.trayBounds.Width, time, font), this.trayBounds.Y + AppSettings.ceg(graphics, this.trayBounds.Height, time, font));
+			graphics.DrawString(time, font, this.brush, this.trayBounds.X + AppSettings.CenterTextX(graphics, this.trayBounds.Width, time, font), this.trayBounds.Y + AppSettings.CenterTextY(graphics, this.trayBounds.Height, time, font));
 		}
 		private void BeginPress()
 		{
@@ -529,7 +529,7 @@ namespace Shell
 			this.Slide(false);
 		}
 		// a tap on a fast link launches it; the overflow button opens the links that did not fit
-		private bool DrawSideBorders(int x, int y)
+		private bool HandleLinksClick(int x, int y)
 		{
 			if (!AppSettings.HitTest(this.linksBounds, x, y))
 			{
@@ -555,17 +555,17 @@ namespace Shell
 				return false;
 			}
 			Graphics graphics = base.CreateGraphics();
-			this.DrawOverlay(graphics, true);
+			this.DrawTray(graphics, true);
 			graphics.Dispose();
-			FastLinkBar.TrackMenu(this.messageHandler.Hwnd, new string[] { RefreshClock.dtj.ToLongDateString() }, base.RectangleToScreen(this.trayBounds));
+			FastLinkBar.TrackMenu(this.messageHandler.Hwnd, new string[] { RefreshClock.Time.ToLongDateString() }, base.RectangleToScreen(this.trayBounds));
 			return true;
 		}
 		// WM_MEASUREITEM and WM_DRAWITEM of the tray's menu
-		private void DrawHorizontalBar(ref Microsoft.WindowsCE.Forms.Message msg)
+		private void MeasureMenuItem(ref Microsoft.WindowsCE.Forms.Message msg)
 		{
 			FastLinkBar.MeasureItem(ref msg, null);
 		}
-		private void DrawSideBorders(ref Microsoft.WindowsCE.Forms.Message msg)
+		private void DrawMenuItem(ref Microsoft.WindowsCE.Forms.Message msg)
 		{
 			FastLinkBar.DrawItem(ref msg, null);
 		}

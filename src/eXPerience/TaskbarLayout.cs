@@ -39,7 +39,7 @@ namespace Shell
 			set
 			{
 				this.layoutBounds = value;
-				this.hostWindow.dua = null;
+				this.hostWindow.CachedImage = null;
 			}
 		}
 		// the buttons are drawn again when the running programs changed
@@ -54,7 +54,7 @@ namespace Shell
 			if (changed)
 			{
 				this.windowInfos = windows;
-				this.hostWindow.dua = null;
+				this.hostWindow.CachedImage = null;
 			}
 			this.hostWindow.Draw(g, this.layoutBounds);
 		}
@@ -71,9 +71,9 @@ namespace Shell
 			return false;
 		}
 		// a button per program along the bar: a window sign and the title
-		public void Paint_Dialog_Plugin_OwnerDraw(Graphics g, Rectangle RotatedArea)
+		public void PaintContent(Graphics g, Rectangle RotatedArea)
 		{
-			IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
+			IColorSet colors = AppSettings.Store.Settings.ColorThemes.AppliedColors;
 			Size iconSize = TaskbarLayout.smallIconSize;
 			int count = this.windowInfos.Length;
 			int gap = iconSize.Width / 8;
@@ -99,7 +99,7 @@ namespace Shell
 				int left = this.iconBounds[i].Right + gap;
 				if (left < button.Right)
 				{
-					g.DrawString(title, AppSettings.SmallFont, brush, new RectangleF(left, button.Y + AppSettings.ceg(g, button.Height, title, AppSettings.SmallFont), button.Right - left, button.Height), format);
+					g.DrawString(title, AppSettings.SmallFont, brush, new RectangleF(left, button.Y + AppSettings.CenterTextY(g, button.Height, title, AppSettings.SmallFont), button.Right - left, button.Height), format);
 				}
 			}
 			format.Dispose();

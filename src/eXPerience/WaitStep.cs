@@ -8,7 +8,7 @@ namespace Shell
 		{
 			get { return "About"; }
 		}
-		public string GetColorSchemeControlKey()
+		public string GetModuleKey()
 		{
 			return "About";
 		}
@@ -16,7 +16,7 @@ namespace Shell
 		{
 		}
 		// Its page names the product and its version; it has no values of its own.
-		public void ExpDialogMod_EventHandler_OnSetFontSchemeStyle(Control sender, EventType eventType, object eventObject)
+		public void HandleSettingsEvent(Control sender, EventType eventType, object eventObject)
 		{
 			if (eventType == EventType.AfterDialogInit)
 			{

@@ -35,7 +35,7 @@ namespace Shell.Tests
 				{
 					OrientationSettings.ChangeOrientation((ScreenOrientations)(i + 1));
 					Application.DoEvents();
-					Control taskbar = this.fixture.Shell.Forms.Taskbar;
+					Control taskbar = this.fixture.Shell.Desktop.Taskbar;
 
 					Assert.Equal(i < 2 ? shortSide : longSide, AppSettings.ScreenWidth);
 					Assert.Equal(i < 2 ? longSide : shortSide, AppSettings.ScreenHeight);
@@ -71,15 +71,15 @@ namespace Shell.Tests
 			{
 				SavedValue(true);
 				OrientationSettings.ChangeOrientation(ScreenOrientations.LandscapeRight);
-				settings.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(null, EventType.AfterDialogInit, null);
+				settings.HandleSettingsEvent(null, EventType.AfterDialogInit, null);
 				Assert.Equal("Landscape Right", SettingsForm.Instance.comboBox2.Text);
 
 				// OK on another page keeps the taskbar menu's choice
-				settings.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(null, EventType.OnDialogClose, DialogResult.OK);
+				settings.HandleSettingsEvent(null, EventType.OnDialogClose, DialogResult.OK);
 				Assert.Null(SavedValue(false));
 				Assert.True(AppSettings.ScreenWidth > AppSettings.ScreenHeight);
-				settings.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(null, EventType.SelectedIndexChanged, 0);
-				settings.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(null, EventType.OnDialogClose, DialogResult.OK);
+				settings.HandleSettingsEvent(null, EventType.SelectedIndexChanged, 0);
+				settings.HandleSettingsEvent(null, EventType.OnDialogClose, DialogResult.OK);
 				Assert.Equal(1, SavedValue(false));
 				Assert.True(AppSettings.ScreenWidth < AppSettings.ScreenHeight);
 			}

@@ -60,7 +60,7 @@ namespace Shell.Tests
 				Assert.False(this.form.Visible);
 				Assert.Equal("Top", Saved("TaskBarAnchor"));
 				Assert.Equal(TaskBarAnchor.Top, AppSettings.Store.Settings.TaskBar.Anchor);
-				Rectangle bar = AppSettings.Store.Forms.Taskbar.Bounds;
+				Rectangle bar = AppSettings.Store.Desktop.Taskbar.Bounds;
 				Assert.Equal(new Point(0, 0), bar.Location);
 				this.form.ShowScreen();
 				Assert.Equal(bar.Bottom, this.form.Top);
@@ -70,7 +70,7 @@ namespace Shell.Tests
 			{
 				Forget("TaskBarAnchor");
 			}
-			Assert.Equal(AppSettings.ScreenHeight, AppSettings.Store.Forms.Taskbar.Bounds.Bottom);
+			Assert.Equal(AppSettings.ScreenHeight, AppSettings.Store.Desktop.Taskbar.Bounds.Bottom);
 		}
 
 		[Fact]
@@ -102,7 +102,7 @@ namespace Shell.Tests
 			Tap(this.form.themedButton1);
 			try
 			{
-				Control start = (Control)typeof(TaskbarForm).GetField("startButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AppSettings.Store.Forms.Taskbar);
+				Control start = (Control)typeof(TaskbarForm).GetField("startButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AppSettings.Store.Desktop.Taskbar);
 				Assert.Equal(90 * (AppSettings.UseSmallIcons ? 2 : 1), start.Width);
 			}
 			finally

@@ -32,7 +32,7 @@ namespace Shell.Tests
 			Environment.SetEnvironmentVariable("CE_MENU_PICK", windows.Length.ToString());
 			try
 			{
-				this.fixture.Shell.Forms.ShowMenu(20, 300);
+				this.fixture.Shell.Desktop.ShowMenu(20, 300);
 			}
 			finally
 			{
@@ -98,7 +98,7 @@ namespace Shell.Tests
 			graphics.Dispose();
 			Marshal.FreeHGlobal(text);
 
-			IColorSet colors = AppSettings.Store.Settings.dmf.dmu;
+			IColorSet colors = AppSettings.Store.Settings.ColorThemes.AppliedColors;
 			Assert.Equal(colors[ThemeColors.StartPopupLeft].ToArgb(), bitmap.GetPixel(width - 2, 1).ToArgb());
 			Assert.Equal(colors[ThemeColors.StartPopupSelectedBackground1].ToArgb(), bitmap.GetPixel(width - 2, height + 1).ToArgb());
 			bool drawn = false;
@@ -123,7 +123,7 @@ namespace Shell.Tests
 				Assert.Equal("Programs", new ThemeSettings()["All Programs"]);
 				Assert.Equal("Programs", ((System.Windows.Forms.Control)typeof(TaskbarControl).GetField("_extraButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(TaskbarControl.Instance)).Text);
 				Environment.SetEnvironmentVariable("CE_MENU_PICK", (WindowInfo.GetTopLevelWindows().Length + 1).ToString());
-				this.fixture.Shell.Forms.ShowMenu(20, 300);
+				this.fixture.Shell.Desktop.ShowMenu(20, 300);
 				Assert.Equal("Tasks", ((ShellMenu.MenuEntry)((ArrayList)Field("menuItems"))[WindowInfo.GetTopLevelWindows().Length + 1]).Text);
 				Assert.IsType<ListSwitcher>(typeof(SettingsForm).GetField("currentPanel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(SettingsForm.Instance));
 			}

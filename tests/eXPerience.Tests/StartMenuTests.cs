@@ -117,7 +117,7 @@ namespace Shell.Tests
 		{
 			Registry.CurrentUser.CreateSubKey(@"ControlPanel\Owner").SetValue("Name", "Alice");
 			Set("StartFastLink1", this.Program("notes"));
-			Control taskbar = this.fixture.Shell.Forms.Taskbar;
+			Control taskbar = this.fixture.Shell.Desktop.Taskbar;
 			Rectangle start = ((Control)Get(taskbar, "startButton")).Bounds;
 			MouseEventArgs tap = new MouseEventArgs(MouseButtons.Left, 1, start.X + 2, start.Y + 2, 0);
 			Call(taskbar, "OnMouseDown", tap);
@@ -129,10 +129,10 @@ namespace Shell.Tests
 			ShellItem link = (ShellItem)Get(this.menu, "_item1");
 			Assert.Equal("notes", link.Text);
 			Bitmap bitmap = new Bitmap(this.menu.Width, this.menu.Height);
-			this.menu.Paint_Dialog_Plugin_OwnerDraw(Graphics.FromImage(bitmap), new Rectangle(0, 0, this.menu.Width, this.menu.Height));
-			Assert.Equal(AppSettings.Store.Settings.dmf.dmu[eXPerience.ThemeColors.StartPopupLeft].ToArgb(), bitmap.GetPixel(link.dek.Right - 4, link.dek.Bottom + 4).ToArgb());
+			this.menu.PaintContent(Graphics.FromImage(bitmap), new Rectangle(0, 0, this.menu.Width, this.menu.Height));
+			Assert.Equal(AppSettings.Store.Settings.ColorThemes.AppliedColors[eXPerience.ThemeColors.StartPopupLeft].ToArgb(), bitmap.GetPixel(link.Bounds.Right - 4, link.Bounds.Bottom + 4).ToArgb());
 
-			tap = new MouseEventArgs(MouseButtons.Left, 1, link.dek.X + 2, link.dek.Y + 2, 0);
+			tap = new MouseEventArgs(MouseButtons.Left, 1, link.Bounds.X + 2, link.Bounds.Y + 2, 0);
 			Call(this.menu, "OnMouseDown", tap);
 			Call(this.menu, "OnMouseUp", tap);
 			Assert.False(this.menu.Visible);

@@ -20,7 +20,7 @@ namespace Shell.Tests
 		{
 			ShellForm shell = this.fixture.Shell;
 			Rectangle screen = new Rectangle(0, 0, AppSettings.ScreenWidth, AppSettings.ScreenHeight);
-			Control taskbar = shell.Forms.Taskbar;
+			Control taskbar = shell.Desktop.Taskbar;
 
 			Assert.Same(shell, AppSettings.Store);
 			Assert.DoesNotContain(null, shell.Settings.Modules);
@@ -28,7 +28,7 @@ namespace Shell.Tests
 			{
 				Assert.IsNotType<SplashForm>(form);
 			}
-			Assert.Equal(screen, shell.Forms.Bounds);
+			Assert.Equal(screen, shell.Desktop.Bounds);
 			Assert.Same(shell, taskbar.Parent);
 			Assert.True(taskbar.Visible);
 			Assert.True(screen.Contains(taskbar.Bounds));

@@ -22,7 +22,7 @@ namespace Shell.Tests
 		{
 			RefreshTests.SetSetting(name, value);
 			this.fixture.Shell.Settings.TaskBar.Initialize();
-			return new TaskbarForm(this.fixture.Shell.Forms);
+			return new TaskbarForm(this.fixture.Shell.Desktop);
 		}
 
 		[DllImport("libc")]
@@ -63,7 +63,7 @@ namespace Shell.Tests
 
 		private int Argb(ThemeColors color)
 		{
-			return this.fixture.Shell.Settings.dmf.dmu[color].ToArgb();
+			return this.fixture.Shell.Settings.ColorThemes.AppliedColors[color].ToArgb();
 		}
 
 		[Fact]
@@ -92,7 +92,7 @@ namespace Shell.Tests
 		[Fact]
 		public void AButtonPerWindowFollowsTheListAndATapActivatesItsWindow()
 		{
-			TaskbarLayout layout = new TaskbarLayout((TaskbarForm)this.fixture.Shell.Forms.Taskbar);
+			TaskbarLayout layout = new TaskbarLayout((TaskbarForm)this.fixture.Shell.Desktop.Taskbar);
 			int length = TaskbarLayout.smallIconSize.Width * 6;
 			layout.Bounds = new Rectangle(0, 0, length * 2, 30);
 			Graphics graphics = Graphics.FromImage(new Bitmap(length * 2, 30));
@@ -122,7 +122,7 @@ namespace Shell.Tests
 		[Fact]
 		public void TheDesktopButtonPressedAndReleasedMinimizesTheOtherWindows()
 		{
-			TaskbarForm taskbar = this.fixture.Shell.Forms.Taskbar;
+			TaskbarForm taskbar = this.fixture.Shell.Desktop.Taskbar;
 			string printed = Printed(delegate { Tap(taskbar, (Rectangle)Field(taskbar, "desktopButtonArea")); });
 			Assert.Contains("[ce] ShowWindow Notes 6", printed);
 			Assert.Contains("[ce] ShowWindow Calendar 6", printed);
@@ -133,7 +133,7 @@ namespace Shell.Tests
 		{
 			RefreshTests.SetSetting("TaskBarVisibility", "AutoHide");
 			RefreshTests.SendRefresh(this.fixture.Shell);
-			TaskbarForm taskbar = this.fixture.Shell.Forms.Taskbar;
+			TaskbarForm taskbar = this.fixture.Shell.Desktop.Taskbar;
 			try
 			{
 				Assert.Equal(AppSettings.ScreenHeight - 3, taskbar.Top);
@@ -148,7 +148,7 @@ namespace Shell.Tests
 				Assert.NotEqual(normal, ((Bitmap)taskbar.Picture).GetPixel(start.Left + 1, start.Top + 1));
 				Assert.Equal(AppSettings.ScreenHeight, taskbar.Bottom);
 
-				this.fixture.Shell.Forms.CloseMenus();
+				this.fixture.Shell.Desktop.CloseMenus();
 				Assert.False(start.IsPressed);
 				Assert.Equal(normal, ((Bitmap)taskbar.Picture).GetPixel(start.Left + 1, start.Top + 1));
 				Assert.Equal(AppSettings.ScreenHeight - 3, taskbar.Top);

@@ -7,9 +7,9 @@ using Xunit;
 namespace Shell.Tests
 {
 	[Collection("shell")]
-	public class ThemeJobTests
+	public class ThemeChoiceTests
 	{
-		public ThemeJobTests(ShellFixture fixture)
+		public ThemeChoiceTests(ShellFixture fixture)
 		{
 		}
 
@@ -19,7 +19,7 @@ namespace Shell.Tests
 			try
 			{
 				Bitmap green = Choose(2);
-				Assert.Equal("Green", AppSettings.Store.Settings.dmf.dmu.Title);
+				Assert.Equal("Green", AppSettings.Store.Settings.ColorThemes.AppliedColors.Title);
 				Assert.True(Count(green, new GreenTheme()[ThemeColors.TaskBarBody]) > green.Width);
 				Assert.Equal(0, Count(green, new BlueTheme()[ThemeColors.TaskBarBody]));
 			}
@@ -32,16 +32,16 @@ namespace Shell.Tests
 		// as the settings screen does: the theme chosen, OK, then the refresh message; returns what the taskbar paints
 		private static Bitmap Choose(int index)
 		{
-			ThemeCatalog catalog = AppSettings.Store.Settings.dmf;
-			IColorSet applied = catalog.dmu;
-			catalog.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(SettingsForm.Instance.comboBox5, EventType.SelectedIndexChanged, index);
-			Assert.Same(applied, catalog.dmu);
-			catalog.ExpDialogMod_EventHandler_OnSetFontSchemeStyle(SettingsForm.Instance, EventType.OnDialogClose, DialogResult.OK);
-			Assert.Equal(catalog.GetColorSchemeControlKey(), catalog.dmu.Title);
+			ThemeCatalog catalog = AppSettings.Store.Settings.ColorThemes;
+			IColorSet applied = catalog.AppliedColors;
+			catalog.HandleSettingsEvent(SettingsForm.Instance.comboBox5, EventType.SelectedIndexChanged, index);
+			Assert.Same(applied, catalog.AppliedColors);
+			catalog.HandleSettingsEvent(SettingsForm.Instance, EventType.OnDialogClose, DialogResult.OK);
+			Assert.Equal(catalog.GetModuleKey(), catalog.AppliedColors.Title);
 			Microsoft.WindowsCE.Forms.Message message = Microsoft.WindowsCE.Forms.Message.Create(AppSettings.Store.MessageHandle, 1025, IntPtr.Zero, IntPtr.Zero);
 			Microsoft.WindowsCE.Forms.MessageWindow.SendMessage(ref message);
 			Application.DoEvents();
-			Control bar = AppSettings.Store.Forms.Taskbar;
+			Control bar = AppSettings.Store.Desktop.Taskbar;
 			Bitmap image = new Bitmap(bar.Width, bar.Height);
 			bar.DrawToBitmap(image, new Rectangle(0, 0, bar.Width, bar.Height));
 			return image;
@@ -72,7 +72,7 @@ namespace Shell.Tests
 			ThemeBase blue = new BlueTheme();
 			ThemeBase green = new GreenTheme();
 			ThemeBase olive = new OliveTheme();
-			// gh: the bar in the levels, the tray in the accent; gj: the tray between levels and accent; gi: in the accent
+			// ComputeBlueStyle: the bar in the levels, the tray in the accent; ComputeDarkStyle: the tray between levels and accent; ComputeLightStyle: in the accent
 			Assert.Equal(Color.FromArgb(37, 92, 219).ToArgb(), blue[ThemeColors.TaskBarBody].ToArgb());
 			Assert.Equal(Color.FromArgb(14, 149, 231).ToArgb(), blue[ThemeColors.SystemBarBody].ToArgb());
 			Assert.Equal(Color.FromArgb(89, 163, 70).ToArgb(), green[ThemeColors.SystemBarBody].ToArgb());

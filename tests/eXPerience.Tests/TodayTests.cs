@@ -85,7 +85,7 @@ namespace Shell.Tests
 			Rectangle area = GlobalState.GetWorkArea();
 
 			Assert.Equal(2, hosts.Length);
-			Assert.Same(this.fixture.Shell.Forms, hosts[0].Parent);
+			Assert.Same(this.fixture.Shell.Desktop, hosts[0].Parent);
 			Assert.Equal(new Rectangle(area.Left, area.Top, area.Width, hosts[0].Height), hosts[0].Bounds);
 			Assert.Equal(new Rectangle(area.Left, hosts[0].Bottom, area.Width, hosts[1].Height), hosts[1].Bounds);
 			Assert.Equal(Color.Red.ToArgb(), hosts[0].BackColor.ToArgb());
@@ -132,7 +132,7 @@ namespace Shell.Tests
 			Process.Start("chmod", "+x \"" + program + "\"").WaitForExit();
 			string target = "\"" + program + "\" -new";
 			File.WriteAllText(Path.Combine(dir, "notes.lnk"), target.Length + "#" + target + "\r\n");
-			SplashHost desktop = this.fixture.Shell.Forms;
+			SplashHost desktop = this.fixture.Shell.Desktop;
 			GlobalSettings.Items.Add(new ExecutableInfo(Path.Combine(dir, "notes.lnk"), "", ExecutableTypes.File));
 			try
 			{
