@@ -66,7 +66,7 @@ namespace Shell
 
 		internal void Close()
 		{
-			NativeMethods.PostMessage(handle, 0x10, 0, 0); // WM_CLOSE
+			NativeMethods.PostMessage(handle, NativeMethods.CloseMessage, 0, 0); // WM_CLOSE
 		}
 
 		internal void Minimize()

@@ -63,7 +63,7 @@ namespace Shell
 			{
 				switch(msg.Msg)
 				{
-					case 1025:  // WM_USER + 1
+					case NativeMethods.RefreshMessage:  // WM_USER + 1
 						WindowMessageHook.Instance.Reload();
 						break;
 					default:

@@ -42,9 +42,7 @@ namespace Shell
 				i++;
 			}
 
-			string rab = aSB.ToString().TrimEnd( '\0' );
-
-			return rab;
+			return aSB.ToString().TrimEnd( '\0' );
 		}
 
 		

@@ -62,18 +62,15 @@ namespace Shell
             Graphics graphics = Graphics.FromImage(bitmap);
 
             // BackColor
-            Color backColor;
             SolidBrush brush = new SolidBrush(Color.Empty);
             if (_mouseDown)
             {
-                backColor = AppSettings.Store.Settings.ColorThemes.AppliedColors[eXPerience.ThemeColors.ButtonText];
-                brush.Color = backColor;
+                brush.Color = AppSettings.Store.Settings.ColorThemes.AppliedColors[eXPerience.ThemeColors.ButtonText];
                 graphics.FillRectangle(brush, 0, 0, base.ClientSize.Width, base.ClientSize.Height);
             }
             else
             {
-                backColor = AppSettings.Store.Settings.ColorThemes.AppliedColors[eXPerience.ThemeColors.ButtonBackground];
-                brush.Color = backColor;
+                brush.Color = AppSettings.Store.Settings.ColorThemes.AppliedColors[eXPerience.ThemeColors.ButtonBackground];
                 graphics.FillRectangle(brush, 0, 0, base.ClientSize.Width, base.ClientSize.Height);
             }
 
@@ -87,16 +84,12 @@ namespace Shell
 
                 if (_mouseDown)
                 {
-                    Color backColor2;
-                    backColor2 = AppSettings.Store.Settings.ColorThemes.AppliedColors[eXPerience.ThemeColors.ButtonBackground];
-                    brush.Color = backColor2;
+                    brush.Color = AppSettings.Store.Settings.ColorThemes.AppliedColors[eXPerience.ThemeColors.ButtonBackground];
                     graphics.DrawString(base.Text, this.Font, brush, textX, textY);
                 }
                 else if (_enabled)
                 {
-                    Color foreColor;
-                    foreColor = AppSettings.Store.Settings.ColorThemes.AppliedColors[eXPerience.ThemeColors.ButtonText];
-                    brush.Color = foreColor;
+                    brush.Color = AppSettings.Store.Settings.ColorThemes.AppliedColors[eXPerience.ThemeColors.ButtonText];
                     graphics.DrawString(base.Text, this.Font, brush, textX, textY);
                 }
                 else
@@ -1388,10 +1381,10 @@ namespace Shell
             {
                 switch (msg.Msg)
                 {
-                    case 44:
+                    case NativeMethods.MeasureItemMessage:
                         this._parent.ForwardToListeners(ref msg);
                         break;
-                    case 43:
+                    case NativeMethods.DrawItemMessage:
                         this._parent.ForwardDrawItem(ref msg);
                         break;
                 }
@@ -1748,10 +1741,10 @@ namespace Shell
             {
                 switch (msg.Msg)
                 {
-                    case 44:
+                    case NativeMethods.MeasureItemMessage:
                         this._parent.MeasureItem(ref msg);
                         break;
-                    case 43:
+                    case NativeMethods.DrawItemMessage:
                         this._parent.DrawItem(ref msg);
                         break;
                 }
@@ -1827,7 +1820,7 @@ namespace Shell
         {
             PluginHost host = this._plugins[System.Runtime.InteropServices.Marshal.ReadInt32(msg.LParam, 8)];
             IntPtr region = new IntPtr(msg.LParam.ToInt64() + 20 + (IntPtr.Size == 8 ? 4 : 0) + IntPtr.Size);
-            Microsoft.WindowsCE.Forms.Message fill = Microsoft.WindowsCE.Forms.Message.Create(host.MessageHandle, 1125, IntPtr.Zero, region);
+            Microsoft.WindowsCE.Forms.Message fill = Microsoft.WindowsCE.Forms.Message.Create(host.MessageHandle, NativeMethods.TodayItemBackgroundMessage, IntPtr.Zero, region);
             Microsoft.WindowsCE.Forms.MessageWindow.SendMessage(ref fill);
             msg.Result = new IntPtr(1);
         }
@@ -2386,7 +2379,7 @@ namespace Shell
         private void DrawBottomBand(Graphics g)
         {
             int s = this.Width / MenuWidth;
-            for (int i = 0; i < 33; i++)
+            for (int i = 0; i < BottomHeight; i++)
             {
                 this._textBrush.Color = this._colors[eXPerience.ThemeColors.StartPopupBottom1 + i];
                 g.FillRectangle(this._textBrush, 0, this.Height - (BottomHeight - i) * s, this.Width, s);

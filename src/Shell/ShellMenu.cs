@@ -48,11 +48,11 @@ namespace Shell
       {
         switch (msg.Msg)
         {
-          case 0x2b:
+          case NativeMethods.DrawItemMessage:
             this.parent.OnDrawItem(ref msg);
             break;
 
-          case 0x2c:
+          case NativeMethods.MeasureItemMessage:
             this.parent.OnMeasureItem(ref msg);
             break;
         }

@@ -531,10 +531,9 @@ namespace Shell
         {
             _name = colorSchemeName;
 
-            string delimStr = hexString as string;
             char[] delimiter = new char[] { ',' };
 
-            string[] hexParts = delimStr.Split(delimiter);
+            string[] hexParts = hexString.Split(delimiter);
             _rgbArray = new byte[hexParts.Length];
 
             for (int i = 0; i < hexParts.Length; i++)

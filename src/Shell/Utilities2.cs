@@ -23,19 +23,19 @@ namespace Shell
 		/// Reference to HKEY_CURRENT_USER
 		/// </summary>
 		public static readonly RegistryHive CurrentUser = 
-			new RegistryHive( ( uint ) 0x80000001, @"\"+@"HKEY_CURRENT_USER",true, true);
+			new RegistryHive( NativeMethods.RegCurrentUserKey, @"\"+@"HKEY_CURRENT_USER",true, true);
 
 		/// <summary>
 		/// Reference to HKEY_CLASSES_ROOT
 		/// </summary>
 		public static readonly RegistryHive ClassesRoot = 
-			new RegistryHive( ( uint ) 0x80000000, @"\"+@"HKEY_CLASSES_ROOT",true, true);
+			new RegistryHive( NativeMethods.RegClassesRootKey, @"\"+@"HKEY_CLASSES_ROOT",true, true);
 
 		/// <summary>
 		/// Reference to HKEY_USERS
 		/// </summary>
 		public static readonly RegistryHive Users = 
-			new RegistryHive( ( uint ) 0x80000003, @"\"+@"HKEY_USERS",true, true);
+			new RegistryHive( NativeMethods.RegUsersKey, @"\"+@"HKEY_USERS",true, true);
 	}
 
 	public class RegistryHive

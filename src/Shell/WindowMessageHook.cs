@@ -49,10 +49,10 @@ namespace Shell
             {
                 switch (msg.Msg)
                 {
-                    case 44:
+                    case NativeMethods.MeasureItemMessage:
                         this._parent.OnMeasureItem(ref msg);
                         break;
-                    case 43:
+                    case NativeMethods.DrawItemMessage:
                         this._parent.OnDrawItem(ref msg);
                         break;
                 }

@@ -26,7 +26,7 @@ namespace Shell
 		private IShellHost host = null;
 		private TodayListItem item = null;
 		private PluginHost plugin = null;
-		private int lastHeight = -2147483648;
+		private int lastHeight = int.MinValue;
 		private bool isLoaded = false;
 		public ItemControl()
 		{

@@ -20,10 +20,10 @@ namespace Shell
 			{
 				switch (msg.Msg)
 				{
-				case 1124:
+				case NativeMethods.TodayItemHeightMessage:
 					msg.Result = new IntPtr(this.owner.ItemHeight);
 					return;
-				case 1125:
+				case NativeMethods.TodayItemBackgroundMessage:
 				{
 					NativeMethods.WindowRegionInfo regionInfo = (NativeMethods.WindowRegionInfo)Marshal.PtrToStructure(msg.LParam, typeof(NativeMethods.WindowRegionInfo));
 					IntPtr hdc = regionInfo.Hdc;

@@ -358,7 +358,7 @@ namespace Shell
 					module.HandleSettingsEvent(this, EventType.OnDialogClose, DialogResult.OK);
 				}
 				this.CloseScreen(DialogResult.OK);
-				Microsoft.WindowsCE.Forms.Message message = Microsoft.WindowsCE.Forms.Message.Create(AppSettings.Store.MessageHandle, 1025, IntPtr.Zero, IntPtr.Zero);
+				Microsoft.WindowsCE.Forms.Message message = Microsoft.WindowsCE.Forms.Message.Create(AppSettings.Store.MessageHandle, NativeMethods.RefreshMessage, IntPtr.Zero, IntPtr.Zero);
 				MessageWindow.SendMessage(ref message);
 				return;
 			}

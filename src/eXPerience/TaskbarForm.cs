@@ -19,10 +19,10 @@ namespace Shell
 			{
 				switch (msg.Msg)
 				{
-				case 43:
+				case NativeMethods.DrawItemMessage:
 					this.owner.DrawMenuItem(ref msg);
 					break;
-				case 44:
+				case NativeMethods.MeasureItemMessage:
 					this.owner.MeasureMenuItem(ref msg);
 					break;
 				}
@@ -540,8 +540,7 @@ namespace Shell
 			int index = this.barArea.Width > this.barArea.Height ? (x - this.linksBounds.X) * count / this.linksBounds.Width : (y - this.linksBounds.Y) * count / this.linksBounds.Height;
 			if (index == count - 1 && links.Count > count)
 			{
-				Rectangle button = this.RectangleToScreen(this.linksBounds);
-				new FastLinkBar(links.GetRange(index, links.Count - index), button).Show();
+				new FastLinkBar(links.GetRange(index, links.Count - index), this.RectangleToScreen(this.linksBounds)).Show();
 				return true;
 			}
 			((ExecutableInfo)links[index]).Execute();

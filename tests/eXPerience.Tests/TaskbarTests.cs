@@ -92,7 +92,7 @@ namespace Shell.Tests
 		[Fact]
 		public void AButtonPerWindowFollowsTheListAndATapActivatesItsWindow()
 		{
-			TaskbarLayout layout = new TaskbarLayout((TaskbarForm)this.fixture.Shell.Desktop.Taskbar);
+			TaskbarLayout layout = new TaskbarLayout(this.fixture.Shell.Desktop.Taskbar);
 			int length = TaskbarLayout.smallIconSize.Width * 6;
 			layout.Bounds = new Rectangle(0, 0, length * 2, 30);
 			Graphics graphics = Graphics.FromImage(new Bitmap(length * 2, 30));
