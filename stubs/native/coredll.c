@@ -1,4 +1,4 @@
-/* Stand-in for the device's coredll.dll (Windows CE): only the functions that eXPerience's jobs call.
+/* Stand-in for the device's coredll.dll (Windows CE): only the functions that eXPerience calls.
    Each prints to stderr what the device was asked; facts Linux has (time, memory, storage) come from Linux;
    what a person would choose or see on the device comes from the environment (CE_WINDOWS, CE_MENU_PICK). */
 #include <stdio.h>

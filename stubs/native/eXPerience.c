@@ -1,4 +1,4 @@
-/* Stand-in for the device's eXPerience.dll: only the functions that eXPerience's jobs call; each prints what the device was asked. */
+/* Stand-in for the device's eXPerience.dll: only the functions that eXPerience calls; each prints what the device was asked. */
 #include <stdio.h>
 #include <stdint.h>
 
