@@ -2928,12 +2928,12 @@ namespace Shell
 
     #endregion TabManager class
 
-    #region ef class
+    #region NotificationSource class
 
     // the source of the shell's notifications
     internal class NotificationSource
     {
     }
 
-    #endregion ef class
+    #endregion NotificationSource class
 }
